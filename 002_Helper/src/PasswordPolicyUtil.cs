@@ -1,0 +1,374 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.DirectoryServices;
+using System.DirectoryServices.ActiveDirectory;
+
+using System.Runtime.CompilerServices;
+using GeneralLib;
+using CommonLibrary;
+namespace Helper
+{
+    /// <summary>
+    /// Reads fine-grained password settings objects and maps their attributes onto
+    /// PasswordPolicyInfo, turning tick intervals into whole days or minutes.
+    /// </summary>
+    public class PasswordPolicyUtil
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static List<CommonLibrary.PasswordPolicyInfo> GetPolicies(ScopeManagement scopeMgmt)
+        {
+            List<CommonLibrary.PasswordPolicyInfo> ret = new List<PasswordPolicyInfo>();
+            TimeSpan tmpTS = new TimeSpan();
+            // With no scope the search runs against the current domain under the caller's own
+            // credentials; otherwise it binds to the given domain controller and scope with the
+            // stored username and password.
+            DirectoryEntry de = scopeMgmt == null ?
+                System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().GetDirectoryEntry() :
+                new DirectoryEntry(
+                    string.Format("LDAP://{0}/{1}", scopeMgmt.ConnectedDC, scopeMgmt.Scope),
+                    scopeMgmt.Username, scopeMgmt.Password);
+
+            string filterStr = "(objectClass=msDS-PasswordSettings)";
+
+
+            using (DirectorySearcher search = new DirectorySearcher(de, filterStr))
+            {
+                // A nonzero page size makes the searcher page through results, so it is not cut
+                // off at the server's size limit.
+                search.PageSize = 10000;
+
+                SearchResultCollection policyList = search.FindAll();
+
+                foreach (SearchResult s in policyList)
+                {
+                    CommonLibrary.PasswordPolicyInfo info = new CommonLibrary.PasswordPolicyInfo();
+
+                    IDictionaryEnumerator enumerator = s.Properties.GetEnumerator();
+                    // This loop has no exit condition. It ends only when reading Key after
+                    // MoveNext has returned false throws, and the catch turns that into a break.
+                    // Any other failure, such as a bad cast, also ends the loop silently and
+                    // leaves the remaining fields at their defaults.
+                    for (; ; )
+                    {
+
+                        try
+                        {
+                            enumerator.MoveNext();
+
+
+                            // Property names come back from the search in lower case. Lowering the
+                            // key keeps the case labels matching either way.
+                            switch (enumerator.Key.ToString().ToLower())
+                            {
+                                case "objectclass":
+                                    break;
+                                case "msds-maximumpasswordage":
+                                    // Interval attributes are stored as negative 100-nanosecond
+                                    // ticks. For example, -36288000000000 ticks is -42 days.
+                                    tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                    // -2^63 is exactly representable as a double. The long Ticks
+                                    // value is widened to double for the comparison, so it matches
+                                    // Int64.MinValue exactly.
+                                    double tmpDouble = Math.Pow(-2, 63);
+
+                                    if (tmpTS.Ticks == tmpDouble)//maxpwdage value of "0x8000000000000000" equivalent to 0 - this means never expires.
+                                    {
+                                        info.MaxPasswordAge = 0;
+                                    }
+                                    else
+                                    {
+                                        // Negating the day count gives a positive number. For
+                                        // example, -42 days becomes 42.
+                                        if (tmpTS.Days < 0) //If maxPwdAge less than zero, convert first
+                                            info.MaxPasswordAge = -tmpTS.Days;
+                                        else
+                                            info.MaxPasswordAge = tmpTS.Days;
+                                    }
+                                    break;
+                                case "msds-lockoutduration":
+                                    tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+
+                                    if (tmpTS.Ticks == 0)//lockoutDuration value of 0 -indicate will have to reset the lockout manually before the builtin account is unlocked
+                                    {
+                                        info.LockoutDuration = 0;
+                                    }
+                                    else
+                                    {
+                                        // Minutes is only the minutes part of the interval, from 0
+                                        // to 59 in magnitude, not the total. A 2-hour duration
+                                        // gives 0 here, and 90 minutes gives 30.
+                                        if (tmpTS.Minutes < 0)
+                                            info.LockoutDuration = -tmpTS.Minutes;
+                                        else
+                                            info.LockoutDuration = tmpTS.Minutes;
+                                    }
+                                    break;
+                                case "msds-lockoutobservationwindow":
+                                    tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+
+                                    if (tmpTS.Ticks == 0)
+                                    {
+                                        info.LockoutObservation = 0;
+                                    }
+                                    else
+                                    {
+                                        // The same minutes-part truncation applies as for the
+                                        // lockout duration.
+                                        if (tmpTS.Minutes < 0)
+                                            info.LockoutObservation = -tmpTS.Minutes;
+                                        else
+                                            info.LockoutObservation = tmpTS.Minutes;
+                                    }
+                                    break;
+                                case "msds-minimumpasswordage":
+                                    tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+
+                                    if (tmpTS.Ticks == 0)//MinPwdAge value of 0 -the same as no limit
+                                    {
+                                        info.MinPasswordAge = 0;
+                                    }
+                                    else
+                                    {
+                                        // Days is the whole-day part, so any interval under one
+                                        // day reads as 0.
+                                        if (tmpTS.Days < 0) //If minPwdAge less than zero, convert first
+                                            info.MinPasswordAge = -tmpTS.Days;
+                                        else
+                                            info.MinPasswordAge = tmpTS.Days;
+                                    }
+                                    break;
+                                case "cn":
+                                    // cn is kept as the policy name shown to the user.
+                                    info.PolicyName = ((ResultPropertyValueCollection)enumerator.Value)[0].ToString();
+                                    break;
+                                case "msds-passwordcomplexityenabled":
+
+                                    info.PasswordComplexity = Convert.ToBoolean(((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                    break;
+                                case "msds-passwordhistorylength":
+                                    info.PasswordHistoryLength = Convert.ToInt32(((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                    break;
+                                case "msds-passwordreversibleencryptionenabled":
+                                    info.ReversibleEncryption = Convert.ToBoolean(((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                    break;
+                                case "msds-lockoutthreshold":
+                                    info.LockoutThreshold = Convert.ToInt32(((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                    break;
+
+                            }
+                        }
+                        catch
+                        {
+                            break;
+                        }
+
+                    }
+                    // A policy is added even if its enumeration stopped early, so some fields may
+                    // still hold their defaults.
+                    ret.Add(info);
+
+                }
+                return ret;
+            }
+        }
+
+      
+
+        /// <summary>
+        /// Reads msDS-PSOAppliesTo from the given object and returns each value as a string. An
+        /// object without that attribute gives an empty list.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static List<string> GetAppliedPolicies(string objDn)
+        {
+            List<string> appliedPoliciesList = new List<string>();
+            // Binds with the caller's own credentials and server discovery, without the scope
+            // settings used elsewhere.
+            DirectoryEntry d = new DirectoryEntry(
+                              string.Format("LDAP://{0}", objDn));
+
+            if (d.Properties.Contains("msDS-PSOAppliesTo"))
+            {
+                int count = d.Properties["msDS-PSOAppliesTo"].Count;
+
+                for (int i = 0; i < count; ++i)
+                {
+                    appliedPoliciesList.Add(d.Properties["msDS-PSOAppliesTo"][i].ToString());
+                }
+            }
+            return appliedPoliciesList;
+        }
+
+        /// <summary>
+        /// Returns the Description of the object named by the DN, or an empty string when it has
+        /// none.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string GetResolvedPolicy(string objDn)
+        {
+            string retStr = string.Empty;
+            DirectoryEntry d = CommonLibrary.CurrentSettings.currentScopeMgmt == null?
+                new DirectoryEntry(string.Format("LDAP://{0}", objDn)):
+                new DirectoryEntry(string.Format("LDAP://{0}/{1}",
+                CommonLibrary.CurrentSettings.currentScopeMgmt.ConnectedDC, objDn), 
+        CommonLibrary.CurrentSettings.currentScopeMgmt.Username, 
+        CommonLibrary.CurrentSettings.currentScopeMgmt.Password);
+
+            // Loads only Description from the server rather than the whole attribute set.
+            d.RefreshCache(new string[] { "Description" });
+            try
+            {
+                retStr = d.Properties["Description"][0].ToString();
+            }
+            catch { }
+
+            return retStr;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static CommonLibrary.PasswordPolicyInfo GetPasswordPolicyForUser(string objDn)
+        {
+            CommonLibrary.PasswordPolicyInfo retInfo = null;
+
+            return retInfo;
+        }
+
+        /// <summary>
+        /// Finds one policy by its ADsPath and fills PasswordPolicyInfo with the same attribute
+        /// mapping as GetPolicies.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static CommonLibrary.PasswordPolicyInfo GetPasswordPolicyInfoFromDN(
+            string policyDn)
+        {
+            CommonLibrary.PasswordPolicyInfo ret = new CommonLibrary.PasswordPolicyInfo();
+            TimeSpan tmpTS = new TimeSpan();
+
+            // The DN goes into the filter unescaped, so callers must pass a value that is already
+            // filter-safe.
+            string strFilter = string.Format("(ADsPath={0})", policyDn);
+            DirectoryEntry rootEntry =
+                CommonLibrary.CurrentSettings.currentScopeMgmt == null ?
+                System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().GetDirectoryEntry() :
+                new DirectoryEntry("LDAP://" + CommonLibrary.CurrentSettings.currentScopeMgmt.ConnectedDC + "/" 
+                    + CommonLibrary.CurrentSettings.currentScopeMgmt.Scope,
+        CommonLibrary.CurrentSettings.currentScopeMgmt.Username,
+        CommonLibrary.CurrentSettings.currentScopeMgmt.Password);
+
+            using (DirectorySearcher search = new DirectorySearcher(rootEntry, strFilter))
+            {
+                search.PageSize = 10000;
+
+                // FindOne returns null when nothing matches. The enumerator call that follows then
+                // throws outside the loop's catch.
+                SearchResult policy = search.FindOne();
+
+                IDictionaryEnumerator enumerator = policy.Properties.GetEnumerator();
+                // The loop ends only through the exception thrown once the enumerator runs past
+                // the last property.
+                for (; ; )
+                {
+                    try
+                    {
+                        enumerator.MoveNext();
+
+
+                        switch (enumerator.Key.ToString().ToLower())
+                        {
+
+                            case "msds-maximumpasswordage":
+                                tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                double tmpDouble = Math.Pow(-2, 63);
+
+                                if (tmpTS.Ticks == tmpDouble)//maxpwdage value of "0x8000000000000000" equivalent to 0 - this means never expires.
+                                {
+                                    ret.MaxPasswordAge = 0;
+                                }
+                                else
+                                {
+                                    if (tmpTS.Days < 0) //If maxPwdAge less than zero, convert first
+                                        ret.MaxPasswordAge = -tmpTS.Days;
+                                    else
+                                        ret.MaxPasswordAge = tmpTS.Days;
+                                }
+                                break;
+                            case "msds-lockoutduration":
+                                tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+
+                                if (tmpTS.Ticks == 0)//lockoutDuration value of 0 -indicate will have to reset the lockout manually before the builtin account is unlocked
+                                {
+                                    ret.LockoutDuration = 0;
+                                }
+                                else
+                                {
+                                    // Only the minutes part of the interval is used, as in
+                                    // GetPolicies.
+                                    if (tmpTS.Minutes < 0)
+                                        ret.LockoutDuration = -tmpTS.Minutes;
+                                    else
+                                        ret.LockoutDuration = tmpTS.Minutes;
+                                }
+                                break;
+                            case "msds-lockoutobservationwindow":
+                                tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+
+                                if (tmpTS.Ticks == 0)
+                                {
+                                    ret.LockoutObservation = 0;
+                                }
+                                else
+                                {
+                                    if (tmpTS.Minutes < 0)
+                                        ret.LockoutObservation = -tmpTS.Minutes;
+                                    else
+                                        ret.LockoutObservation = tmpTS.Minutes;
+                                }
+                                break;
+                            case "msds-minimumpasswordage":
+                                tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+
+                                if (tmpTS.Ticks == 0)//MinPwdAge value of 0 -the same as no limit
+                                {
+                                    ret.MinPasswordAge = 0;
+                                }
+                                else
+                                {
+                                    if (tmpTS.Days < 0) //If minPwdAge less than zero, convert first
+                                        ret.MinPasswordAge = -tmpTS.Days;
+                                    else
+                                        ret.MinPasswordAge = tmpTS.Days;
+                                }
+                                break;
+                            case "cn":
+                                ret.PolicyName = ((ResultPropertyValueCollection)enumerator.Value)[0].ToString();
+                                break;
+                            case "msds-passwordcomplexityenabled":
+                                ret.PasswordComplexity = Convert.ToBoolean(((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                break;
+                            case "msds-passwordhistorylength":
+                                ret.PasswordHistoryLength = Convert.ToInt32(((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                break;
+                            case "msds-passwordreversibleencryptionenabled":
+                                ret.ReversibleEncryption = Convert.ToBoolean(((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                break;
+                            case "msds-lockoutthreshold":
+                                ret.LockoutThreshold = Convert.ToInt32(((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                break;
+
+                        }
+                    }
+                    catch
+                    {
+                        break;
+                    }
+
+                }
+            }
+            return ret;
+
+        }
+
+    }
+}
