@@ -5,6 +5,12 @@ namespace ADAccountTracker
 {
 internal static class Program
 {
+    /// <summary>The main window, once it is open.</summary>
+    internal static FormStartup defaultForm;
+
+    /// <summary>Keeps the configuration page last shown (the main window).</summary>
+    internal static FormStartup configTemp;
+
     /// <summary>
     /// The main entry point for the application.
     /// </summary>

@@ -4,9 +4,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 
-using ADTracker.Helper;
+using Helper;
 using CL = CommonLibrary;
-using ExportLib;
+using BELLARIAExportLib;
 using GeneralLib;
 using IADAccountTracker;
 
@@ -117,11 +117,10 @@ namespace ADAccountTracker
                 User.ChartAreas[0].Visible = true;
                 User.Legends[0].Enabled = true;
 
-                // Sorting runs after DataSource is set and puts the largest slice first; the
-                // "Computers" column name is reused for the user chart, so renaming it means
-                // changing both tables and both sorts.
-                Computer.DataManipulator.Sort(PointSortOrder.Descending, "Computers");
-                User.DataManipulator.Sort(PointSortOrder.Descending, "Computers");
+                // Sorting runs after DataSource is set and puts the largest slice first. Sort takes
+                // the series name; both series read their values from the "Computers" column.
+                Computer.DataManipulator.Sort(PointSortOrder.Descending, "Computer");
+                User.DataManipulator.Sort(PointSortOrder.Descending, "User");
             }
             catch (Exception ex) { var x = ex.Message; }
         }
@@ -220,6 +219,12 @@ namespace ADAccountTracker
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadQuickLinks()
         {
+            // One quick link for each screen of the main window but this one, six to a row below
+            // the header.
+            for (int i = 1; i < FormStartup.Screens.GetLength(0); i++)
+            {
+                tlpQuickLinks.Controls.Add(GetQuickLinkButton(i, FormStartup.Screens[i, 1], FormStartup.Screens[i, 0]), 1 + (i - 1) % 6, 1 + (i - 1) / 6);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -229,15 +234,15 @@ namespace ADAccountTracker
             // The icon path is built from the IconNavigator_LocalPath setting, a backslash and the
             // image name with a ".png" extension, for example "Users" becomes "<path>\Users.png".
             pb.ImageLocation = Properties.Settings.Default.IconNavigator_LocalPath + "\\" + imageName + ".png";
+            pb.Load();
             pb.Size = new Size(48, 48);
             pb.SizeMode = PictureBoxSizeMode.StretchImage;
 
-            Button btn = new BELLARIALib.NavigatorButton();
+            Button btn = new BELLARIADesktopControlsLib.NavigatorButton();
             btn.Click += new EventHandler(btnNav_Click);
             btn.MouseLeave += new EventHandler(btnNav_MouseLeave);
             btn.MouseHover += new EventHandler(btnNav_MouseHover);
-            // ImageLocation is set without a Load call, so pb.Image may not yet hold the picture
-            // when it is copied to the button.
+            // The picture is loaded above, so pb.Image holds it when it is copied to the button.
             btn.Image = pb.Image;
             btn.Text = text;
             btn.Dock = DockStyle.Fill;
@@ -252,6 +257,7 @@ namespace ADAccountTracker
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnNav_Click(object sender, EventArgs e)
         {
+            Program.defaultForm.ShowScreen((int)((Button)sender).Tag);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -361,9 +367,9 @@ namespace ADAccountTracker
             // 
             // pnlStat
             // 
+            this.pnlStat.Controls.Add(this.lblInfo);
             this.pnlStat.Controls.Add(this.pnlStatRefresh);
             this.pnlStat.Controls.Add(this.lblServer);
-            this.pnlStat.Controls.Add(this.lblInfo);
             this.pnlStat.Dock = DockStyle.Fill;
             this.pnlStat.Location = new System.Drawing.Point(4, 424);
             this.pnlStat.Margin = new Padding(4, 3, 4, 3);
@@ -422,6 +428,7 @@ namespace ADAccountTracker
             this.tlpDashboard.Controls.Add(this.Computer, 1, 1);
             this.tlpDashboard.Controls.Add(this.User, 2, 1);
             this.tlpDashboard.Controls.Add(this.lblHeaderReports, 0, 0);
+            this.tlpDashboard.SetColumnSpan(this.lblHeaderReports, 3);
             this.tlpDashboard.Dock = DockStyle.Fill;
             this.tlpDashboard.Location = new System.Drawing.Point(1, 149);
             this.tlpDashboard.Margin = new Padding(0);
@@ -452,6 +459,8 @@ namespace ADAccountTracker
             series1.Legend = "Computer";
             series1.MarkerBorderColor = System.Drawing.Color.White;
             series1.Name = "Computer";
+            series1.XValueMember = "StatusName";
+            series1.YValueMembers = "Computers";
             this.Computer.Series.Add(series1);
             this.Computer.Size = new System.Drawing.Size(329, 254);
             this.Computer.TabIndex = 5;
@@ -476,6 +485,8 @@ namespace ADAccountTracker
             series2.Legend = "User";
             series2.MarkerBorderColor = System.Drawing.Color.White;
             series2.Name = "User";
+            series2.XValueMember = "StatusName";
+            series2.YValueMembers = "Computers";
             this.User.Series.Add(series2);
             this.User.Size = new System.Drawing.Size(329, 254);
             this.User.TabIndex = 6;
@@ -497,6 +508,7 @@ namespace ADAccountTracker
             this.tlpQuickLinks.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 12.5F));
             this.tlpQuickLinks.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 10F));
             this.tlpQuickLinks.Controls.Add(this.lblHeaderMgmt, 0, 0);
+            this.tlpQuickLinks.SetColumnSpan(this.lblHeaderMgmt, 8);
             this.tlpQuickLinks.Dock = DockStyle.Top;
             this.tlpQuickLinks.Location = new System.Drawing.Point(1, 1);
             this.tlpQuickLinks.Margin = new Padding(0);

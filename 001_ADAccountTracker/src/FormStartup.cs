@@ -1,0 +1,103 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using IADAccountTracker;
+
+namespace ADAccountTracker
+{
+    /// <summary>
+    /// The main window: a navigation strip over a content panel that hosts one screen at a time. It
+    /// opens on the home screen.
+    /// </summary>
+    public class FormStartup : Form
+    {
+        /// <summary>The screens, by index: the text, and the image name in Properties.Resources and among the quick-link icons.</summary>
+        internal static readonly string[,] Screens = { { "Home", "home" } };
+
+        private ToolStrip tsNavigation;
+        private Panel pnlContent;
+        private UCHome home;
+        private int configIndex;
+
+        public FormStartup()
+        {
+            InitializeComponent();
+            Program.defaultForm = this;
+            Program.configTemp = this;
+            ShowScreen(0);
+        }
+
+        /// <summary>Records the configuration page shown, so that Configuration opens on it again.</summary>
+        public void SetActiveIndex(int index)
+        {
+            configIndex = index;
+        }
+
+        /// <summary>
+        /// Shows the screen of that index in the content panel. The home screen is kept while other
+        /// screens are shown, and built anew only when GF.NeedRefresh says its settings changed.
+        /// </summary>
+        public void ShowScreen(int index)
+        {
+            Control screen;
+            switch (index)
+            {
+                default:
+                    if (home == null || GF.NeedRefresh)
+                    {
+                        home?.Dispose();
+                        home = new UCHome();
+                    }
+                    screen = home;
+                    break;
+            }
+            foreach (Control old in pnlContent.Controls.Cast<Control>().ToList())
+            {
+                pnlContent.Controls.Remove(old);
+                if (old != home) old.Dispose();
+            }
+            screen.Dock = DockStyle.Fill;
+            pnlContent.Controls.Add(screen);
+        }
+
+        private void tsNavigation_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            ShowScreen(tsNavigation.Items.IndexOf(e.ClickedItem));
+        }
+
+        private void InitializeComponent()
+        {
+            this.tsNavigation = new ToolStrip();
+            this.pnlContent = new Panel();
+            this.SuspendLayout();
+            // 
+            // tsNavigation
+            // 
+            for (int i = 0; i < Screens.GetLength(0); i++)
+            {
+                this.tsNavigation.Items.Add(new ToolStripButton(Screens[i, 0], (Image)Properties.Resources.ResourceManager.GetObject(Screens[i, 1])));
+            }
+            this.tsNavigation.GripStyle = ToolStripGripStyle.Hidden;
+            this.tsNavigation.ImageScalingSize = new Size(24, 24);
+            this.tsNavigation.Name = "tsNavigation";
+            this.tsNavigation.ItemClicked += new ToolStripItemClickedEventHandler(this.tsNavigation_ItemClicked);
+            // 
+            // pnlContent
+            // 
+            this.pnlContent.Dock = DockStyle.Fill;
+            this.pnlContent.Name = "pnlContent";
+            // 
+            // FormStartup
+            // 
+            this.ClientSize = new Size(1000, 640);
+            this.Controls.Add(this.pnlContent);
+            this.Controls.Add(this.tsNavigation);
+            this.Name = "FormStartup";
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Text = "AD Account Tracker";
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Configuration;
+using System.IO;
+
+namespace CommonLibrary
+{
+    public static class CommonVariables
+    {
+        private static string dataFolder;
+
+        /// <summary>
+        /// The folder of the program's settings and data files: App.config's DataFolder (environment
+        /// variables expanded), else the user's application data folder.
+        /// </summary>
+        public static string DataFolder
+        {
+            get
+            {
+                if (dataFolder == null)
+                {
+                    string configured = ConfigurationManager.AppSettings["DataFolder"];
+                    dataFolder = string.IsNullOrEmpty(configured) ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ADAccountTracker") : Environment.ExpandEnvironmentVariables(configured);
+                }
+                Directory.CreateDirectory(dataFolder);
+                return dataFolder;
+            }
+            set { dataFolder = value; }
+        }
+    }
+}

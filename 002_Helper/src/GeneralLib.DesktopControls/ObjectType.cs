@@ -1,0 +1,14 @@
+namespace GeneralLib.DesktopControls
+{
+    /// <summary>Directory object types; the names of the first ones are their LDAP class and category names.</summary>
+    public enum ObjectType
+    {
+        User,
+        Computer,
+        Group,
+        Contact,
+        DefaultUser,
+        IADUser,
+        IADComputer
+    }
+}
