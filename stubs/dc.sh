@@ -35,7 +35,9 @@ start() {
   local db=(-H "$DC_DIR/private/sam.ldb" -s "$conf")
   local t; t() { samba-tool "$@" "${db[@]}" > /dev/null; }
   t domain passwordsettings set --account-lockout-threshold=3 --account-lockout-duration=30 --reset-account-lockout-after=30
-  for ou in Staff Sales,OU=Staff Workstations Groups; do t ou create "OU=$ou,$BASE"; done
+  for ou in Staff Sales,OU=Staff Workstations Groups Protected; do t ou create "OU=$ou,$BASE"; done
+  # OU=Protected is protected from accidental deletion: Everyone is denied Delete and Delete Tree.
+  t dsacl set --objectdn="OU=Protected,$BASE" --sddl="(D;;SDDT;;;WD)"
   for u in alice bob carol dave erin frank grace heidi; do
     t user create $u "$USER_PASS" --userou=OU=Staff --given-name=${u^} --surname=Sample --mail-address=$u@sample.test
   done
@@ -46,6 +48,7 @@ start() {
   t user setexpiry carol --days=-5 2>/dev/null || t user setexpiry carol --days=0
   t user setexpiry dave --days=10
   for c in WS01 WS02 WS03 WS04; do t computer create $c --computerou=OU=Workstations; done
+  t computer create OLDDC --computerou="OU=Domain Controllers"
   t group add "Sales Team" --groupou=OU=Groups
   t group add "All Staff" --groupou=OU=Groups
   t group addmembers "Sales Team" ivan,judy
@@ -66,7 +69,7 @@ start() {
       printf 'dn: CN=%s,%s\nchangetype: modify\nreplace: lastLogon\nlastLogon: %s\n-\nreplace: lastLogonTimestamp\nlastLogonTimestamp: %s\n\n' "${cn^}" "$BASE" "$now" "$now"
     done
     printf 'dn: CN=Bob Sample,OU=Staff,%s\nchangetype: modify\nreplace: lastLogon\nlastLogon: %s\n\n' "$BASE" "$now"
-    for cn in "grace Sample,OU=Staff" "WS03,OU=Workstations"; do
+    for cn in "grace Sample,OU=Staff" "WS03,OU=Workstations" "OLDDC,OU=Domain Controllers"; do
       printf 'dn: CN=%s,%s\nchangetype: modify\nreplace: lastLogon\nlastLogon: %s\n-\nreplace: lastLogonTimestamp\nlastLogonTimestamp: %s\n\n' "${cn^}" "$BASE" "$old" "$old"
     done
     # Accounts made by samba-tool computer create start disabled: WS02 stays so, the others are enabled.
@@ -74,6 +77,10 @@ start() {
       printf 'dn: CN=%s,OU=Workstations,%s\nchangetype: modify\nreplace: userAccountControl\nuserAccountControl: 4096\n\n' "$cn" "$BASE"
     done
     printf 'dn: CN=Erin Sample,OU=Staff,%s\nchangetype: modify\nreplace: userAccountControl\nuserAccountControl: 66048\n\n' "$BASE"
+    # OLDDC is a second controller (the flag makes its primary group Domain Controllers) that no
+    # longer answers: its name resolves nowhere.
+    printf 'dn: CN=OLDDC,OU=Domain Controllers,%s\nchangetype: modify\nreplace: userAccountControl\nuserAccountControl: 532480\n-\nreplace: dNSHostName\ndNSHostName: olddc.invalid\n\n' "$BASE"
+    printf 'dn: CN=Strict Policy,CN=Password Settings Container,CN=System,%s\nchangetype: modify\nreplace: description\ndescription: Stricter rules for the sales team\n\n' "$BASE"
   } > "$DC_DIR/sample.ldif"
   ldbmodify -H "$DC_DIR/private/sam.ldb" "$DC_DIR/sample.ldif" > /dev/null
 

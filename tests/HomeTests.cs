@@ -29,8 +29,9 @@ namespace Tests
             Assert.Equal(Sample.Count("(&(objectCategory=computer)" + Disabled + ")"), data.CompDisabled);
             Assert.Equal(Sample.Count("(objectCategory=user)"), data.UserTotal);
             Assert.Equal(Sample.Count("(&(objectCategory=user)" + Disabled + ")"), data.UserDisabled);
-            // WS03 last logged on 400 days ago and WS04 never; grace, frank and dns-localhost likewise.
-            Assert.Equal(new[] { 2, 1, 2 }, new[] { data.CompEnabled, data.CompDisabled, data.CompStale });
+            // WS03 and OLDDC last logged on 400 days ago and WS04 never; grace, frank and
+            // dns-localhost likewise.
+            Assert.Equal(new[] { 2, 1, 3 }, new[] { data.CompEnabled, data.CompDisabled, data.CompStale });
             Assert.Equal(new[] { 8, 3, 3 }, new[] { data.UserEnabled, data.UserDisabled, data.UserStale });
             Assert.Equal(string.Empty, progress.Last());
         }

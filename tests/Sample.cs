@@ -14,9 +14,9 @@ namespace Tests
     {
         public const string Base = "DC=sample,DC=test";
 
-        public static string[] LdapTool(string tool, string args, string input = null)
+        public static string[] LdapTool(string tool, string args, string input = null, string bind = "-D Administrator@sample.test -w Passw0rd!")
         {
-            var start = new ProcessStartInfo(tool, "-x -H ldap://localhost -D Administrator@sample.test -w Passw0rd! " + args)
+            var start = new ProcessStartInfo(tool, "-x -H ldap://localhost " + bind + " " + args)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

@@ -96,8 +96,10 @@ namespace Helper
                                 }
                             }
 
-                            // Every key left in objData is passed on as an attribute name,
-                            // including the keys used above to build the name.
+                            // The keys used above to name and gate the user are no attributes, so
+                            // they are taken out of the caller's dictionary; every key left in
+                            // objData is passed on as an attribute name.
+                            foreach (string usedKey in new[] { "UserAccountName", "FirstName", "LastName", "CN", Constants.LicenseStatus }) objData.Remove(usedKey);
                             retVal += Environment.NewLine + UpdateObject(newObj, objData, updateMode, scopeMgmt);
                         }
                         else
@@ -114,11 +116,11 @@ namespace Helper
                         {
                             rdnAttr = string.IsNullOrEmpty(rdnAttr) ? objData["CN"].ToString() : rdnAttr;
                             DirectoryEntry newObj = rootEntry.Children.Add(string.Format("CN={0}", rdnAttr), objType.ToString());
-                            newObj.Properties["sAMAccountName"].Add(objData["UserAccountName"]);
                             newObj.CommitChanges();
+                            // The CN named the contact and cannot be written as an attribute.
                             // This changes the caller's dictionary, so the key is gone once the
                             // method returns.
-                            objData.Remove("sAMAccountName");
+                            objData.Remove("CN");
 
                             retVal = string.Format("{0} Successfully Created", objType);
                             retVal += Environment.NewLine + UpdateObject(newObj, objData, updateMode, scopeMgmt);
@@ -239,15 +241,24 @@ namespace Helper
                     case "member":
                     case "uniquemember":
                         // Each semicolon-separated piece is handled as its own entry, and a
-                        // failure on one does not stop the rest.
+                        // failure on one does not stop the rest. The split leaves the "Add;" and
+                        // "Remove;" prefixes as pieces of their own, which set what happens to
+                        // the pieces after them; a plain DN is added.
                         string[] vals = attrValue.ToString().Split(';');
+                        bool removeMembers = false;
                         foreach (string strDn in vals)
                         {
-                            string dn = string.Empty;
+                            if (strDn.Trim() == "Add" || strDn.Trim() == "Remove")
+                            {
+                                removeMembers = strDn.Trim() == "Remove";
+                                continue;
+                            }
+
+                            string dn = strDn.Trim();
                             DirectoryEntry tempEntry = null;
                             try
                             {
-                                if (strDn.Trim().StartsWith("Remove;"))
+                                if (removeMembers)
                                 {
                                     dn = strDn.Trim().Replace("Remove;", string.Empty);
                                     tempEntry = scopeMgmt == null ? new DirectoryEntry(string.Format("LDAP://{0}", dn)) : new DirectoryEntry(string.Format("LDAP://{0}/{1}", scopeMgmt.ConnectedDC, dn), scopeMgmt.Username, scopeMgmt.Password);
@@ -362,13 +373,22 @@ namespace Helper
                     case "namingcontexts":
                         {
                             commitReq = true;
+                            // As for members: "Add" and "Remove" pieces set what happens to the
+                            // values after them.
                             string[] val = attrValue.ToString().Split(';');
+                            bool removeValues = false;
                             foreach (string strVal in val)
                             {
-                                string vs = string.Empty;
+                                if (strVal.Trim() == "Add" || strVal.Trim() == "Remove")
+                                {
+                                    removeValues = strVal.Trim() == "Remove";
+                                    continue;
+                                }
+
+                                string vs = strVal.Trim();
                                 try
                                 {
-                                    if (strVal.Trim().StartsWith("Remove;"))
+                                    if (removeValues)
                                     {
                                         vs = strVal.Trim().Replace("Remove;", string.Empty);
                                         directoryEntry.Properties[attrKey].Remove(vs);

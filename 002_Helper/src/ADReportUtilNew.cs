@@ -1000,7 +1000,7 @@ namespace Helper
 
     #region ACCIDENTAL DELETE PROTECTION CHECK
     /// <summary>
-    /// Returns true when any explicit rule for Everyone has exactly Delete and DeleteTree rights,
+    /// Returns true when any explicit rule for Everyone denies exactly Delete and DeleteTree rights,
     /// which is the rule pair used for accidental-deletion protection. Inherited rules are ignored.
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1015,7 +1015,8 @@ namespace Helper
       foreach (ActiveDirectoryAccessRule ar in ouEntry.ObjectSecurity.GetAccessRules(true, false, typeof(System.Security.Principal.NTAccount)))
       {
         if (ar.IdentityReference.Value == ntActFilter.Value
-            && ar.ActiveDirectoryRights == ((ActiveDirectoryRights.Delete | ActiveDirectoryRights.DeleteTree)))
+            && ar.ActiveDirectoryRights == ((ActiveDirectoryRights.Delete | ActiveDirectoryRights.DeleteTree))
+            && ar.AccessControlType == AccessControlType.Deny)
         {
           isEnabled = true;
           break;

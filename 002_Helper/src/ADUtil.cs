@@ -52,8 +52,9 @@ namespace Helper
             List<string> lstMembers = new List<string>();
 
             // The enum name is placed into the LDAP filter unescaped, so its text must be a valid
-            // objectClass value.
-            string strFilter = String.Format("(&(objectClass={0}))", objType.ToString());
+            // objectClass value. The category keeps computers, whose class derives from user, out
+            // of the users.
+            string strFilter = String.Format("(&(objectClass={0})(objectCategory={0}))", objType.ToString());
             DirectoryEntry root = new DirectoryEntry(String.Format("LDAP://{0}", containerDn));
             using (DirectorySearcher searcher = new DirectorySearcher(root, strFilter, new[] { "distinguishedname" }))
             {

@@ -36,13 +36,13 @@ namespace Helper
 				dashDataUser.Values["Password Expired Users"] = GetPasswordExpireUserCount(true);
 
 				progress("Updating: Deleted Objects");
-				dashDataUser.Values["Deleted Objects"] = GetObjectsCount(entry, ObjectQueryProc(ObjectType.User, AvailableFilters.Deleted), false);
+				dashDataUser.Values["Deleted Objects"] = GetObjectsCount(entry, ObjectQueryProc(ObjectType.User, AvailableFilters.Deleted), true);
 
 				progress("Updating: Expiring Users");
-				dashDataUser.Values["Expiring"] = GetObjectsCount(entry, ObjectQueryProc(ObjectType.User, AvailableFilters.Expired), false);
+				dashDataUser.Values["Expiring"] = GetObjectsCount(entry, ObjectQueryProc(ObjectType.User, AvailableFilters.ExpireInMonth), false);
 
 				progress("Updating: Expired User");
-				dashDataUser.Values["Expired"] = GetObjectsCount(entry, ObjectQueryProc(ObjectType.User, AvailableFilters.ExpireInMonth), false);
+				dashDataUser.Values["Expired"] = GetObjectsCount(entry, ObjectQueryProc(ObjectType.User, AvailableFilters.Expired), false);
 
 				progress("Updating: Duplicate User");
 				dashDataUser.Values["Duplicate"] = GetObjectsCount(entry, ObjectQueryProc(ObjectType.User, AvailableFilters.AllDetail), true);
@@ -63,7 +63,7 @@ namespace Helper
 				dashDataComputer.Values["Inactive Computers"] = GetInactiveUserCount(ObjectType.Computer, entry);
 
 				progress("Updating: Deleted Objects");
-				dashDataComputer.Values["Deleted Objects"] = GetObjectsCount(entry, ObjectQueryProc(ObjectType.Computer, AvailableFilters.Inactive), true);
+				dashDataComputer.Values["Deleted Objects"] = GetObjectsCount(entry, ObjectQueryProc(ObjectType.Computer, AvailableFilters.Deleted), true);
 				update(dashDataComputer);
 				dashManager.dashData.Add(dashDataComputer);
 				// The timestamp is taken after both blocks are built and before the data is saved.
@@ -163,10 +163,10 @@ namespace Helper
 			int retCount = 0;
 			try
 			{
-				// With no scope set, this holds the domain's ms-DS-Behavior-Version value and is
-				// then used as the host part of the oDE path.
-				string domainName = CurrentSettings.currentScopeMgmt == null ? System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().GetDirectoryEntry().Properties["ms-DS-Behavior-Version"][0].ToString() : CurrentSettings.currentScopeMgmt.Scope;
-				using (DirectoryEntry rootds = CurrentSettings.currentScopeMgmt == null ? new DirectoryEntry("LDAP://RootDSE") : new DirectoryEntry(string.Format("LDAP://{0}", CurrentSettings.currentScopeMgmt.ConnectedDC), CurrentSettings.currentScopeMgmt.Username, CurrentSettings.currentScopeMgmt.Password))
+				// With no scope set, this holds the domain's DN, which the oDE path then binds
+				// without a server.
+				string domainName = CurrentSettings.currentScopeMgmt == null ? System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().GetDirectoryEntry().Properties["distinguishedName"][0].ToString() : CurrentSettings.currentScopeMgmt.Scope;
+				using (DirectoryEntry rootds = CurrentSettings.currentScopeMgmt == null ? new DirectoryEntry("LDAP://RootDSE") : new DirectoryEntry(string.Format("LDAP://{0}/RootDSE", CurrentSettings.currentScopeMgmt.ConnectedDC), CurrentSettings.currentScopeMgmt.Username, CurrentSettings.currentScopeMgmt.Password))
 				{
 					// domainFunctionality is read from RootDSE. Only above 2 is the deleted-object
 					// probe run, and any hit sends the count down the per-user path below.
@@ -221,7 +221,7 @@ namespace Helper
                                      lowerBoundary = futureDateTime.ToFileTimeUtc();
                                      // Disabled accounts (bit 2) and accounts whose password never
                                      // expires (bit 65536) are left out.
-                                     searchCondition =string.Format("(&(objectCategory=user)(pwdlastset>={0})(pwdlastset<={1})(!userAccountControl:1.2.840.113556.1.4.803:=2)(!userAccountControl:1.2.840.113556.1.4.803:=65536)(!userAccountControl:1.2.840.113556.1.4.803:=512))", upperBoundary, lowerBoundary);
+                                     searchCondition =string.Format("(&(objectCategory=user)(pwdlastset>={0})(pwdlastset<={1})(!userAccountControl:1.2.840.113556.1.4.803:=2)(!userAccountControl:1.2.840.113556.1.4.803:=65536))", upperBoundary, lowerBoundary);
 								}
 								else
 								{
@@ -230,7 +230,7 @@ namespace Helper
                                     upperBoundary = futureDate.ToFileTimeUtc();
                                     // Counts users whose pwdLastSet is at or before now minus the
                                     // maximum age.
-                                    searchCondition = string.Format("(&(objectCategory=user)(pwdlastset<={0})(!userAccountControl:1.2.840.113556.1.4.803:=2)(!userAccountControl:1.2.840.113556.1.4.803:=65536)(!userAccountControl:1.2.840.113556.1.4.803:=512))", upperBoundary);
+                                    searchCondition = string.Format("(&(objectCategory=user)(pwdlastset<={0})(!userAccountControl:1.2.840.113556.1.4.803:=2)(!userAccountControl:1.2.840.113556.1.4.803:=65536))", upperBoundary);
 								}
 								retCount = GetObjectsCount(oDE, searchCondition, false);
 							}

@@ -218,7 +218,7 @@ namespace Helper
             message = string.Empty;
             try
             {
-                ScheduleInfo scheduleInfo = adatSchedule.Info[0];
+                ADATScheduleInfo scheduleInfo = adatSchedule.Info[0];
                 String filePath = Path.Combine(ServiceHelpUtil.GetScheduleReportFolder(adatSchedule.TargetScope), String.Format("{0}.xml", ServiceHelpUtil.ReportScheduleName));
                 XElement element = XElement.Parse(adatSchedule.GetXmlStringFromInstance());
                 element.Save(filePath);

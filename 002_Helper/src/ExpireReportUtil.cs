@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Net.Configuration;
-using ASNExportLib;
+using BELLARIAExportLib;
 using System.DirectoryServices;
 using System.Linq;
 using System.IO;

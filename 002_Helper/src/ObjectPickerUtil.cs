@@ -146,7 +146,7 @@ namespace Helper
         }
 
         /// <summary>
-        /// Builds (&amp;(objectClass=type)(property conditions)(name=*keyword*)). The keyword is
+        /// Builds (&amp;(objectClass=type)(objectCategory=type)(property conditions)(name=*keyword*)). The keyword is
         /// escaped first, so parentheses or backslashes in it cannot change the filter.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -154,7 +154,7 @@ namespace Helper
         {
             string sitem = string.Empty;
 
-            sitem = "(&(objectClass=" + objsearchSetting.objType + ")";
+            sitem = "(&(objectClass=" + objsearchSetting.objType + ")(objectCategory=" + objsearchSetting.objType + ")";
 
             // The property conditions contain {0}, which string.Format below also fills with the
             // keyword.
@@ -186,11 +186,11 @@ namespace Helper
         {
             string sitem = string.Empty;
 
-            sitem = "(&(objectClass=" + objType + ")";
+            sitem = "(&(objectClass=" + objType + ")(objectCategory=" + objType + ")";
 
             sitem += GetFilterQueryProps(attr, code);
 
-            sitem += "{0})";
+            sitem += ")";
 
             return string.Format(sitem, keyWord);
         }

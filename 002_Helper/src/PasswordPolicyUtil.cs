@@ -96,13 +96,11 @@ namespace Helper
                                     }
                                     else
                                     {
-                                        // Minutes is only the minutes part of the interval, from 0
-                                        // to 59 in magnitude, not the total. A 2-hour duration
-                                        // gives 0 here, and 90 minutes gives 30.
-                                        if (tmpTS.Minutes < 0)
-                                            info.LockoutDuration = -tmpTS.Minutes;
+                                        // The whole interval in minutes: a 2-hour duration gives 120.
+                                        if (tmpTS.TotalMinutes < 0)
+                                            info.LockoutDuration = -(int)tmpTS.TotalMinutes;
                                         else
-                                            info.LockoutDuration = tmpTS.Minutes;
+                                            info.LockoutDuration = (int)tmpTS.TotalMinutes;
                                     }
                                     break;
                                 case "msds-lockoutobservationwindow":
@@ -116,10 +114,10 @@ namespace Helper
                                     {
                                         // The same minutes-part truncation applies as for the
                                         // lockout duration.
-                                        if (tmpTS.Minutes < 0)
-                                            info.LockoutObservation = -tmpTS.Minutes;
+                                        if (tmpTS.TotalMinutes < 0)
+                                            info.LockoutObservation = -(int)tmpTS.TotalMinutes;
                                         else
-                                            info.LockoutObservation = tmpTS.Minutes;
+                                            info.LockoutObservation = (int)tmpTS.TotalMinutes;
                                     }
                                     break;
                                 case "msds-minimumpasswordage":
@@ -227,16 +225,52 @@ namespace Helper
             return retStr;
         }
 
+        /// <summary>
+        /// The policy that applies to the user: its resultant fine-grained policy (msDS-ResultantPSO)
+        /// when it has one, else the domain's own policy, read from the domain object.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static CommonLibrary.PasswordPolicyInfo GetPasswordPolicyForUser(string objDn)
         {
             CommonLibrary.PasswordPolicyInfo retInfo = null;
+            ScopeManagement scopeMgmt = CommonLibrary.CurrentSettings.currentScopeMgmt;
+            Func<string, DirectoryEntry> bind = dn => scopeMgmt == null ? new DirectoryEntry(string.Format("LDAP://{0}", dn)) :
+                new DirectoryEntry(string.Format("LDAP://{0}/{1}", scopeMgmt.ConnectedDC, dn), scopeMgmt.Username, scopeMgmt.Password);
+
+            using (DirectoryEntry user = bind(objDn))
+            {
+                user.RefreshCache(new string[] { "msDS-ResultantPSO" });
+                if (user.Properties.Contains("msDS-ResultantPSO"))
+                {
+                    return GetPasswordPolicyInfoFromDN(user.Properties["msDS-ResultantPSO"][0].ToString());
+                }
+            }
+
+            using (DirectoryEntry domain = bind(GeneralLib.ADUtil.LDAPUtil.ParseDomainDnFromDN(objDn)))
+            {
+                // Ages are negative intervals in ticks; pwdProperties bit 1 is complexity, bit 16
+                // reversible encryption.
+                Func<string, TimeSpan> interval = name => TimeSpan.FromTicks(-(long)domain.Properties[name].Value);
+                int pwdProperties = (int)domain.Properties["pwdProperties"].Value;
+                retInfo = new CommonLibrary.PasswordPolicyInfo
+                {
+                    PolicyName = "Default Domain Policy",
+                    MaxPasswordAge = (int)interval("maxPwdAge").TotalDays,
+                    MinPasswordAge = (int)interval("minPwdAge").TotalDays,
+                    LockoutDuration = (int)interval("lockoutDuration").TotalMinutes,
+                    LockoutObservation = (int)interval("lockOutObservationWindow").TotalMinutes,
+                    LockoutThreshold = (int)domain.Properties["lockoutThreshold"].Value,
+                    PasswordHistoryLength = (int)domain.Properties["pwdHistoryLength"].Value,
+                    PasswordComplexity = (pwdProperties & 1) != 0,
+                    ReversibleEncryption = (pwdProperties & 16) != 0,
+                };
+            }
 
             return retInfo;
         }
 
         /// <summary>
-        /// Finds one policy by its ADsPath and fills PasswordPolicyInfo with the same attribute
+        /// Finds one policy by its DN and fills PasswordPolicyInfo with the same attribute
         /// mapping as GetPolicies.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -248,7 +282,7 @@ namespace Helper
 
             // The DN goes into the filter unescaped, so callers must pass a value that is already
             // filter-safe.
-            string strFilter = string.Format("(ADsPath={0})", policyDn);
+            string strFilter = string.Format("(distinguishedName={0})", policyDn);
             DirectoryEntry rootEntry =
                 CommonLibrary.CurrentSettings.currentScopeMgmt == null ?
                 System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().GetDirectoryEntry() :
@@ -303,12 +337,11 @@ namespace Helper
                                 }
                                 else
                                 {
-                                    // Only the minutes part of the interval is used, as in
-                                    // GetPolicies.
-                                    if (tmpTS.Minutes < 0)
-                                        ret.LockoutDuration = -tmpTS.Minutes;
+                                    // The whole interval in minutes, as in GetPolicies.
+                                    if (tmpTS.TotalMinutes < 0)
+                                        ret.LockoutDuration = -(int)tmpTS.TotalMinutes;
                                     else
-                                        ret.LockoutDuration = tmpTS.Minutes;
+                                        ret.LockoutDuration = (int)tmpTS.TotalMinutes;
                                 }
                                 break;
                             case "msds-lockoutobservationwindow":
@@ -320,10 +353,10 @@ namespace Helper
                                 }
                                 else
                                 {
-                                    if (tmpTS.Minutes < 0)
-                                        ret.LockoutObservation = -tmpTS.Minutes;
+                                    if (tmpTS.TotalMinutes < 0)
+                                        ret.LockoutObservation = -(int)tmpTS.TotalMinutes;
                                     else
-                                        ret.LockoutObservation = tmpTS.Minutes;
+                                        ret.LockoutObservation = (int)tmpTS.TotalMinutes;
                                 }
                                 break;
                             case "msds-minimumpasswordage":

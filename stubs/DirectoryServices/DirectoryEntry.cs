@@ -190,6 +190,9 @@ namespace System.DirectoryServices
                     }
                     Connection.Add(new LdapEntry(Dn, set));
                     isNew = false;
+                    // As ADSI does, the next read of the new object loads it from the server.
+                    properties = null;
+                    return;
                 }
                 else if (properties != null)
                 {
@@ -306,11 +309,16 @@ namespace System.DirectoryServices
             return -1;
         }
 
+        public void Close()
+        {
+            Dispose();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && connection != null)
             {
-                try { connection.Disconnect(); } catch { }
+                Ldap.Close(connection);
                 connection = null;
             }
             base.Dispose(disposing);

@@ -114,15 +114,22 @@ namespace System.DirectoryServices
             }
             catch (LdapException ex)
             {
-                try { conn.Disconnect(); } catch { }
+                Close(conn);
                 throw Error(ex);
             }
             catch (Exception ex)
             {
-                try { conn.Disconnect(); } catch { }
+                Close(conn);
                 throw new COMException("The server is not operational. " + ex.Message, unchecked((int)0x8007203A));
             }
             return conn;
+        }
+
+        /// <summary>Disconnects once: the connection's finalizer would disconnect again, and throws on one that never connected.</summary>
+        public static void Close(LdapConnection conn)
+        {
+            try { conn.Disconnect(); } catch { }
+            GC.SuppressFinalize(conn);
         }
 
         public static Exception Error(LdapException ex)
@@ -148,7 +155,7 @@ namespace System.DirectoryServices
                 lock (sync) namingContexts[key] = dn;
                 return dn;
             }
-            finally { conn.Disconnect(); }
+            finally { Close(conn); }
         }
 
         /// <summary>The attribute types of the server's schema, read once: the value type of each attribute.</summary>

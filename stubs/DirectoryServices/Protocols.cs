@@ -138,7 +138,7 @@ namespace System.DirectoryServices.Protocols
 
         public void Dispose()
         {
-            if (connection != null) connection.Disconnect();
+            if (connection != null) Ldap.Close(connection);
             connection = null;
         }
     }

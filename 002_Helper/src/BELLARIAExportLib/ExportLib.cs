@@ -78,14 +78,8 @@ namespace BELLARIAExportLib
             var html = new StringBuilder("<html><head><meta charset=\"utf-8\"><title>" + WebUtility.HtmlEncode(table.TableName) + "</title></head><body>");
             if (!string.IsNullOrEmpty(description)) html.Append("<p>" + WebUtility.HtmlEncode(description) + "</p>");
             if (!string.IsNullOrEmpty(scope)) html.Append("<p>Scope: " + WebUtility.HtmlEncode(scope) + "</p>");
-            html.Append("<table border=\"1\" cellspacing=\"0\"><tr>");
-            foreach (DataColumn column in table.Columns) html.Append("<th>" + WebUtility.HtmlEncode(column.Caption) + "</th>");
-            html.Append("</tr>");
-            foreach (DataRow row in table.Rows)
-            {
-                html.Append("<tr>" + string.Concat(row.ItemArray.Select(v => "<td>" + WebUtility.HtmlEncode(Convert.ToString(v)) + "</td>")) + "</tr>");
-            }
-            return html.Append("</table></body></html>").ToString();
+            html.Append(GeneralLib.Export.HTMLUtil.GetHtmlTableStrFromDataTable(table));
+            return html.Append("</body></html>").ToString();
         }
     }
 }

@@ -6,6 +6,8 @@ namespace CommonLibrary
 {
     public static class CommonVariables
     {
+        public const string ApplicationName = "AD Account Tracker";
+
         private static string dataFolder;
 
         /// <summary>
@@ -25,6 +27,18 @@ namespace CommonLibrary
                 return dataFolder;
             }
             set { dataFolder = value; }
+        }
+
+        /// <summary>The name of a scope's settings file or folder; no scope is "Global".</summary>
+        public static string ScopeFileName(string scope)
+        {
+            return string.Join("_", (string.IsNullOrEmpty(scope) ? "Global" : scope).Split(Path.GetInvalidFileNameChars()));
+        }
+
+        /// <summary>The licence file, in the data folder.</summary>
+        public static string GetLicenseFilePath
+        {
+            get { return Path.Combine(DataFolder, "License.xml"); }
         }
     }
 }

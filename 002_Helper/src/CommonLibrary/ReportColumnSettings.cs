@@ -17,8 +17,7 @@ namespace CommonLibrary
 
         private static string FilePath(ObjectType objType, bool global, string scope)
         {
-            string folder = global || string.IsNullOrEmpty(scope) ? "Global" : string.Join("_", scope.Split(Path.GetInvalidFileNameChars()));
-            return Path.Combine(CommonVariables.DataFolder, "Columns", folder, objType + ".xml");
+            return Path.Combine(CommonVariables.DataFolder, "Columns", CommonVariables.ScopeFileName(global ? null : scope), objType + ".xml");
         }
 
         public static ReportColumnSettings LoadFilterColumns(ObjectType objType, bool global, string scope)
