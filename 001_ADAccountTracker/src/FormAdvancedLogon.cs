@@ -20,8 +20,22 @@ using BELLARIAExportLib;
 
 namespace ADAccountTracker
 {
+    /// <summary>
+    /// The options of the inactive-logon report: the domain and which of its controllers to read,
+    /// and how many days idle. ReportArg hands them on as { from, to, controllers }.
+    /// </summary>
     public partial class FormAdvancedLogon : FormBase
     {
+        private DataTable objServerEntries;
+        private Groups userGroups;
+        private AvailableFilters objFilters;
+        private bool showAuthUsers;
+        private bool acceptAfterLoad;
+        private readonly ComponentResourceManager resource = new ComponentResourceManager(typeof(FormAdvancedLogon));
+
+        /// <summary>Gives what the report runs on: the checked controllers.</summary>
+        public Func<object> DoReport;
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && this.components != null)
@@ -92,7 +106,6 @@ namespace ADAccountTracker
             size = new Size(528, 60);
             this.panelBottom.Size = size;
             this.panelBottom.TabIndex = 2;
-            this.btnOK.DialogResult = DialogResult.OK;
             location = new Point(132, 8);
             this.btnOK.Location = location;
             this.btnOK.Name = "btnOK";
@@ -209,7 +222,8 @@ namespace ADAccountTracker
             location = new Point(84, 30);
             this.panel2.Location = location;
             this.panel2.Name = "panel2";
-            this.tableLayoutPanel2.SetRowSpan(this.panel2, 2);
+            // One row: the threshold below it has the next row to itself.
+            this.tableLayoutPanel2.SetRowSpan(this.panel2, 1);
             size = new Size(413, 74);
             this.panel2.Size = size;
             this.panel2.TabIndex = 10;
@@ -325,6 +339,8 @@ namespace ADAccountTracker
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.Load += this.FormAdvancedLogon_Load;
+            this.backgroundWorker1.DoWork += this.backgroundWorker1_DoWork;
+            this.backgroundWorker1.RunWorkerCompleted += this.backgroundWorker1_RunWorkerCompleted;
             this.panelTop.ResumeLayout(false);
             this.panelBottom.ResumeLayout(false);
             this.tableLayoutPanel1.ResumeLayout(false);
@@ -369,8 +385,9 @@ namespace ADAccountTracker
             this.lblTitle.Text = "Inactive ADObject";
             try
             {
+                // The fonts are drawn with, not given to the label: setting its Font would repaint
+                // it, and this handler would run again without end.
                 Font font = new Font(this.lblTitle.Font.FontFamily, 14f, FontStyle.Bold);
-                this.lblTitle.Font = font;
                 e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
                 e.Graphics.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
                 // This chooses the title. If the label text matches the form text, the label text
@@ -380,16 +397,15 @@ namespace ADAccountTracker
                 {
                     // Width minus Size.Width is always 0, so the text starts at the left edge and
                     // is centred only vertically.
-                    e.Graphics.DrawString(this.lblTitle.Text, this.lblTitle.Font, SystemBrushes.WindowText, this.lblTitle.Width - this.lblTitle.Size.Width, ((float)this.lblTitle.Height - e.Graphics.MeasureString(this.lblTitle.Text, this.lblTitle.Font).Height) / 2f);
+                    e.Graphics.DrawString(this.lblTitle.Text, font, SystemBrushes.WindowText, this.lblTitle.Width - this.lblTitle.Size.Width, ((float)this.lblTitle.Height - e.Graphics.MeasureString(this.lblTitle.Text, font).Height) / 2f);
                 }
                 else if (this.showAuthUsers)
                 {
-                    e.Graphics.DrawString(base.Text, this.lblTitle.Font, SystemBrushes.WindowText, this.lblTitle.Width - this.lblTitle.Size.Width, ((float)this.lblTitle.Height - e.Graphics.MeasureString(this.lblTitle.Text, this.lblTitle.Font).Height) / 2f);
+                    e.Graphics.DrawString(base.Text, font, SystemBrushes.WindowText, this.lblTitle.Width - this.lblTitle.Size.Width, ((float)this.lblTitle.Height - e.Graphics.MeasureString(this.lblTitle.Text, font).Height) / 2f);
                 }
                 else
                 {
                     Font font2 = new Font(this.lblTitle.Font.FontFamily, 12f, FontStyle.Bold);
-                    this.lblTitle.Font = font2;
                     e.Graphics.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
                     // A threshold of 0 reads as "currently idle". A threshold of 100 gives
                     // "(Authorized users with 100 days idle)".
@@ -402,7 +418,7 @@ namespace ADAccountTracker
                             "(Authorized users with ",
                             this.num_THRESHOLD.Value,
                             " days idle)"
-                        }), this.lblTitle.Font, SystemBrushes.WindowText, this.lblTitle.Width - this.lblTitle.Size.Width - 10f, ((float)this.lblTitle.Height - e.Graphics.MeasureString(this.lblTitle.Text, this.lblTitle.Font).Height) / 2f - 10f);
+                        }), font2, SystemBrushes.WindowText, this.lblTitle.Width - this.lblTitle.Size.Width - 10f, ((float)this.lblTitle.Height - e.Graphics.MeasureString(this.lblTitle.Text, font2).Height) / 2f - 10f);
                     }
                     else
                     {
@@ -411,7 +427,7 @@ namespace ADAccountTracker
                             base.Text,
                             constants.objNL,
                             "(Authorized users currently idle)"
-                        }), this.lblTitle.Font, SystemBrushes.WindowText, this.lblTitle.Width - this.lblTitle.Size.Width - 10f, ((float)this.lblTitle.Height - e.Graphics.MeasureString(this.lblTitle.Text, this.lblTitle.Font).Height) / 2f - 10f);
+                        }), font2, SystemBrushes.WindowText, this.lblTitle.Width - this.lblTitle.Size.Width - 10f, ((float)this.lblTitle.Height - e.Graphics.MeasureString(this.lblTitle.Text, font2).Height) / 2f - 10f);
                     }
                 }
             }
@@ -446,7 +462,8 @@ namespace ADAccountTracker
         private void btnOK_Click(object sender, EventArgs e)
         {
             // OK and Refresh both start the same load. The IsBusy check stops a second run while
-            // one is still going.
+            // one is still going. A load started by OK accepts the options when it ends.
+            this.acceptAfterLoad = true;
             if (!this.backgroundWorker1.IsBusy)
             {
                 this.StartServerLoad();
@@ -497,9 +514,11 @@ namespace ADAccountTracker
             // to the old ones.
             this.lstServers.Controls.Clear();
             // Combo item i reads userGroups.Servers[i - 1] and GetDomainPath(i - 1), so the first
-            // combo entry has no server list of its own. For example, picking item 2 shows the
-            // servers at index 1.
+            // combo entry has no server list of its own and lists none. For example, picking item
+            // 2 shows the servers at index 1.
             int num = this.cmbServer.SelectedIndex - 1;
+            if (num < 0)
+                return;
             IEnumerator enumerator = this.userGroups.Servers[num].ToArray().GetEnumerator();
             while (enumerator.MoveNext())
             {
@@ -515,6 +534,89 @@ namespace ADAccountTracker
                 this.lstServers.Controls.Add(nodeTextBox);
                 nodeTextBox.Dock = DockStyle.Left;
             }
+        }
+
+        /// <summary>Lists the domains, after an entry that names none, and picks the first domain.</summary>
+        private void LoadObjectsInsideForm()
+        {
+            this.DoReport = () => this.lstServers.Controls.OfType<NodeTextBox>().Where(n => n.Checked).Select(n => n.Text).ToList();
+            this.cmbServer.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.cmbServer.Items.Clear();
+            this.cmbServer.Items.Add("(choose a domain)");
+            for (int i = 0; i < this.userGroups.Count; i++)
+            {
+                this.cmbServer.Items.Add(GeneralLib.ADUtil.LDAPUtil.ParseDomainDnFromDN(this.userGroups.GetDomainPath(i)).Replace("DC=", "").Replace(",", "."));
+            }
+            this.cmbServer.SelectedIndex = this.cmbServer.Items.Count > 1 ? 1 : 0;
+        }
+
+        /// <summary>Words the options for the object type the report is on.</summary>
+        private void AddControlAttributes(ObjectType objType)
+        {
+            string accounts = objType == ObjectType.Computer ? "Computer Accounts" : "User Accounts";
+            this.radioButton1.Text = "Show all " + accounts;
+            this.radioButton2.Text = "Show only HIGH PRIVELEGED " + accounts;
+            this.cb_ShowAuth.Text = "Show only AUTHORIZED " + accounts;
+        }
+
+        private void StartServerLoad()
+        {
+            this.backgroundWorker1.RunWorkerAsync();
+        }
+
+        private void PrepareServers()
+        {
+            this.lstServers.Controls.Clear();
+            this.cmbServer.Enabled = this.lnkRefresh.Enabled = this.btnOK.Enabled = false;
+            this.Cursor = Cursors.WaitCursor;
+        }
+
+        /// <summary>Finds the controllers of the domain that answer now, keeps them, and lists them.</summary>
+        private void LoadServers()
+        {
+            GeneralLib.ScopeManagement scopeMgmt = CurrentSettings.currentScopeMgmt;
+            string domainDn;
+            if (scopeMgmt == null)
+            {
+                using (var domain = System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().GetDirectoryEntry())
+                    domainDn = domain.Properties["distinguishedName"].Value.ToString();
+            }
+            else
+            {
+                domainDn = GeneralLib.ADUtil.LDAPUtil.ParseDomainDnFromDN(scopeMgmt.Scope);
+            }
+            var entries = Helper.ADUtil.GetDomainControllers(scopeMgmt).Where(dc => dc.Value).Select(dc => domainDn + "|" + dc.Key).ToArray();
+            Settings.WriteString(constants.ClearedServersKey, string.Join(";", entries));
+            this.objServerEntries = CollectionHelper<string>.ConvertStringArrayToDataTable(entries);
+            this.userGroups = new Groups(ClearedServer.GetTableAsDictionary(this.objServerEntries)) { Errors = new List<string>() };
+            this.LoadObjectsInsideForm();
+        }
+
+        /// <summary>Gives the controls back; a load started by OK then accepts the options.</summary>
+        private void CompleteServerLoad()
+        {
+            this.cmbServer.Enabled = this.lnkRefresh.Enabled = this.btnOK.Enabled = true;
+            this.Cursor = Cursors.Default;
+            if (this.acceptAfterLoad)
+                this.DialogResult = DialogResult.OK;
+        }
+
+        private void InitializeNode(NodeTextBox node, UnclearedServerPath path)
+        {
+            node.flags.RootPath = path;
+            node.Checked = true;
+            node.AutoSize = true;
+        }
+
+        private object GetServerName(object server)
+        {
+            return Convert.ToString(server).Trim();
+        }
+
+        /// <summary>The report's argument: from the threshold's days ago until now, on the chosen controllers.</summary>
+        private object CreateReportArg(object arg)
+        {
+            return new object[] { DateTime.Now.AddDays(-(double)this.num_THRESHOLD.Value), DateTime.Now, arg };
         }
     }
 }

@@ -13,7 +13,7 @@ namespace ADAccountTracker
     public class FormStartup : Form
     {
         /// <summary>The screens, by index: the text, and the image name in Properties.Resources and among the quick-link icons.</summary>
-        internal static readonly string[,] Screens = { { "Home", "home" } };
+        internal static readonly string[,] Screens = { { "Home", "home" }, { "Management", "mgmt" } };
 
         private ToolStrip tsNavigation;
         private Panel pnlContent;
@@ -43,6 +43,9 @@ namespace ADAccountTracker
             Control screen;
             switch (index)
             {
+                case 1:
+                    screen = new UCMainManagement();
+                    break;
                 default:
                     if (home == null || GF.NeedRefresh)
                     {

@@ -231,10 +231,11 @@ namespace ADAccountTracker
         private Button GetQuickLinkButton(int index, string imageName, string text)
         {
             PictureBox pb = new PictureBox();
+            // Loading waits for the picture, so pb.Image holds it once ImageLocation is set.
+            pb.WaitOnLoad = true;
             // The icon path is built from the IconNavigator_LocalPath setting, a backslash and the
             // image name with a ".png" extension, for example "Users" becomes "<path>\Users.png".
             pb.ImageLocation = Properties.Settings.Default.IconNavigator_LocalPath + "\\" + imageName + ".png";
-            pb.Load();
             pb.Size = new Size(48, 48);
             pb.SizeMode = PictureBoxSizeMode.StretchImage;
 
@@ -242,7 +243,6 @@ namespace ADAccountTracker
             btn.Click += new EventHandler(btnNav_Click);
             btn.MouseLeave += new EventHandler(btnNav_MouseLeave);
             btn.MouseHover += new EventHandler(btnNav_MouseHover);
-            // The picture is loaded above, so pb.Image holds it when it is copied to the button.
             btn.Image = pb.Image;
             btn.Text = text;
             btn.Dock = DockStyle.Fill;

@@ -28,9 +28,47 @@ namespace ADAccountTracker
         private bool refreshClicked;
         private bool stopped;
 
+        /// <summary>The rows of the chosen report, shown by dgvReport.</summary>
+        private DataTable resultTable = new DataTable();
+        private FormProgress progressForm;
+        private int startReport = -1;
+
+        /// <summary>One report of the list on the left: its name, what it runs and with which argument.</summary>
+        public class Report
+        {
+            public string Name;
+            public ObjectType Obj;
+            public AvailableFilters Feature;
+            public object Arg;
+        }
+
+        /// <summary>The reports, in the order of radioButton1-12: nine on users, three on computers.</summary>
+        public static readonly Report[] Reports =
+        {
+            new Report { Name = "Inactive Users", Obj = ObjectType.User, Feature = AvailableFilters.Inactive_Account, Arg = 30 },
+            new Report { Name = "Disabled Users", Obj = ObjectType.User, Feature = AvailableFilters.Disabled_Account },
+            new Report { Name = "Locked Users", Obj = ObjectType.User, Feature = AvailableFilters.LockedOut },
+            new Report { Name = "Never Logged On Users", Obj = ObjectType.User, Feature = AvailableFilters.Inactivity_AccountDate_Range, Arg = new object[] { DateTime.FromFileTime(0), DateTime.FromFileTime(0).AddDays(1) } },
+            new Report { Name = "Password Expired Users", Obj = ObjectType.User, Feature = AvailableFilters.AccidentalObjectDeletion, Arg = false },
+            new Report { Name = "Password About To Expire", Obj = ObjectType.User, Feature = AvailableFilters.AccidentalObjectDeletion2, Arg = 30 },
+            new Report { Name = "Account Expired Users", Obj = ObjectType.User, Feature = AvailableFilters.Users_WithExpiryDate, Arg = false },
+            new Report { Name = "Account About To Expire", Obj = ObjectType.User, Feature = AvailableFilters.Users_WithExpiryDate, Arg = new object[] { false, DateTime.Now.AddDays(30) } },
+            new Report { Name = "Deleted Users", Obj = ObjectType.User, Feature = AvailableFilters.Deleted_Accounts },
+            new Report { Name = "Inactive Computers", Obj = ObjectType.Computer, Feature = AvailableFilters.Inactive_Account, Arg = 30 },
+            new Report { Name = "Disabled Computers", Obj = ObjectType.Computer, Feature = AvailableFilters.Disabled_Account },
+            new Report { Name = "Deleted Computers", Obj = ObjectType.Computer, Feature = AvailableFilters.Deleted_Accounts },
+        };
+
         public UCMainManagement()
         {
             InitializeComponent();
+            dgvReport.DataSource = resultTable;
+        }
+
+        /// <summary>The screen with the report of that object type and feature chosen; it runs once the screen is shown.</summary>
+        public UCMainManagement(ObjectType objType, AvailableFilters feature) : this()
+        {
+            startReport = Array.FindIndex(Reports, r => r.Obj == objType && r.Feature == feature);
         }
 
         private void InitializeUC()
@@ -38,10 +76,35 @@ namespace ADAccountTracker
             lblUserTitle.Text = "";
         }
 
+        /// <summary>
+        /// Choosing a report runs it. The inactive-logon reports first ask for their options,
+        /// and run on the domain controllers chosen there.
+        /// </summary>
         private void rbReport_CheckedChanged(object sender, EventArgs e)
         {
+            var button = (RadioButton)sender;
+            if (!button.Checked)
+                return;
 
-
+            mgmtIndex = (int)button.Tag;
+            Report report = Reports[mgmtIndex];
+            _selectobj = report.Obj;
+            _selectfeature = report.Feature;
+            reportArg = report.Arg;
+            reportHeader = report.Name;
+            SelectedObjFeatureError.Obj = _selectobj;
+            SelectedObjFeatureError.Feature = _selectfeature;
+            if (_selectfeature == AvailableFilters.Inactive_Account)
+            {
+                using (var options = new FormAdvancedLogon(_selectfeature, _selectobj))
+                {
+                    if (options.ShowDialog(this) != DialogResult.OK)
+                        return;
+                    reportArg = options.ReportArg ?? reportArg;
+                }
+            }
+            ReportDoubleClick(_selectobj, _selectfeature);
+            PopulateSearchField();
         }
 
         private void tvScope_BeforeExpand(object sender, TreeViewCancelEventArgs e)
@@ -54,6 +117,7 @@ namespace ADAccountTracker
             InitializeUC();
 
             _displaySettings = new DisplaySettings();
+            _scope = CurrentSettings.currentScopeMgmt == null ? null : CurrentSettings.currentScopeMgmt.Scope;
 
             if (_displaySettings != null)
             {
@@ -64,6 +128,15 @@ namespace ADAccountTracker
                 this.ResumeLayout();
             }
 
+            // A screen opened for one report runs it at once.
+            if (startReport >= 0 && !DesignMode)
+            {
+                foreach (Control c in tlpLeft.Controls)
+                {
+                    if (c is RadioButton && (int)c.Tag == startReport)
+                        ((RadioButton)c).Checked = true;
+                }
+            }
         }
 
         private void splitContainer1_Paint(object sender, PaintEventArgs e)
@@ -83,17 +156,38 @@ namespace ADAccountTracker
 
         private void bnRightActions_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-
+            if (e.ClickedItem.Tag is ADAction)
+                DoAction((ADAction)e.ClickedItem.Tag);
         }
 
         private void tsmActionItem_Click(object sender, EventArgs e)
         {
-
+            DoAction((ADAction)((ToolStripItem)sender).Tag);
         }
 
-
+        /// <summary>
+        /// Offers the actions of the report's object type, for the selected row, in the action
+        /// strip and in the right-click menu.
+        /// </summary>
         public void LoadReportActions()
         {
+            var actions = _selectobj == ObjectType.Computer
+                ? new[] { ADAction.DisableComputer, ADAction.DeleteComputer }
+                : new[] { ADAction.DisableUser, ADAction.DeleteUser };
+            while (bnFeatures.Items.Count > 1)
+                bnFeatures.Items.RemoveAt(1);
+            actionsToolStripMenuItem.DropDownItems.Clear();
+            bool rowSelected = dgvReport.SelectedRows.Count > 0;
+            foreach (ADAction action in actions)
+            {
+                string text = action.ToString().StartsWith("Disable") ? "Disable" : "Delete";
+                foreach (ToolStripItemCollection items in new[] { bnFeatures.Items, actionsToolStripMenuItem.DropDownItems })
+                {
+                    var item = new ToolStripMenuItem(text) { Tag = action, Enabled = rowSelected };
+                    item.Click += new EventHandler(tsmActionItem_Click);
+                    items.Add(item);
+                }
+            }
         }
 
         private void dgvReport_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
@@ -127,6 +221,33 @@ namespace ADAccountTracker
         private void btnSearchClear_Click(object sender, EventArgs e)
         {
             tbSearch.Text = "";
+            ApplySearch();
+        }
+
+        /// <summary>
+        /// Shows only the rows whose chosen column ("[ALL]": any column) matches the search text
+        /// with the chosen operator; an empty search text shows every row.
+        /// </summary>
+        private void ApplySearch()
+        {
+            string text = tbSearch.Text.Replace("'", "''");
+            string like = System.Text.RegularExpressions.Regex.Replace(text, @"[\[\]*%]", "[$0]");
+            var columns = tsbddSearchCols.Text == "[ALL]" ? resultTable.Columns.Cast<DataColumn>() : resultTable.Columns.Cast<DataColumn>().Where(c => c.ColumnName == tsbddSearchCols.Text);
+            Func<DataColumn, string> match = c =>
+            {
+                string col = "[" + c.ColumnName.Replace("]", "\\]") + "]";
+                switch (tsbddSearchFilters.Text)
+                {
+                    case "starts with": return col + " LIKE '" + like + "*'";
+                    case "ends with": return col + " LIKE '*" + like + "'";
+                    case "does not contain": return col + " NOT LIKE '*" + like + "*'";
+                    case "is": return col + " = '" + text + "'";
+                    case "is not": return col + " <> '" + text + "'";
+                    default: return col + " LIKE '*" + like + "*'";
+                }
+            };
+            bool negative = tsbddSearchFilters.Text == "does not contain" || tsbddSearchFilters.Text == "is not";
+            resultTable.DefaultView.RowFilter = text == "" ? "" : string.Join(negative ? " AND " : " OR ", columns.Select(match).DefaultIfEmpty("FALSE"));
         }
 
         private void PopulateGridNew()
@@ -162,7 +283,7 @@ namespace ADAccountTracker
                         // Only the first grid row (index 0) receives the progress text; with no
                         // rows this indexer throws, and the catch below turns that into a debug
                         // message.
-                        dgvReport[resultTable.Columns["Progress"].Index, 0].Value = progressText;
+                        dgvReport[resultTable.Columns["Progress"].Ordinal, 0].Value = progressText;
                         (resultTable.Columns["Progress"]).ReadOnly = true;
                     }
                     catch(Exception e)
@@ -384,12 +505,12 @@ namespace ADAccountTracker
             if (searchText == null)
                 return "";
 
-            foreach (DataGridViewColumn col in resultTable.Columns)
+            foreach (DataColumn col in resultTable.Columns)
             {
                 // A column name found in the result table is wrapped in brackets, for example
                 // "Name" becomes "[Name]"; an unknown name gives "", which the caller passes on to
                 // the worker as the search field.
-                if (col.Name == searchText)
+                if (col.ColumnName == searchText)
                     return "[" + searchText + "]"; 
             }
 
@@ -398,19 +519,61 @@ namespace ADAccountTracker
 
         #endregion
 
+        /// <summary>
+        /// Runs the report in the scope (the current domain when none is chosen), feeding its
+        /// progress and rows to the screen. The inactive-logon report with its chosen controllers
+        /// reads every controller.
+        /// </summary>
         private void bgwReports_DoWork(object sender, DoWorkEventArgs e)
         {
-
+            var args = (List<object>)e.Argument;
+            var objType = (ObjectType)args[0];
+            var feature = (AvailableFilters)args[1];
+            var scopeMgmt = CurrentSettings.currentScopeMgmt;
+            string scope = _scope;
+            if (string.IsNullOrEmpty(scope))
+            {
+                using (var domain = System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().GetDirectoryEntry())
+                    scope = domain.Properties["distinguishedName"].Value.ToString();
+            }
+            var accurateArg = reportArg as object[];
+            if (feature == AvailableFilters.Inactive_Account && accurateArg != null && accurateArg.Length == 3)
+                Helper.ADReportUtilNew.ExecuteAccurateLogonReport(objType, feature, scope, reportArg, scopeMgmt, SetProgressText, SetRecord, ref stopped);
+            else
+                Helper.ADReportUtilNew.ExecuteReport(objType, feature, scope, scopeMgmt, reportArg, SetProgressText, SetRecord, ref stopped, false);
+            e.Result = args;
         }
         
         private void bgwReports_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
- 
+            if (progressForm != null)
+            {
+                progressForm.FormClosed -= progressForm_FormClosed;
+                progressForm.Close();
+                progressForm = null;
+            }
+            if (e.Error != null)
+            {
+                lblResult.Text = "Error: " + e.Error.Message;
+                return;
+            }
+            UpdateReportStatus(_selectobj, _selectfeature, stopped);
         }
 
+        /// <summary>Says how the report ended: the rows it gave, and whether it was stopped.</summary>
         private void UpdateReportStatus(ObjectType objType, AvailableFilters filterType, bool interrupted)
         {
+            PopulateGridNew();
+            if (interrupted)
+                lblResult.Text += refreshClicked ? " (refreshed before the end)" : " (stopped)";
+        }
 
+        /// <summary>STOP on the progress box stops the report.</summary>
+        private void progressForm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (progressForm != null && progressForm.DialogResult == DialogResult.Cancel)
+                stopped = true;
+            progressForm = null;
         }
 
         private void ddwnSave_DropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
@@ -467,7 +630,6 @@ namespace ADAccountTracker
         public void ReportDoubleClick(ObjectType _selectobj, AvailableFilters _selectfeature)
         {
             // Delete old table records
-            dgvReport.Rows.Clear();
             dgvReport.Refresh();
 
             // create new temptable
@@ -476,6 +638,11 @@ namespace ADAccountTracker
             // The header is rebuilt for the new object and feature before the worker starts,
             // because SetRecord checks each row's width against these columns.
             ReportEngines.PopulateTableHeader(_selectobj, _selectfeature, ref resultTable);
+            dgvReport.DataSource = null;
+            dgvReport.DataSource = resultTable;
+            ApplySearch();
+            lblReportTableInfo.Text = reportHeader;
+            lblResult.Text = "Running...";
 
             refreshClicked = false;
 
@@ -486,7 +653,11 @@ namespace ADAccountTracker
             List<object> pararms = new List<object>();
             pararms.Add(_selectobj);
             pararms.Add(_selectfeature);
-            pararms.Add(GetSerchFieldWithValue(tbSearch.Text));
+            pararms.Add(GetSerchFieldWithValue(tsbddSearchCols.Text));
+
+            progressForm = new FormProgress("Running " + reportHeader + "...", true);
+            progressForm.FormClosed += progressForm_FormClosed;
+            progressForm.Show(this);
 
             // RunWorkerAsync throws if the worker is still busy with an earlier report.
             bgwReports.RunWorkerAsync(pararms);
@@ -585,7 +756,8 @@ namespace ADAccountTracker
 
         private void tsbddSearchCols_DropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-
+            tsbddSearchCols.Text = e.ClickedItem.Text;
+            ApplySearch();
         }
         #endregion
 
@@ -601,30 +773,38 @@ namespace ADAccountTracker
 
             List<string> columnList = new List<string>();
 
-            foreach (DataGridViewColumn col in resultTable.Columns)
+            foreach (DataColumn col in resultTable.Columns)
             {
-                columnList.Add(col.Name);
+                columnList.Add(col.ColumnName);
+            }
+
+            // The report's columns are chosen in the dialog; the grid is then rebuilt with them.
+            using (var form = new FormReportColumns(_selectfeature, _selectobj, true))
+            {
+                if (form.ShowDialog(this) == DialogResult.OK && reportHeader != null && !bgwReports.IsBusy)
+                    ReportDoubleClick(_selectobj, _selectfeature);
             }
         }
 
         private void propertiesToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            
+            DoAction(ADAction.EditObject);
         }
 
         private void tsbddSearchFilters_DropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-
+            tsbddSearchFilters.Text = e.ClickedItem.Text;
+            ApplySearch();
         }
 
         private void PasswordToolStripMenuItem_Click(object sender, EventArgs e)
         {
-
+            DoAction(ADAction.ResetPassword);
         }
 
         private void accountToolStripMenuItem_Click(object sender, EventArgs e)
         {
-
+            DoAction(ADAction.AccountCtl);
         }
 
         private void dgvReport_SelectionChanged(object sender, EventArgs e)
@@ -637,19 +817,34 @@ namespace ADAccountTracker
 
         }
 
+        /// <summary>Lists the current domain and the managed scopes to choose from.</summary>
         private void tsddbScope_DropDownOpening(object sender, EventArgs e)
         {
-       
+            tsddbScope.DropDownItems.Clear();
+            tsddbScope.DropDownItems.Add("Current domain", null, (s, a) => ScopeSelected(null));
+            foreach (ScopeManagement scope in DomainSettings.Load().Scopes)
+            {
+                ScopeManagement chosen = scope;
+                tsddbScope.DropDownItems.Add(scope.Scope, null, (s, a) => ScopeSelected(chosen));
+            }
         }
 
+        /// <summary>Makes the scope the one the screens work in, and runs the chosen report there.</summary>
         private void ScopeSelected(object arg)
         {
-
+            var scope = arg as ScopeManagement;
+            CurrentSettings.currentScopeMgmt = scope;
+            CurrentSettings._currentScope = scope == null ? null : scope.Scope;
+            _scope = CurrentSettings._currentScope;
+            tsddbScope.Text = scope == null ? "Current domain" : scope.Scope;
+            if (reportHeader != null && !bgwReports.IsBusy)
+                ReportDoubleClick(_selectobj, _selectfeature);
         }
 
+        /// <summary>The table alone, or with the report list beside it.</summary>
         private void tsddbTabView_DropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-
+            splitContainer1.Panel1Collapsed = e.ClickedItem == tsbTabShow;
         }
 
         private void dgvReport_CellContentClick(object sender, DataGridViewCellEventArgs e)

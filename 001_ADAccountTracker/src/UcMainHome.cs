@@ -4,14 +4,14 @@ using System.Windows.Forms;
 using System.Net.NetworkInformation;
 using System.DirectoryServices;
 using GeneralLib.DesktopControls;
-using GeneralLib.Conversion;
-using GeneralLib.ConfigFile;
-using GeneralLib.Active.Directory;
+using GeneralLib;
+using CommonLibrary;
+using GeneralLib.ADUtil;
 using Helper;
-using BELLARIADesktopControls;
+using BELLARIADesktopControlsLib;
 using System.ComponentModel;
 
-using JallaVan.Properties;
+using ADAccountTracker.Properties;
 
 namespace ADAccountTracker
 {

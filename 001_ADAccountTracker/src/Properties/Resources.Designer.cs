@@ -428,5 +428,10 @@ namespace ADAccountTracker.Properties
 		{
 			get { return (Bitmap)ResourceManager.GetObject("word", resourceCulture); }
 		}
+
+		internal static Bitmap ProcessingImage
+		{
+			get { return (Bitmap)ResourceManager.GetObject("ProcessingImage", resourceCulture); }
+		}
 	}
 }

@@ -10,12 +10,15 @@ namespace ADAccountTracker.Properties
 
         public static Settings Default { get { return defaultInstance; } }
 
-        /// <summary>The folder of the quick-link icons; a relative folder lies beside the program.</summary>
+        /// <summary>
+        /// The folder of the quick-link icons, as a file URL (which also takes the "\" the icon
+        /// names are appended with); a relative folder lies beside the program.
+        /// </summary>
         [ApplicationScopedSetting]
         [DefaultSettingValue("Icons")]
         public string IconNavigator_LocalPath
         {
-            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, (string)this["IconNavigator_LocalPath"]); }
+            get { return new Uri(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, (string)this["IconNavigator_LocalPath"])).AbsoluteUri; }
         }
     }
 }

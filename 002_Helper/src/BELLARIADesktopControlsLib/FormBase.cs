@@ -1,0 +1,32 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace BELLARIADesktopControlsLib
+{
+    public enum FormStyles
+    {
+        None
+    }
+
+    /// <summary>The base of the program's dialogs: the program's icon and the dialog look.</summary>
+    public class FormBase : Form
+    {
+        protected IContainer components;
+
+        /// <summary>The program's icon.</summary>
+        public Icon ICON
+        {
+            get { return Icon.FromHandle(ADAccountTracker.Properties.Resources.adiatlogo.GetHicon()); }
+        }
+
+        /// <summary>The dialog look: white, opened over its owner, not in the task bar; FormStyles.None has no border.</summary>
+        protected void InitializeFormStyle(FormStyles style)
+        {
+            BackColor = Color.White;
+            StartPosition = FormStartPosition.CenterParent;
+            ShowInTaskbar = false;
+            if (style == FormStyles.None) FormBorderStyle = FormBorderStyle.None;
+        }
+    }
+}
