@@ -39,6 +39,13 @@ namespace Tests
             while (!done() && DateTime.Now < until) Application.DoEvents();
         }
 
+        /// <summary>The main window's home screen counts in the background: the test waits for it before the window goes.</summary>
+        internal static void WaitForHome(FormStartup main)
+        {
+            var worker = Field<BackgroundWorker>(Field<UCHome>(main, "home"), "bgwUpdate");
+            WaitFor(() => !worker.IsBusy);
+        }
+
         private static UCMainManagement ShowManagement(Form form)
         {
             var screen = new UCMainManagement { Dock = DockStyle.Fill };
@@ -181,6 +188,44 @@ namespace Tests
                 Assert.InRange(((DateTime)arg[0] - DateTime.Now.AddDays(-45)).TotalMinutes, -1, 1);
                 Assert.Equal(new[] { "localhost" }, (List<string>)arg[2]);
                 Assert.Equal("sample.test", Field<ComboBox>(dialog, "cmbServer").Text);
+            }
+        }
+
+        [Fact]
+        public void The_reporting_home_names_the_domain_and_counts_its_accounts()
+        {
+            using (var main = new FormStartup())
+            {
+                main.Show();
+                main.ShowScreen(3);
+                var home = (UcMainHome)Field<Panel>(main, "pnlContent").Controls[0];
+                WaitFor(() => Field<Label>(home, "lblUserCount").Text != "0");
+
+                Assert.Equal("Domain : sample.test", Field<Label>(home, "lblDomain").Text);
+                Assert.Equal("Server : localhost", Field<Label>(home, "lblServer").Text);
+                Assert.Equal(Sample.Count("(&(objectCategory=Person)(objectClass=user))").ToString(), Field<Label>(home, "lblUserCount").Text);
+                Assert.Equal(Sample.Count("(objectCategory=computer)").ToString(), Field<Label>(home, "lblComputerCount").Text);
+                WaitForHome(main);
+            }
+        }
+
+        [Theory]
+        [InlineData("DisabledUsers", "Disabled Users")]
+        [InlineData("Locked", "Locked Users")]
+        public void A_report_button_of_the_reporting_home_opens_that_report(string button, string report)
+        {
+            using (var main = new FormStartup())
+            {
+                main.Show();
+                main.ShowScreen(3);
+                var panel = Field<Panel>(main, "pnlContent");
+                var home = (UcMainHome)panel.Controls[0];
+                Call(home, "bnReporting_ItemClicked", null, new ToolStripItemClickedEventArgs(Field<ToolStripButton>(home, button)));
+                var screen = (UCMainManagement)panel.Controls[0];
+                WaitFor(() => Field<Label>(screen, "lblReportTableInfo").Text == report && !Field<BackgroundWorker>(screen, "bgwReports").IsBusy);
+
+                Assert.Equal(report, Field<Label>(screen, "lblReportTableInfo").Text);
+                WaitForHome(main);
             }
         }
 

@@ -19,16 +19,18 @@ namespace ADAccountTracker
         {
             InitializeComponent();
 
-            lblHeader.Text = "New Scope Management Configuration";
+            lblHeader.Text = string.IsNullOrEmpty(headertext) ? "New Scope Management Configuration" : headertext;
         }
 
         #endregion
 
         #region Control Event Handlers
 
+        /// <summary>Saves the scopes in their order; the dialog closes once they are saved.</summary>
         private void btnOk_Click(object sender, EventArgs e)
         {
-            DialogResult = System.Windows.Forms.DialogResult.OK;
+            if (!this.bgwScope.IsBusy)
+                SaveScope(text => this.BeginInvoke((MethodInvoker)(() => SetProgressText(text))));
         }
 
         private void btnAdd_Click(object sender, EventArgs e)
@@ -146,6 +148,20 @@ namespace ADAccountTracker
         }
         #endregion
 
+        /// <summary>Lists a scope definition; with none, the one whose DN is typed in the box below the list.</summary>
+        private void AddScopeDefinition(ScopeType scopeType)
+        {
+            if (scopeType == null)
+            {
+                string dn = this.txtScope.Text.Trim();
+                if (dn == "")
+                    return;
+                scopeType = new ScopeType { Scope = dn, DomainName = GeneralLib.ADUtil.LDAPUtil.ParseDomainDnFromDN(dn).Replace("DC=", "").Replace(",", ".") };
+                this.txtScope.Clear();
+            }
+            this.lstScopePriority.SelectedIndex = this.lstScopePriority.Items.Add(new ListViewItem(scopeType.ToString()) { Tag = scopeType });
+        }
+
         #region Validation
         private bool UIValidation()
         {
@@ -174,6 +190,10 @@ namespace ADAccountTracker
             }
 
             parameter[0] = scopeWithProgress;
+
+            this.prbStatus.Style = ProgressBarStyle.Marquee;
+            this.prbStatus.MarqueeAnimationSpeed = 30;
+            this.prbStatus.Visible = true;
 
             // RunWorkerAsync throws InvalidOperationException if the worker is still busy, so a
             // second save cannot start until the first one has completed.
@@ -232,6 +252,7 @@ namespace ADAccountTracker
                 else
                 {
                     Trace.WriteLine("Save Scope : UI thread says this thread has been completed");
+                    DialogResult = System.Windows.Forms.DialogResult.OK;
                 }
             }
 

@@ -13,7 +13,7 @@ namespace ADAccountTracker
     public class FormStartup : Form
     {
         /// <summary>The screens, by index: the text, and the image name in Properties.Resources and among the quick-link icons.</summary>
-        internal static readonly string[,] Screens = { { "Home", "home" }, { "Management", "mgmt" } };
+        internal static readonly string[,] Screens = { { "Home", "home" }, { "Management", "mgmt" }, { "Configuration", "config" }, { "Reporting", "reportgray" } };
 
         private ToolStrip tsNavigation;
         private Panel pnlContent;
@@ -26,6 +26,17 @@ namespace ADAccountTracker
             Program.defaultForm = this;
             Program.configTemp = this;
             ShowScreen(0);
+        }
+
+        /// <summary>The domain the screens work in: "local" for the machine's own domain.</summary>
+        public string _currentDomainName
+        {
+            get { return CommonLibrary.CurrentSettings.currentScopeMgmt == null ? "local" : CommonLibrary.CurrentSettings.currentScopeMgmt.DomainName; }
+        }
+
+        public bool _isCurrentDomain
+        {
+            get { return CommonLibrary.CurrentSettings.currentScopeMgmt == null; }
         }
 
         /// <summary>Records the configuration page shown, so that Configuration opens on it again.</summary>
@@ -45,6 +56,14 @@ namespace ADAccountTracker
             {
                 case 1:
                     screen = new UCMainManagement();
+                    break;
+                case 2:
+                    var config = new UCMainConfig(configIndex);
+                    config.SetFormBaseToControls();
+                    screen = config;
+                    break;
+                case 3:
+                    screen = new UcMainHome();
                     break;
                 default:
                     if (home == null || GF.NeedRefresh)

@@ -161,9 +161,29 @@ public class UCMainConfig : UserControl
 
     private void UCMainConfig_Load(object sender, EventArgs e)
     {
-        // Runs on Load whatever FindIndex chose, so the domains page is shown and index 0 is
-        // stored.
-        rbDomains_CheckedChanged(sender, e);
+        // The page FindIndex chose is already shown; with none chosen, the domains page is shown
+        // and index 0 is stored.
+        if (pnlMain.Controls.Count == 0)
+            rbDomains_CheckedChanged(sender, e);
+    }
+
+    /// <summary>Adds a labelled field as the next row of a settings page's table.</summary>
+    internal static T AddRow<T>(TableLayoutPanel table, string label, T control) where T : Control
+    {
+        table.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left, Margin = new Padding(3, 7, 3, 3) }, 0, table.RowCount);
+        control.Dock = DockStyle.Fill;
+        table.Controls.Add(control, 1, table.RowCount);
+        table.RowCount++;
+        return control;
+    }
+
+    /// <summary>A settings page's table of labelled fields.</summary>
+    internal static TableLayoutPanel NewTable()
+    {
+        var table = new TableLayoutPanel { Dock = DockStyle.Top, AutoSize = true, ColumnCount = 2, RowCount = 0, Padding = new Padding(10) };
+        table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 160F));
+        table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 420F));
+        return table;
     }
 
     private void UCMainConfig_Paint(object sender, PaintEventArgs e)

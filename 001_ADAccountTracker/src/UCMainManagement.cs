@@ -65,10 +65,10 @@ namespace ADAccountTracker
             dgvReport.DataSource = resultTable;
         }
 
-        /// <summary>The screen with the report of that object type and feature chosen; it runs once the screen is shown.</summary>
-        public UCMainManagement(ObjectType objType, AvailableFilters feature) : this()
+        /// <summary>The screen with the report of that name chosen; it runs once the screen is shown.</summary>
+        public UCMainManagement(string reportName) : this()
         {
-            startReport = Array.FindIndex(Reports, r => r.Obj == objType && r.Feature == feature);
+            startReport = Array.FindIndex(Reports, r => r.Name == reportName);
         }
 
         private void InitializeUC()

@@ -83,12 +83,40 @@ namespace ADAccountTracker
 		#endregion
 
 		#region Events
-		private void UcMainHome_Load(object sender, EventArgs e)
-		{ }
+		private BackgroundWorker bgwCount;
 
+		/// <summary>Names the domain and controller worked with, and counts its accounts in the background.</summary>
+		private void UcMainHome_Load(object sender, EventArgs e)
+		{
+			if (DesignMode)
+				return;
+			bgwCount = new BackgroundWorker();
+			bgwCount.DoWork += bgwCount_DoWork;
+			bgwCount.RunWorkerCompleted += (s, a) =>
+			{
+				if (a.Error != null)
+				{
+					lblServer.Text = "Server : " + a.Error.Message;
+					return;
+				}
+				var found = (string[])a.Result;
+				lblDomain.Text = "Domain : " + found[0];
+				lblServer.Text = "Server : " + found[1];
+				lblUserCount.Text = found[2];
+				lblComputerCount.Text = found[3];
+			};
+			bgwCount.RunWorkerAsync(CommonLibrary.CurrentSettings.currentScopeMgmt);
+		}
+
+		/// <summary>The domain, the controller that answers, and the numbers of user and computer accounts of the scope.</summary>
 		private void bgwCount_DoWork(object sender, DoWorkEventArgs e)
 		{
-
+			var scope = (GeneralLib.ScopeManagement)e.Argument;
+			string domain = scope == null ? System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().Name : scope.DomainName;
+			using (var entry = scope == null ? System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().GetDirectoryEntry() : new DirectoryEntry(string.Format("LDAP://{0}/{1}", scope.ConnectedDC, scope.Scope), scope.Username, scope.Password))
+			{
+				e.Result = new[] { domain, ADUtil.GetConnectedDNS(scope), ObjectPickerUtil.GetADUsersCount(scope).ToString(), DashBoadUpdater.GetObjectsCount(entry, "(objectCategory=Computer)", false).ToString() };
+			}
 		}
 		#endregion
 
@@ -136,19 +164,19 @@ namespace ADAccountTracker
 			// Dispatch here is keyed on the button Text, not the tooltip, so these strings must
 			// match the Text of the buttons on bnConfigs exactly.
 			if (clickedControl.Text.Equals("Managed Domains"))
-				control = new ADAccountTracker.UcConfigDomains();
+				control = new ADAccountTracker.UCMainConfigDomain();
 
 			else  if (clickedControl.Text.Equals("AD Property Settings"))
-                control = new ADAccountTracker.UcConfigADproperty();
+                control = new ADAccountTracker.UCMainConfigProperties();
 
 			else if (clickedControl.Text.Equals("Ad Management"))
-                control = new ADAccountTracker.UcConfigADmngmnt();
+                control = new ADAccountTracker.UCMainConfigData();
 
 			else if (clickedControl.Text.Equals("Email Settings"))
-                control = new ADAccountTracker.UcConfigEmail();
+                control = new ADAccountTracker.UCMainConfigSMTP();
 
 			else if (clickedControl.Text.Equals("Auto Mail Settings"))
-				control = new ADAccountTracker.UcConfigAutoMail();
+				control = new ADAccountTracker.UCMainConfigNotifications();
 
 			else if (clickedControl.Text.Equals("Home"))
 			{
@@ -156,12 +184,12 @@ namespace ADAccountTracker
 				// ApplicationWin. These fields are assigned before the control is added to the
 				// panel, so they are already in place when it loads.
 				control = new ADAccountTracker.UcMainHome();
-				((UcMainHome)control)._currentScope = ((ApplicationWin)this.ParentForm)._currentDomainName;
-				((UcMainHome)control)._isCurrentDomain = ((ApplicationWin)this.ParentForm)._isCurrentDomain;
+				((UcMainHome)control)._currentScope = ((FormStartup)this.ParentForm)._currentDomainName;
+				((UcMainHome)control)._isCurrentDomain = ((FormStartup)this.ParentForm)._isCurrentDomain;
 
 				// For "local" the server label keeps its designer placeholder text.
-				if(((ApplicationWin)this.ParentForm)._currentDomainName != "local" )
-					((UcMainHome)control).lblServer.Text = "Server : " + ((ApplicationWin)this.ParentForm)._currentDomainName;
+				if(((FormStartup)this.ParentForm)._currentDomainName != "local" )
+					((UcMainHome)control).lblServer.Text = "Server : " + ((FormStartup)this.ParentForm)._currentDomainName;
 			}
 			else if (clickedControl.Text.Equals("Statistical Reports"))
 				control = new ADAccountTracker.UcMainHome();			
@@ -208,37 +236,37 @@ namespace ADAccountTracker
 			// leaves the click with no screen to show. "Never Logged on Computers" is the key that
 			// opens UcMainDisabledComputers.
 			if (clickedControl.ToolTipText.Equals("Inactive Users"))
-				control = new ADAccountTracker.UcMainInactiveUsers();
+				control = new ADAccountTracker.UCMainManagement("Inactive Users");
 
 			else if (clickedControl.ToolTipText.Equals("Disabled Users"))
-				control = new ADAccountTracker.UcMainDisabledUsers();
+				control = new ADAccountTracker.UCMainManagement("Disabled Users");
 
 			else if (clickedControl.ToolTipText.Equals("Never Logged On"))
-				control = new ADAccountTracker.UcMainNeverLoggedUsers();
+				control = new ADAccountTracker.UCMainManagement("Never Logged On Users");
 
 			else if (clickedControl.ToolTipText.Equals("Password Expired Users"))
-				control = new ADAccountTracker.UcMainPwdExpUsers();
+				control = new ADAccountTracker.UCMainManagement("Password Expired Users");
 
 			else if (clickedControl.ToolTipText.Equals("Password Aboout To Expire Users"))
-				control = new ADAccountTracker.UcMainPwdAbtExpUsers();
+				control = new ADAccountTracker.UCMainManagement("Password About To Expire");
 
 			else if (clickedControl.ToolTipText.Equals("Account Expired Users"))
-				control = new ADAccountTracker.UcMainAccExpUsers();
+				control = new ADAccountTracker.UCMainManagement("Account Expired Users");
 
 			else if (clickedControl.ToolTipText.Equals("Account Aboout To Expire Users"))
-				control = new ADAccountTracker.UcMainAccAbtExpUsers();
+				control = new ADAccountTracker.UCMainManagement("Account About To Expire");
 
 			else if (clickedControl.ToolTipText.Equals("Deleted Users"))
-				control = new ADAccountTracker.UcMainDeletedUsers();
+				control = new ADAccountTracker.UCMainManagement("Deleted Users");
 
 			else if (clickedControl.ToolTipText.Equals("Locked Users"))
-				control = new ADAccountTracker.UcMainLockedUsers();
+				control = new ADAccountTracker.UCMainManagement("Locked Users");
 
 			else if (clickedControl.ToolTipText.Equals("Never Logged on Computers"))
-				control = new ADAccountTracker.UcMainDisabledComputers();
+				control = new ADAccountTracker.UCMainManagement("Disabled Computers");
 
 			else if (clickedControl.ToolTipText.Equals("Deleted Computers"))
-				control = new ADAccountTracker.UcMainDeletedComputers();
+				control = new ADAccountTracker.UCMainManagement("Deleted Computers");
 
 
 
@@ -492,6 +520,21 @@ namespace ADAccountTracker
 			this.pnlStatistics.Controls.Add(this.lblUserCount);
 			this.pnlStatistics.Controls.Add(this.label12);
 			this.pnlStatistics.Controls.Add(this.label11);
+			// The statistics have no places of their own: the counts, then the contacts.
+			this.label1.Location = new System.Drawing.Point(4, 4);
+			this.label11.Location = new System.Drawing.Point(4, 28);
+			this.lblUserCount.Location = new System.Drawing.Point(140, 26);
+			this.label12.Location = new System.Drawing.Point(4, 52);
+			this.lblComputerCount.Location = new System.Drawing.Point(140, 50);
+			this.pictureBox1.Bounds = new System.Drawing.Rectangle(4, 80, 186, 2);
+			this.pbSupport.Bounds = new System.Drawing.Rectangle(4, 94, 40, 40);
+			this.label3.Location = new System.Drawing.Point(50, 94);
+			this.lnkSupportMail.Location = new System.Drawing.Point(50, 114);
+			this.pbSales.Bounds = new System.Drawing.Rectangle(4, 144, 40, 40);
+			this.label2.Location = new System.Drawing.Point(50, 144);
+			this.lnkSalesMail.Location = new System.Drawing.Point(50, 164);
+			this.label4.Location = new System.Drawing.Point(4, 194);
+			this.linkLabel1.Location = new System.Drawing.Point(4, 212);
 			this.pnlStatistics.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.pnlStatistics.Location = new System.Drawing.Point(3, 123);
 			this.pnlStatistics.MaximumSize = new System.Drawing.Size(441, 274);

@@ -56,7 +56,7 @@ namespace Helper
 
         /// <summary>
         /// Binds the scope with its credentials, at its controller or else at its domain: true when
-        /// that works, with the first controller of the scope that answers (or the one bound) in
+        /// that works, with the first controller of the domain that answers (or the one bound) in
         /// connectedDC; false with the reason in message otherwise.
         /// </summary>
         public static bool CheckScopeStatus(ScopeManagement scope, out string message, out string connectedDC)
@@ -69,7 +69,8 @@ namespace Helper
                 {
                     var bound = entry.NativeObject;
                 }
-                var probe = new ScopeManagement { DomainName = scope.DomainName, Scope = scope.Scope, ConnectedDC = server, Username = scope.Username, Password = scope.Password };
+                // The controllers are looked for in the whole domain, which holds them whatever the scope.
+                var probe = new ScopeManagement { DomainName = scope.DomainName, Scope = GeneralLib.ADUtil.LDAPUtil.ParseDomainDnFromDN(scope.Scope), ConnectedDC = server, Username = scope.Username, Password = scope.Password };
                 connectedDC = ADUtil.GetConnectedDNS(probe);
                 if (string.IsNullOrEmpty(connectedDC)) connectedDC = server;
                 message = "Connected to " + connectedDC;

@@ -316,7 +316,7 @@ namespace System.DirectoryServices
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && connection != null)
+            if (connection != null)
             {
                 Ldap.Close(connection);
                 connection = null;

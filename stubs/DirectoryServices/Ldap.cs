@@ -104,9 +104,11 @@ namespace System.DirectoryServices
             bindPassword = string.IsNullOrEmpty(user) ? DefaultPassword : password;
         }
 
+        /// <summary>A bound connection. Its finalizer is turned off, as it throws on some connections and ends the process: Close disconnects it.</summary>
         public static LdapConnection Connect(string host, int port, string user, string password)
         {
             var conn = new LdapConnection();
+            GC.SuppressFinalize(conn);
             try
             {
                 conn.Connect(host, port);
@@ -125,17 +127,16 @@ namespace System.DirectoryServices
             return conn;
         }
 
-        /// <summary>Disconnects once: the connection's finalizer would disconnect again, and throws on one that never connected.</summary>
         public static void Close(LdapConnection conn)
         {
             try { conn.Disconnect(); } catch { }
-            GC.SuppressFinalize(conn);
         }
 
         public static Exception Error(LdapException ex)
         {
             string text = string.IsNullOrEmpty(ex.LdapErrorMessage) ? ex.Message : ex.Message + " " + ex.LdapErrorMessage;
             if (ex.ResultCode == LdapException.INVALID_CREDENTIALS) text = "The user name or password is incorrect. " + text;
+            if (ex.ResultCode == LdapException.CONNECT_ERROR) text = "The server is not operational. " + text;
             return new COMException(text.Trim(), unchecked((int)0x80072000) + ex.ResultCode);
         }
 

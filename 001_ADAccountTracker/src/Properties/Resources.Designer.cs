@@ -433,5 +433,35 @@ namespace ADAccountTracker.Properties
 		{
 			get { return (Bitmap)ResourceManager.GetObject("ProcessingImage", resourceCulture); }
 		}
+
+		internal static Bitmap Inactive_User
+		{
+			get { return (Bitmap)ResourceManager.GetObject("Inactive_User", resourceCulture); }
+		}
+
+		internal static Bitmap Inactive_User48
+		{
+			get { return (Bitmap)ResourceManager.GetObject("Inactive_User48", resourceCulture); }
+		}
+
+		internal static Bitmap Lock1
+		{
+			get { return (Bitmap)ResourceManager.GetObject("Lock1", resourceCulture); }
+		}
+
+		internal static Bitmap Inactive_PC48
+		{
+			get { return (Bitmap)ResourceManager.GetObject("Inactive_PC48", resourceCulture); }
+		}
+
+		internal static Bitmap SupportTeam
+		{
+			get { return (Bitmap)ResourceManager.GetObject("SupportTeam", resourceCulture); }
+		}
+
+		internal static Bitmap SalesTeam
+		{
+			get { return (Bitmap)ResourceManager.GetObject("SalesTeam", resourceCulture); }
+		}
 	}
 }

@@ -9,6 +9,9 @@ namespace BELLARIADesktopControlsLib
         None
     }
 
+    /// <summary>Says that the user changed or confirmed something.</summary>
+    public delegate void OKClicked();
+
     /// <summary>The base of the program's dialogs: the program's icon and the dialog look.</summary>
     public class FormBase : Form
     {

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace GeneralLib
 {
     /// <summary>
@@ -11,5 +13,20 @@ namespace GeneralLib
         public string ConnectedDC { get; set; }
         public string Username { get; set; }
         public string Password { get; set; }
+
+        /// <summary>The scope definitions, in their priority order.</summary>
+        public List<ScopeType> Scopes { get; } = new List<ScopeType>();
+    }
+
+    /// <summary>One scope definition: the container a managed scope covers, and its domain.</summary>
+    public class ScopeType
+    {
+        public string DomainName { get; set; }
+        public string Scope { get; set; }
+
+        public override string ToString()
+        {
+            return Scope + " (" + DomainName + ")";
+        }
     }
 }
