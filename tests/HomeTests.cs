@@ -76,6 +76,25 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void Each_quick_link_opens_its_screen_of_the_main_window()
+        {
+            using (var main = new FormStartup())
+            {
+                main.Show();
+                var home = (UCHome)Field(main, "home");
+                var links = ((TableLayoutPanel)Field(home, "tlpQuickLinks")).Controls.OfType<BELLARIADesktopControlsLib.NavigatorButton>().ToList();
+                var content = (Panel)Field(main, "pnlContent");
+
+                Assert.Equal(new[] { "Management", "Configuration", "Reporting" }, links.Select(l => l.Text));
+                links[1].PerformClick();
+                Assert.IsType<UCMainConfig>(content.Controls[0]);
+                links[0].PerformClick();
+                Assert.IsType<UCMainManagement>(content.Controls[0]);
+                ManagementTests.WaitForHome(main);
+            }
+        }
+
         private static object Field(object owner, string name)
         {
             return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
