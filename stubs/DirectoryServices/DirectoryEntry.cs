@@ -12,9 +12,6 @@ namespace System.DirectoryServices
 {
     public enum SearchScope { Base = 0, OneLevel = 1, Subtree = 2 }
 
-    [Flags]
-    public enum AuthenticationTypes { None = 0, Secure = 1, Encryption = 2, SecureSocketsLayer = 2, ReadonlyServer = 4, Anonymous = 16, FastBind = 32, Signing = 64, Sealing = 128, Delegation = 256, ServerBind = 512 }
-
     public class DirectoryEntry : Component
     {
         private string path;
@@ -32,11 +29,6 @@ namespace System.DirectoryServices
             Password = password;
         }
 
-        public DirectoryEntry(string path, string username, string password, AuthenticationTypes authenticationType) : this(path, username, password)
-        {
-            AuthenticationType = authenticationType;
-        }
-
         public string Path
         {
             get { return path; }
@@ -45,7 +37,6 @@ namespace System.DirectoryServices
 
         public string Username { get; set; }
         public string Password { get; set; }
-        public AuthenticationTypes AuthenticationType { get; set; }
 
         internal AdsPath Parsed { get { return AdsPath.Parse(path); } }
 
@@ -100,21 +91,6 @@ namespace System.DirectoryServices
             {
                 var classes = Properties["objectClass"];
                 return classes.Count == 0 ? null : classes[classes.Count - 1].ToString();
-            }
-        }
-
-        public Guid Guid
-        {
-            get { return new Guid((byte[])Properties["objectGUID"].Value); }
-        }
-
-        public DirectoryEntry Parent
-        {
-            get
-            {
-                string dn = Dn;
-                int comma = IndexOfUnescaped(dn, ',');
-                return new DirectoryEntry(PathOf(comma < 0 ? string.Empty : dn.Substring(comma + 1)), Username, Password);
             }
         }
 
@@ -381,8 +357,6 @@ namespace System.DirectoryServices
 
         public int Count { get { return values.Values.Count(v => v.Count > 0); } }
 
-        public ICollection PropertyNames { get { return values.Values.Where(v => v.Count > 0).Select(v => v.PropertyName).ToList(); } }
-
         public IEnumerator GetEnumerator() { return values.Values.Where(v => v.Count > 0).GetEnumerator(); }
     }
 
@@ -438,22 +412,10 @@ namespace System.DirectoryServices
             return list.Count - 1;
         }
 
-        public void AddRange(object[] value)
-        {
-            list.AddRange(value);
-            Changed = true;
-        }
-
         public void Remove(object value)
         {
             int i = list.FindIndex(v => Equals(v, value) || string.Equals(Convert.ToString(v), Convert.ToString(value), StringComparison.OrdinalIgnoreCase));
             if (i >= 0) list.RemoveAt(i);
-            Changed = true;
-        }
-
-        public void Clear()
-        {
-            list.Clear();
             Changed = true;
         }
 

@@ -112,10 +112,6 @@ namespace System.DirectoryServices
         }
 
         public bool Contains(string propertyName) { return Dictionary.Contains(propertyName.ToLowerInvariant()); }
-
-        public ICollection PropertyNames { get { return Dictionary.Keys; } }
-
-        public ICollection Values { get { return Dictionary.Values; } }
     }
 
     public class ResultPropertyValueCollection : ReadOnlyCollectionBase
@@ -123,7 +119,5 @@ namespace System.DirectoryServices
         internal ResultPropertyValueCollection(object[] values) { InnerList.AddRange(values); }
 
         public object this[int index] { get { return InnerList[index]; } }
-
-        public bool Contains(object value) { return InnerList.Contains(value); }
     }
 }

@@ -54,7 +54,6 @@ namespace System.DirectoryServices
     internal class SchemaAttribute
     {
         public string Syntax;
-        public bool SingleValued;
     }
 
     internal static class Ldap
@@ -170,13 +169,12 @@ namespace System.DirectoryServices
             }
             var schema = new Dictionary<string, SchemaAttribute>(StringComparer.OrdinalIgnoreCase);
             string schemaDn = conn.Read(string.Empty, new[] { "schemaNamingContext" }).getAttribute("schemaNamingContext").StringValue;
-            foreach (var e in Search(conn, schemaDn, LdapConnection.SCOPE_ONE, "(objectClass=attributeSchema)", new[] { "lDAPDisplayName", "attributeSyntax", "isSingleValued" }, false, 1000, false, 0))
+            foreach (var e in Search(conn, schemaDn, LdapConnection.SCOPE_ONE, "(objectClass=attributeSchema)", new[] { "lDAPDisplayName", "attributeSyntax" }, false, 1000, false, 0))
             {
                 var name = e.getAttribute("lDAPDisplayName");
                 var syntax = e.getAttribute("attributeSyntax");
                 if (name == null || syntax == null) continue;
-                var single = e.getAttribute("isSingleValued");
-                schema[name.StringValue] = new SchemaAttribute { Syntax = syntax.StringValue, SingleValued = single != null && single.StringValue == "TRUE" };
+                schema[name.StringValue] = new SchemaAttribute { Syntax = syntax.StringValue };
             }
             lock (sync) schemas[key] = schema;
             return schema;
