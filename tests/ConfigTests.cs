@@ -177,6 +177,25 @@ namespace Tests
         }
 
         [Fact]
+        public void The_first_action_s_notice_survives_opening_the_page()
+        {
+            using (var form = new Form())
+                Assert.Equal("mail", Field<TextBox>(Show(form, new UCMainConfigNotifications()), "txtAttribute").Text);
+            var saved = MailContentSettings.Load(false, null);
+            saved.Notices[ADAction.AccountCtl] = new MailContent { Send = true, Subject = "Changed", Body = "Your account changed." };
+            saved.Save(false, null);
+
+            using (var form = new Form())
+            {
+                var page = Show(form, new UCMainConfigNotifications());
+                Assert.Equal("Your account changed.", Field<TextBox>(page, "txtBody").Text);
+                Call(page, "Save");
+            }
+
+            Assert.Equal("Your account changed.", MailContentSettings.Load(false, null).Notices[ADAction.AccountCtl].Body);
+        }
+
+        [Fact]
         public void The_preferences_are_what_the_screens_read()
         {
             using (var form = new Form())

@@ -260,6 +260,15 @@ namespace Tests
         }
 
         [Fact]
+        public void A_start_date_still_ahead_runs_first_at_its_run_time()
+        {
+            DateTime start = DateTime.Today.AddDays(3), expected = start.AddHours(9).AddMinutes(15);
+
+            Assert.Equal(expected, ExpireReportTriggerUtil.GetNextRun(new ADATSchedule { StartDate = start, RunTime = new[] { 9, 15 } }));
+            Assert.Equal(expected, ExpireCleanUpTriggerUtil.GetNextRun(new ScheduleCleanUpInfo { StartDate = start, RunTime = new[] { 9, 15 } }));
+        }
+
+        [Fact]
         public void Actions_whose_strings_are_hidden_end_in_the_string_table_exception()
         {
             var ex = Assert.Throws<NotSupportedException>(() => ADActionUtil.GetObjectsCount(ObjectType.User, Scope));

@@ -46,6 +46,34 @@ namespace Tests
             WaitFor(() => !worker.IsBusy);
         }
 
+        /// <summary>Does what a person would in the next dialog of that kind, once it shows.</summary>
+        internal static void OnDialog<T>(Action<T> act) where T : Form
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(d => d.Visible);
+                if (dialog == null)
+                    return;
+                timer.Dispose();
+                act(dialog);
+            };
+            timer.Start();
+        }
+
+        private static void RunReport(UCMainManagement screen, string button)
+        {
+            Field<RadioButton>(screen, button).Checked = true;
+            WaitFor(() => !Field<BackgroundWorker>(screen, "bgwReports").IsBusy);
+            Application.DoEvents();
+        }
+
+        private static string Export(UCMainManagement screen, string item)
+        {
+            Call(screen, "ddwnSave_DropDownItemClicked", Field<ToolStripDropDownButton>(screen, "ddwnSave"), new ToolStripItemClickedEventArgs(Field<ToolStripMenuItem>(screen, item)));
+            return Directory.GetFiles(Path.Combine(CommonVariables.DataFolder, "Exports")).Single();
+        }
+
         private static UCMainManagement ShowManagement(Form form)
         {
             var screen = new UCMainManagement { Dock = DockStyle.Fill };
@@ -174,6 +202,81 @@ namespace Tests
         }
 
         [Fact]
+        public void An_export_that_no_program_opens_leaves_the_screen_with_the_file_path()
+        {
+            using (var form = new Form())
+            {
+                var screen = ShowManagement(form);
+                string path = Export(screen, "cSVToolStripMenuItem");
+
+                Assert.Equal("Saved to " + path, Field<Label>(screen, "lblResult").Text);
+                Assert.True(form.Visible);
+            }
+        }
+
+        [Fact]
+        public void An_export_is_named_and_titled_after_the_report_the_screen_shows()
+        {
+            using (var form = new Form())
+            {
+                var screen = ShowManagement(form);
+                RunReport(screen, "radioButton5");
+                string path = Export(screen, "hTMLToolStripMenuItem");
+
+                Assert.StartsWith("Password Expired Users ", Path.GetFileName(path));
+                Assert.Contains("<title>Password Expired Users</title>", File.ReadAllText(path));
+            }
+        }
+
+        [Fact]
+        public void The_search_box_is_wide_enough_to_show_what_is_typed()
+        {
+            using (var form = new Form { Width = 1200 })
+            {
+                var screen = ShowManagement(form);
+                Application.DoEvents();
+
+                Assert.True(Field<ToolStripTextBox>(screen, "tbSearch").Width >= 140);
+            }
+        }
+
+        [Fact]
+        public void The_search_column_list_follows_a_change_of_the_report_columns()
+        {
+            using (var form = new Form())
+            {
+                var screen = ShowManagement(form);
+                RunReport(screen, "radioButton2");
+                OnDialog<FormReportColumns>(dialog =>
+                {
+                    Field<DataGridView>(dialog, "dgvCols").Rows[1].Cells[2].Value = false;
+                    Call(dialog, "btnSave_Click", null, EventArgs.Empty);
+                });
+                Call(screen, "tsbColumns_Click", null, EventArgs.Empty);
+                WaitFor(() => !Field<BackgroundWorker>(screen, "bgwReports").IsBusy);
+
+                Assert.Equal(new[] { "[ALL]", "Name", "dn" }, Field<ToolStripDropDownButton>(screen, "tsbddSearchCols").DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+            }
+        }
+
+        [Fact]
+        public void Cancel_in_the_logon_options_keeps_the_report_chosen_before()
+        {
+            using (var form = new Form())
+            {
+                var screen = ShowManagement(form);
+                RunReport(screen, "radioButton2");
+                OnDialog<FormAdvancedLogon>(dialog => dialog.Close());
+                Field<RadioButton>(screen, "radioButton1").Checked = true;
+
+                Assert.True(Field<RadioButton>(screen, "radioButton2").Checked);
+                Assert.False(Field<RadioButton>(screen, "radioButton1").Checked);
+                Assert.Equal(AvailableFilters.Disabled_Account, Field<AvailableFilters>(screen, "_selectfeature"));
+                Assert.Equal("Disabled Users", Field<string>(screen, "reportHeader"));
+            }
+        }
+
+        [Fact]
         public void The_logon_options_give_the_idle_days_and_the_controllers_that_answer()
         {
             using (var dialog = new FormAdvancedLogon(AvailableFilters.Inactive_Account, ObjectType.User))
@@ -205,6 +308,56 @@ namespace Tests
                 Assert.Equal("Server : localhost", Field<Label>(home, "lblServer").Text);
                 Assert.Equal(Sample.Count("(&(objectCategory=Person)(objectClass=user))").ToString(), Field<Label>(home, "lblUserCount").Text);
                 Assert.Equal(Sample.Count("(objectCategory=computer)").ToString(), Field<Label>(home, "lblComputerCount").Text);
+                WaitForHome(main);
+            }
+        }
+
+        [Fact]
+        public void The_reporting_home_names_the_controller_of_an_OU_scope()
+        {
+            CurrentSettings.currentScopeMgmt = new GeneralLib.ScopeManagement { DomainName = "sample.test", Scope = "OU=Staff," + Sample.Base, ConnectedDC = "localhost", Username = "Administrator@sample.test", Password = "Passw0rd!" };
+            try
+            {
+                using (var form = new Form())
+                {
+                    var home = new UcMainHome();
+                    form.Controls.Add(home);
+                    form.Show();
+                    WaitFor(() => !Field<Label>(home, "lblServer").Text.Contains("XXX"));
+
+                    Assert.Equal("Server : LOCALHOST", Field<Label>(home, "lblServer").Text);
+                }
+            }
+            finally
+            {
+                CurrentSettings.currentScopeMgmt = null;
+            }
+        }
+
+        [Fact]
+        public void Each_configuration_entry_of_the_reporting_home_opens_its_page()
+        {
+            var pages = new Dictionary<string, Type>
+            {
+                { "Managed Domains", typeof(UCMainConfigDomain) }, { "AD Property Settings", typeof(UCMainConfigProperties) },
+                { "Ad Management", typeof(UCMainConfigData) }, { "Email Settings", typeof(UCMainConfigSMTP) },
+                { "Auto Mail Settings", typeof(UCMainConfigNotifications) }, { "Macro Settings", typeof(UCMainMacros) },
+            };
+            using (var main = new FormStartup())
+            {
+                main.Show();
+                var panel = Field<Panel>(main, "pnlContent");
+                foreach (var page in pages)
+                {
+                    main.ShowScreen(3);
+                    var home = (UcMainHome)panel.Controls[0];
+                    var strip = Field<BindingNavigator>(home, "bnConfigs");
+                    Assert.True(strip.Visible && Field<Label>(home, "lblHeaderConfig").Visible);
+                    Assert.Equal(pages.Keys, strip.Items.Cast<ToolStripItem>().Select(i => i.Text));
+
+                    typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(strip, new object[] { new ToolStripItemClickedEventArgs(strip.Items.Cast<ToolStripItem>().Single(i => i.Text == page.Key)) });
+                    Assert.IsType(page.Value, panel.Controls[0]);
+                }
                 WaitForHome(main);
             }
         }

@@ -20,7 +20,7 @@ namespace ADAccountTracker
         private readonly TextBox txtBody = new TextBox { Multiline = true, Height = 140, ScrollBars = ScrollBars.Vertical };
         private readonly Label lblStatus = new Label { AutoSize = true };
         private MailContentSettings settings;
-        private ADAction shown;
+        private ADAction? shown;
 
         public UCMainConfigNotifications()
         {
@@ -39,18 +39,17 @@ namespace ADAccountTracker
             Load += (s, e) =>
             {
                 settings = MailContentSettings.Load(false, CurrentSettings._currentScope);
-                shown = NoticeActions[0];
                 cmbAction.SelectedIndex = 0;
-                ShowNotice(shown);
             };
         }
 
-        /// <summary>Keeps the edits of the notice shown, then shows the action's notice.</summary>
+        /// <summary>Keeps the edits of the notice shown (none before the first), then shows the action's notice.</summary>
         private void ShowNotice(ADAction action)
         {
             if (settings == null)
                 return;
-            KeepShown();
+            if (shown != null)
+                KeepShown();
             shown = action;
             var notice = settings.Notices[action];
             cbSend.Checked = notice.Send;
@@ -61,7 +60,7 @@ namespace ADAccountTracker
 
         private void KeepShown()
         {
-            settings.Notices[shown] = new MailContent { Send = cbSend.Checked, MailAttribute = txtAttribute.Text.Trim(), Subject = txtSubject.Text, Body = txtBody.Text };
+            settings.Notices[shown.Value] = new MailContent { Send = cbSend.Checked, MailAttribute = txtAttribute.Text.Trim(), Subject = txtSubject.Text, Body = txtBody.Text };
         }
 
         private void Save()

@@ -83,26 +83,33 @@ namespace ADAccountTracker
         private void rbReport_CheckedChanged(object sender, EventArgs e)
         {
             var button = (RadioButton)sender;
-            if (!button.Checked)
+            if (!button.Checked || reportHeader != null && (int)button.Tag == mgmtIndex)
                 return;
 
+            Report report = Reports[(int)button.Tag];
+            object arg = report.Arg;
+            if (report.Feature == AvailableFilters.Inactive_Account)
+            {
+                using (var options = new FormAdvancedLogon(report.Feature, report.Obj))
+                {
+                    if (options.ShowDialog(this) != DialogResult.OK)
+                    {
+                        // Cancel keeps the report chosen before.
+                        foreach (Control c in tlpLeft.Controls)
+                            if (c is RadioButton)
+                                ((RadioButton)c).Checked = reportHeader != null && (int)c.Tag == mgmtIndex;
+                        return;
+                    }
+                    arg = options.ReportArg ?? arg;
+                }
+            }
             mgmtIndex = (int)button.Tag;
-            Report report = Reports[mgmtIndex];
             _selectobj = report.Obj;
             _selectfeature = report.Feature;
-            reportArg = report.Arg;
+            reportArg = arg;
             reportHeader = report.Name;
             SelectedObjFeatureError.Obj = _selectobj;
             SelectedObjFeatureError.Feature = _selectfeature;
-            if (_selectfeature == AvailableFilters.Inactive_Account)
-            {
-                using (var options = new FormAdvancedLogon(_selectfeature, _selectobj))
-                {
-                    if (options.ShowDialog(this) != DialogResult.OK)
-                        return;
-                    reportArg = options.ReportArg ?? reportArg;
-                }
-            }
             ReportDoubleClick(_selectobj, _selectfeature);
             PopulateSearchField();
         }
@@ -581,39 +588,53 @@ namespace ADAccountTracker
             switch (e.ClickedItem.Text)
             {
                 case ("CSV"):
-                    // .Result blocks the UI thread until the save finishes, and the returned path
-                    // is then opened with its associated program.
-                    System.Diagnostics.Process.Start(
+                    // .Result blocks the UI thread until the save finishes; the returned path is
+                    // then shown, and opened with its associated program where there is one.
+                    OpenExport(
                                     ReportEngines.SaveToFile(sender as ToolStripDropDownButton,
                                     GetSourceFromGrid(), ReportEngines.SaveType.CSV).Result);
                     break;
 
                 case ("HTML"):
-                    System.Diagnostics.Process.Start(
+                    OpenExport(
                                     ReportEngines.SaveToFile(sender as ToolStripDropDownButton,
                                     GetSourceFromGrid(), ReportEngines.SaveType.HTML).Result);
                     break;
 
                 case ("EXCEL"):
-                    System.Diagnostics.Process.Start(
+                    OpenExport(
                                     ReportEngines.SaveToFile(sender as ToolStripDropDownButton,
                                     GetSourceFromGrid(), ReportEngines.SaveType.XLS).Result);
                     break;
 
                 case ("PDF"):
-                    System.Diagnostics.Process.Start(
+                    OpenExport(
                                     ReportEngines.SaveToFile(sender as ToolStripDropDownButton,
                                     GetSourceFromGrid(), ReportEngines.SaveType.PDF).Result);
                     break;
 
                 case ("WORD"):
-                    System.Diagnostics.Process.Start(
+                    OpenExport(
                                     ReportEngines.SaveToFile(sender as ToolStripDropDownButton,
                                     GetSourceFromGrid(), ReportEngines.SaveType.Word).Result);
                     break;
 
                 default:
                     break;
+            }
+        }
+
+        /// <summary>Shows the saved file's path, and opens the file where the host has a program for it.</summary>
+        private void OpenExport(string path)
+        {
+            lblResult.Text = "Saved to " + path;
+            try
+            {
+                System.Diagnostics.Process.Start(path);
+            }
+            catch (Exception ex)
+            {
+                Debug.Print("No program opens " + path + ": " + ex.Message);
             }
         }
 
@@ -638,6 +659,7 @@ namespace ADAccountTracker
             // The header is rebuilt for the new object and feature before the worker starts,
             // because SetRecord checks each row's width against these columns.
             ReportEngines.PopulateTableHeader(_selectobj, _selectfeature, ref resultTable);
+            resultTable.TableName = reportHeader;
             dgvReport.DataSource = null;
             dgvReport.DataSource = resultTable;
             ApplySearch();
@@ -782,7 +804,10 @@ namespace ADAccountTracker
             using (var form = new FormReportColumns(_selectfeature, _selectobj, true))
             {
                 if (form.ShowDialog(this) == DialogResult.OK && reportHeader != null && !bgwReports.IsBusy)
+                {
                     ReportDoubleClick(_selectobj, _selectfeature);
+                    PopulateSearchField();
+                }
             }
         }
 

@@ -115,7 +115,11 @@ namespace ADAccountTracker
 			string domain = scope == null ? System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().Name : scope.DomainName;
 			using (var entry = scope == null ? System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().GetDirectoryEntry() : new DirectoryEntry(string.Format("LDAP://{0}/{1}", scope.ConnectedDC, scope.Scope), scope.Username, scope.Password))
 			{
-				e.Result = new[] { domain, ADUtil.GetConnectedDNS(scope), ObjectPickerUtil.GetADUsersCount(scope).ToString(), DashBoadUpdater.GetObjectsCount(entry, "(objectCategory=Computer)", false).ToString() };
+				// The controllers are looked for in the whole domain, as the Domains page checks a scope.
+				string server = scope == null ? ADUtil.GetConnectedDNS(null) : null, message;
+				if (scope != null)
+					ServiceHelpUtil.CheckScopeStatus(scope, out message, out server);
+				e.Result = new[] { domain, server, ObjectPickerUtil.GetADUsersCount(scope).ToString(), DashBoadUpdater.GetObjectsCount(entry, "(objectCategory=Computer)", false).ToString() };
 			}
 		}
 		#endregion
@@ -178,6 +182,9 @@ namespace ADAccountTracker
 			else if (clickedControl.Text.Equals("Auto Mail Settings"))
 				control = new ADAccountTracker.UCMainConfigNotifications();
 
+			else if (clickedControl.Text.Equals("Macro Settings"))
+				control = new ADAccountTracker.UCMainMacros();
+
 			else if (clickedControl.Text.Equals("Home"))
 			{
 				// The new home copies scope and domain state from the host form, which must be an
@@ -215,6 +222,7 @@ namespace ADAccountTracker
 					ctrls.RemoveAt(0);
 			}
 
+			control.Dock = DockStyle.Fill;
 			ctrls.Add(control);
 		}
 		#endregion
@@ -407,7 +415,9 @@ namespace ADAccountTracker
 			this.tableLayoutPanel1.Controls.Add(this.bnReporting, 0, 1);
 			this.tableLayoutPanel1.Controls.Add(this.lblHeaderReports, 0, 2);
 			this.tableLayoutPanel1.Controls.Add(this.pnlStatistics, 0, 3);
-			this.tableLayoutPanel1.Dock = DockStyle.Left;
+			this.tableLayoutPanel1.Controls.Add(this.lblHeaderConfig, 1, 2);
+			this.tableLayoutPanel1.Controls.Add(this.bnConfigs, 1, 3);
+			this.tableLayoutPanel1.Dock = DockStyle.Fill;
 			this.tableLayoutPanel1.Location = new System.Drawing.Point(30, 3);
 			this.tableLayoutPanel1.Name = "tableLayoutPanel1";
 			this.tableLayoutPanel1.RowCount = 4;
@@ -450,6 +460,19 @@ namespace ADAccountTracker
 			this.lblDomain.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.lblDomain.BackColor = System.Drawing.Color.LightBlue;
 			this.lblDomain.ForeColor = System.Drawing.Color.Firebrick;
+
+			this.bnConfigs.BackColor = System.Drawing.Color.LightBlue;
+			this.bnConfigs.Dock = DockStyle.Fill;
+			this.bnConfigs.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
+			this.bnConfigs.Items.AddRange(new ToolStripItem[] { this.managedomains, this.adpropertysettings, this.admgmtsettings, this.smtpsettings, this.adcreationupdationsettings, this.marcosettings });
+			this.bnConfigs.Name = "bnConfigs";
+			this.bnConfigs.ItemClicked += new ToolStripItemClickedEventHandler(this.bnConfigs_ItemClicked);
+			this.managedomains.Text = "Managed Domains";
+			this.adpropertysettings.Text = "AD Property Settings";
+			this.admgmtsettings.Text = "Ad Management";
+			this.smtpsettings.Text = "Email Settings";
+			this.adcreationupdationsettings.Text = "Auto Mail Settings";
+			this.marcosettings.Text = "Macro Settings";
 
 			this.bnReporting.AddNewItem = null;
 			this.bnReporting.AutoSize = false;

@@ -218,14 +218,14 @@ namespace Helper
                 dtNextRun = dtNextRunDate.Date.AddDays(scheCleanInfo.RecurDays).AddHours(scheCleanInfo.RunTime[0]).AddMinutes(scheCleanInfo.RunTime[1]);
                 dtNextRunDate = dtNextRun;
             }
-            // The returned value is always the last candidate, because both branches set
-            // dtNextRunDate to dtNextRun.
+            // The returned value is always the last candidate: a start date still ahead gives
+            // that date at RunTime, not at midnight.
             if (dtNextRun.Date == DateTime.Now.Date)
             {
                 dtNextRunDate = dtNextRun; 
             }
 
-            return dtNextRunDate;
+            return dtNextRun;
         }
         #endregion
 

@@ -157,7 +157,7 @@ namespace Helper
             {
                 jino = kino;
             }
-            return jino;
+            return kino;
         }
 
         bool RepopulateSchedules(ADATSchedule o)
