@@ -196,6 +196,96 @@ namespace Tests
         }
 
         [Fact]
+        public void A_tab_added_in_the_tab_configuration_is_saved_with_its_attributes()
+        {
+            using (var dialog = new FormAttrConfig(ObjectType.User))
+            {
+                dialog.Show();
+                var template = Field<ListBox>(dialog, "lbTemplate");
+                foreach (string name in new[] { "mail", "telephoneNumber" })
+                    template.SetSelected(template.Items.IndexOf(new ADPropertyParameters { PropertyName = name }), true);
+                Call(dialog, "btnAddAttr_Click", null, EventArgs.Empty);
+                Field<ComboBox>(dialog, "cmbTabs").Text = "Contact";
+                Call(dialog, "btnAddTab_Click", null, EventArgs.Empty);
+
+                var page = Field<TabControl>(dialog, "tcMain").TabPages["Contact"];
+                Assert.IsType<ucAttribute>(page.Controls[0]);
+                Assert.Equal(new[] { "mail", "telephoneNumber" }, page.Controls.Cast<Control>().OfType<DataGridView>().Single(g => g.Name == "dgvSummary").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["cAttribute"].Value));
+                Call(dialog, "btnSaveTop_Click", null, EventArgs.Empty);
+            }
+
+            using (var conf = new ADPropertiesConfiguration(true))
+                Assert.Equal(new[] { "mail", "telephoneNumber" }, conf.GetTabs().Single(t => t.Name == "Contact").Properties);
+        }
+
+        [Fact]
+        public void The_attributes_offered_are_those_of_the_domain_s_schema()
+        {
+            int inSchema = Sample.LdapTool("ldapsearch", "-LLL -E pr=1000/noprompt -b CN=Schema,CN=Configuration," + Sample.Base + " -s one (objectClass=attributeSchema) 1.1").Count(l => l.StartsWith("dn:"));
+
+            using (var properties = new ADProperties())
+            {
+                Assert.Equal(inSchema, properties.Keys.Count);
+                Assert.Contains(new ADPropertyParameters { PropertyName = "sAMAccountName" }, properties.Keys);
+            }
+        }
+
+        [Fact]
+        public void The_tab_list_gives_back_the_tabs_in_their_new_order_and_names()
+        {
+            using (var dialog = new FormAttrTab(new System.Collections.Generic.Dictionary<string, string> { { "Personal", "mail" }, { "Account", "sAMAccountName" } }))
+            {
+                dialog.Show();
+                var list = Field<ListView>(dialog, "lvTabs");
+                list.Items[1].Selected = true;
+                Call(dialog, "btnUp_Click", null, EventArgs.Empty);
+                Call(dialog, "btnAdd_Click", null, EventArgs.Empty);
+                var rename = new LabelEditEventArgs(2, "Contact");
+                Call(dialog, "lvTabs_AfterLabelEdit", list, rename);
+                Assert.False(rename.CancelEdit);
+                list.Items[2].Text = rename.Label;
+
+                Assert.Equal(new[] { "Account", "Personal", "Contact" }, dialog.Tabs.Keys);
+                Assert.Equal("mail", dialog.Tabs["Personal"]);
+                Assert.True(Field<Button>(dialog, "btnRemove").Enabled && !Field<Button>(dialog, "btnDown").Enabled);
+            }
+        }
+
+        [Theory]
+        [InlineData("account", "A tab with this name already exists.")]
+        [InlineData("Con/tact", "The tab name is empty or contains invalid characters.")]
+        public void A_tab_cannot_be_renamed_to_a_name_in_use_or_with_invalid_characters(string name, string message)
+        {
+            using (var dialog = new FormAttrTab(new System.Collections.Generic.Dictionary<string, string> { { "Personal", "mail" }, { "Account", "sAMAccountName" } }))
+            {
+                dialog.Show();
+                var shown = OnMessageBox();
+                var rename = new LabelEditEventArgs(0, name);
+                Call(dialog, "lvTabs_AfterLabelEdit", Field<ListView>(dialog, "lvTabs"), rename);
+
+                Assert.True(rename.CancelEdit);
+                Assert.Equal(new[] { message }, shown);
+            }
+        }
+
+        [Fact]
+        public void The_tab_list_cannot_be_left_empty()
+        {
+            using (var dialog = new FormAttrTab(new System.Collections.Generic.Dictionary<string, string> { { "Personal", "mail" } }))
+            {
+                dialog.Show();
+                var list = Field<ListView>(dialog, "lvTabs");
+                list.Items[0].Selected = true;
+                Call(dialog, "btnRemove_Click", null, EventArgs.Empty);
+                var shown = OnMessageBox();
+                Field<Button>(dialog, "ibcOK").PerformClick();
+
+                Assert.Equal(new[] { "Add at least one tab." }, shown);
+                Assert.Equal(DialogResult.None, dialog.DialogResult);
+            }
+        }
+
+        [Fact]
         public void The_preferences_are_what_the_screens_read()
         {
             using (var form = new Form())

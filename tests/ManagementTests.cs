@@ -49,16 +49,39 @@ namespace Tests
         /// <summary>Does what a person would in the next dialog of that kind, once it shows.</summary>
         internal static void OnDialog<T>(Action<T> act) where T : Form
         {
+            OnForm(f => f is T, f => act((T)f));
+        }
+
+        /// <summary>Closes the next message box once it shows; its text is added to the list given back.</summary>
+        internal static List<string> OnMessageBox()
+        {
+            var texts = new List<string>();
+            OnForm(f => f.GetType().Name == "MessageBoxForm", box =>
+            {
+                texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                box.Close();
+            });
+            return texts;
+        }
+
+        private static void OnForm(Func<Form, bool> which, Action<Form> act)
+        {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(d => d.Visible);
+                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(d => d.Visible && which(d));
                 if (dialog == null)
                     return;
                 timer.Dispose();
                 act(dialog);
             };
             timer.Start();
+        }
+
+        /// <summary>A click on a strip's item as Mono gives it: the strip's ItemClicked.</summary>
+        private static void ClickItem(ToolStrip strip, ToolStripItem item)
+        {
+            typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(strip, new object[] { new ToolStripItemClickedEventArgs(item) });
         }
 
         private static void RunReport(UCMainManagement screen, string button)
@@ -276,6 +299,94 @@ namespace Tests
             }
         }
 
+        private const string Alice = "CN=Alice Sample,OU=Staff," + Sample.Base;
+
+        /// <summary>The management screen with one row for Alice selected, its Attributes item mapping the Logon Name column to the attribute.</summary>
+        private static List<string> UpdateAliceThroughTheScreen(string attribute, string value)
+        {
+            using (var form = new Form())
+            {
+                var screen = ShowManagement(form);
+                RunReport(screen, "radioButton2");
+                var table = Field<DataTable>(screen, "resultTable");
+                table.Rows.Add("Alice Sample", value, Alice);
+                var grid = Field<DataGridView>(screen, "dgvReport");
+                grid.DataSource = null;
+                grid.DataSource = table;
+                Application.DoEvents();
+                grid.Rows[0].Selected = true;
+                OnDialog<FormAddRemoveColADObjUpdate>(dialog =>
+                {
+                    var mapping = Field<DataGridView>(dialog, "dgvAttrs");
+                    Assert.Equal(new[] { "Name", "Logon Name", "dn" }, mapping.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+                    mapping.Rows.Clear();
+                    mapping.Rows.Add("Logon Name", attribute);
+                    Field<RadioButton>(dialog, "rbAdd").Checked = true;
+                    Field<Button>(dialog, "btnOK").PerformClick();
+                });
+                var answer = OnMessageBox();
+                ClickItem(Field<BindingNavigator>(screen, "bnRightActions"), Field<ToolStripMenuItem>(screen, "tsmiRightAttr"));
+                return answer;
+            }
+        }
+
+        [Fact]
+        public void A_mapped_column_value_is_written_to_the_selected_row_s_object()
+        {
+            string note = "Mapped " + Guid.NewGuid().ToString("N");
+
+            var answer = UpdateAliceThroughTheScreen("description", note);
+
+            Assert.Equal(new[] { Alice + ": Successfully Updated Attributes Without Any Error!" }, answer);
+            Assert.Contains("description: " + note, Sample.LdapTool("ldapsearch", "-LLL -b \"" + Alice + "\" -s base description"));
+        }
+
+        [Fact]
+        public void A_value_the_directory_refuses_is_shown_and_leaves_the_object_as_it_was()
+        {
+            var answer = UpdateAliceThroughTheScreen("accountExpires", "not a number");
+
+            Assert.StartsWith(Alice + ": accountExpires(", Assert.Single(answer));
+            Assert.DoesNotContain(Sample.LdapTool("ldapsearch", "-LLL -b \"" + Alice + "\" -s base accountExpires"), l => l.Contains("not a number"));
+        }
+
+        [Fact]
+        public void A_column_is_added_for_an_attribute_picked_from_the_schema()
+        {
+            using (var dialog = new FormAddRemoveColADObjUpdate(null, ObjectType.User))
+            {
+                dialog.Show();
+                Call(dialog, "btnAddColumn_Click", null, EventArgs.Empty);
+                var picker = Field<DataGridView>(dialog, "dgvColSearch");
+                int info = picker.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["Attribute"].Value == "info").Index;
+                Call(dialog, "dgvColSearch_CellDoubleClick", picker, new DataGridViewCellEventArgs(0, info));
+
+                Assert.Equal("info", dialog.NewColumnsPars.LdapName);
+                Assert.Equal("info", Field<DataGridView>(dialog, "dgvAttrs").Rows.Cast<DataGridViewRow>().Single().Cells["Atribut"].Value);
+                Assert.False(picker.Visible);
+            }
+        }
+
+        [Fact]
+        public void Replace_mode_takes_one_attribute_only()
+        {
+            var columns = new Dictionary<string, string> { { "description", "Logon Name" }, { "info", "Name" } };
+            using (var dialog = new FormAddRemoveColADObjUpdate(columns, ObjectType.User))
+            {
+                dialog.Show();
+                var warning = OnMessageBox();
+                Field<RadioButton>(dialog, "rbReplace").Checked = true;
+                WaitFor(() => warning.Count > 0);
+                Field<Button>(dialog, "btnOK").PerformClick();
+                Assert.Equal(DialogResult.None, dialog.DialogResult);
+
+                Field<DataGridView>(dialog, "dgvAttrs").Rows.RemoveAt(1);
+                Field<Button>(dialog, "btnOK").PerformClick();
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                Assert.Equal(new[] { "Logon Name" }, dialog.DicReplace["description"]);
+            }
+        }
+
         [Fact]
         public void The_logon_options_give_the_idle_days_and_the_controllers_that_answer()
         {
@@ -355,7 +466,7 @@ namespace Tests
                     Assert.True(strip.Visible && Field<Label>(home, "lblHeaderConfig").Visible);
                     Assert.Equal(pages.Keys, strip.Items.Cast<ToolStripItem>().Select(i => i.Text));
 
-                    typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(strip, new object[] { new ToolStripItemClickedEventArgs(strip.Items.Cast<ToolStripItem>().Single(i => i.Text == page.Key)) });
+                    ClickItem(strip, strip.Items.Cast<ToolStripItem>().Single(i => i.Text == page.Key));
                     Assert.IsType(page.Value, panel.Controls[0]);
                 }
                 WaitForHome(main);

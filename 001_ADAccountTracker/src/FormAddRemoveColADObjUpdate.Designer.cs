@@ -38,13 +38,13 @@ namespace ADAccountTracker
             this.dgvAttrs = new System.Windows.Forms.DataGridView();
             this.Filter = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Atribut = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.pnlTop = new System.Windows.Forms.ASNDesktopContros.MetroPanel();
+            this.pnlTop = new BELLARIADesktopControlsLib.MetroPanel();
             this.btnAddColumn = new System.Windows.Forms.Button();
             this.flpOperationType = new System.Windows.Forms.FlowLayoutPanel();
             this.rbAdd = new System.Windows.Forms.RadioButton();
             this.rbReplace = new System.Windows.Forms.RadioButton();
             this.rbRemove = new System.Windows.Forms.RadioButton();
-            this.pnlReplace = new System.Windows.Forms.ASNDesktopContros.MetroPanel();
+            this.pnlReplace = new BELLARIADesktopControlsLib.MetroPanel();
             this.dicErrorProvider = new System.Windows.Forms.ErrorProvider(this.components);
             this.dgvColSearch = new System.Windows.Forms.DataGridView();
             this.Attribute = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -80,6 +80,7 @@ namespace ADAccountTracker
             // 
             // dgvAttrs
             // 
+            this.dgvAttrs.AllowUserToAddRows = false;
             this.dgvAttrs.AllowUserToResizeRows = false;
             dataGridViewCellStyle2.BackColor = System.Drawing.Color.Snow;
             this.dgvAttrs.AlternatingRowsDefaultCellStyle = dataGridViewCellStyle2;
@@ -88,7 +89,7 @@ namespace ADAccountTracker
             this.dgvAttrs.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.dgvAttrs.CellBorderStyle = System.Windows.Forms.DataGridViewCellBorderStyle.SingleHorizontal;
             this.dgvAttrs.ColumnHeadersBorderStyle = System.Windows.Forms.DataGridViewHeaderBorderStyle.Single;
-            this.dgvAttrs.ColumnHeadersHeight = 4;
+            this.dgvAttrs.ColumnHeadersHeight = 23;
             this.dgvAttrs.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
             this.dgvAttrs.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.Filter,
@@ -101,7 +102,7 @@ namespace ADAccountTracker
             dataGridViewCellStyle1.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
             dataGridViewCellStyle1.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
             this.dgvAttrs.DefaultCellStyle = dataGridViewCellStyle1;
-            this.dgvAttrs.Dock = System.Windows.Forms.DockStyle.Top;
+            this.dgvAttrs.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.dgvAttrs.Location = new System.Drawing.Point(0, 69);
             this.dgvAttrs.Name = "dgvAttrs";
             this.dgvAttrs.RowHeadersVisible = false;
@@ -141,6 +142,7 @@ namespace ADAccountTracker
             this.btnAddColumn.TabIndex = 13;
             this.btnAddColumn.Text = "Přidat sloupec";
             this.btnAddColumn.UseVisualStyleBackColor = true;
+            this.btnAddColumn.Click += new System.EventHandler(this.btnAddColumn_Click);
             // 
             // flpOperationType
             // 
@@ -203,6 +205,7 @@ namespace ADAccountTracker
             // 
             // dgvColSearch
             // 
+            this.dgvColSearch.AllowUserToAddRows = false;
             this.dgvColSearch.BackgroundColor = System.Drawing.SystemColors.ControlLightLight;
             this.dgvColSearch.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
             this.dgvColSearch.CellBorderStyle = System.Windows.Forms.DataGridViewCellBorderStyle.SingleHorizontal;
@@ -215,11 +218,12 @@ namespace ADAccountTracker
             this.dgvColSearch.MultiSelect = false;
             this.dgvColSearch.Name = "dgvColSearch";
             this.dgvColSearch.RowHeadersVisible = false;
-            this.dgvColSearch.ScrollBars = System.Windows.Forms.ScrollBars.None;
+            this.dgvColSearch.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.dgvColSearch.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dgvColSearch.Size = new System.Drawing.Size(200, 150);
             this.dgvColSearch.TabIndex = 13;
             this.dgvColSearch.Visible = false;
+            this.dgvColSearch.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvColSearch_CellDoubleClick);
             // 
             // Attribute
             // 
@@ -261,12 +265,12 @@ namespace ADAccountTracker
         private System.Windows.Forms.DataGridView dgvAttrs;
         private System.Windows.Forms.DataGridViewTextBoxColumn Filter;
         private System.Windows.Forms.DataGridViewTextBoxColumn Atribut;
-        private System.Windows.Forms.ASNDesktopContros.MetroPanel pnlTop;
+        private BELLARIADesktopControlsLib.MetroPanel pnlTop;
         private RadioButton rbReplace;
         private RadioButton rbRemove;
         private RadioButton rbAdd;
         private FlowLayoutPanel flpOperationType;
-        private System.Windows.Forms.ASNDesktopContros.MetroPanel pnlReplace;
+        private BELLARIADesktopControlsLib.MetroPanel pnlReplace;
         private Button btnAddColumn;
         private ErrorProvider dicErrorProvider;
         private DataGridView dgvColSearch;

@@ -9,7 +9,7 @@ using Helper;
 
 namespace ADAccountTracker
 {
-    public partial class FormAddRemoveColADObjUpdate : ASNDesktopControlsLib.FormBase
+    public partial class FormAddRemoveColADObjUpdate : BELLARIADesktopControlsLib.FormBase
     {
         private GeneralLib.DesktopControls.ObjectType ObjectType_;
 
@@ -136,6 +136,32 @@ namespace ADAccountTracker
                 this.DialogResult = DialogResult.None;
                 return;
             }
+        }
+
+        /// <summary>Offers the attributes of the directory's schema to pick the new column's attribute from.</summary>
+        private void btnAddColumn_Click(object sender, EventArgs e)
+        {
+            if (dgvColSearch.Rows.Count == 0)
+            {
+                using (var properties = new GeneralLib.DesktopControls.ADProperties())
+                {
+                    foreach (var property in properties.Keys.OrderBy(p => p.PropertyName))
+                        dgvColSearch.Rows.Add(property.PropertyName);
+                }
+            }
+            dgvColSearch.Visible = true;
+            dgvColSearch.BringToFront();
+        }
+
+        /// <summary>The picked attribute becomes a new row, whose report column is then typed in.</summary>
+        private void dgvColSearch_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < 0)
+                return;
+            string attribute = dgvColSearch.Rows[e.RowIndex].Cells["Attribute"].Value.ToString();
+            m_newColumnsPars = new ADObjectUpdateAttributePars { LdapName = attribute, DisplayName = attribute };
+            dgvAttrs.Rows.Add(string.Empty, attribute);
+            dgvColSearch.Visible = false;
         }
 
         private void pnlReplace_Paint(object sender, PaintEventArgs e)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using GeneralLib.DesktopControls;
-using ASNDesktopControlsLib;
+using BELLARIADesktopControlsLib;
 using System.Linq;
 
 namespace ADAccountTracker
@@ -40,6 +40,7 @@ namespace ADAccountTracker
                         Name = t.Name
                     };
                     tcMain.TabPages.Add(page);
+                    FillTabPage(page, t.Properties);
                     cmbTabs.Items.Add(t.Name);
                 }
 
@@ -99,10 +100,10 @@ namespace ADAccountTracker
                 {
                     var tab1 = tcMain.TabPages[cmbTabs.Text];
                     tab1.Controls.Clear();
-                    tcMain.TabPages.Remove(tab1);
+                    FillTabPage(tab1, lbProperties.Items.Cast<ADPropertyParameters>().Select(x => x.PropertyName));
                 }
 
-                // Only the grid text is replaced here; the configuration object is not written.
+                // Only the grid text is replaced here; Save writes the grid to the configuration.
                 foreach (DataGridViewRow row in dgvAttrs.Rows)
                 {
                     // Rows without a tab name are skipped so the Equals call below never runs on
@@ -112,9 +113,8 @@ namespace ADAccountTracker
 
                     if (row.Cells[0].Value.Equals(cmbTabs.Text))
                     {
-                        // The new value joins with "," and no space, e.g. "cn,mail", unlike the ",
-                        // " used when the grid is loaded.
-                        row.Cells[1].Value = String.Join(",", lbProperties.Items.Cast<ADPropertyParameters>().Select(x => x.PropertyName));
+                        // The new value joins with ", ", e.g. "cn, mail", as when the grid is loaded.
+                        row.Cells[1].Value = String.Join(", ", lbProperties.Items.Cast<ADPropertyParameters>().Select(x => x.PropertyName));
                         // Only the first row whose tab name matches is updated.
                         break;
                     }
@@ -128,10 +128,11 @@ namespace ADAccountTracker
                     Name = cmbTabs.Text,
                 };
                 tcMain.TabPages.Add(tab1);
+                FillTabPage(tab1, lbProperties.Items.Cast<ADPropertyParameters>().Select(x => x.PropertyName));
                 cmbTabs.Items.Add(cmbTabs.Text);
                 // A new tab gets a page, a combo entry and a grid row together, which keeps these
                 // three lists in step.
-                dgvAttrs.Rows.Add(cmbTabs.Text, String.Join(",", lbProperties.Items.Cast<ADPropertyParameters>().Select(x => x.PropertyName)));
+                dgvAttrs.Rows.Add(cmbTabs.Text, String.Join(", ", lbProperties.Items.Cast<ADPropertyParameters>().Select(x => x.PropertyName)));
             }
         }
 
@@ -161,6 +162,9 @@ namespace ADAccountTracker
 
         private void btnSaveTop_Click(object sender, EventArgs e)
         {
+            // The grid's tabs, in order, become the stored configuration.
+            using (var conf = new ADPropertiesConfiguration(objType == ObjectType.User))
+                conf.SetTabs(dgvAttrs.Rows.Cast<DataGridViewRow>().Select(row => new KeyValuePair<string, string>(row.Cells[0].Value.ToString(), Convert.ToString(row.Cells[1].Value))));
             DialogResult = DialogResult.OK;
             Close();
         }
@@ -178,6 +182,17 @@ namespace ADAccountTracker
             }
         }
         #endregion
+
+        /// <summary>Gives a tab page its attribute editor (Controls[0]) and the dgvSummary grid of its attributes.</summary>
+        private static void FillTabPage(TabPage page, IEnumerable<string> properties)
+        {
+            var summary = new DataGridView { Name = "dgvSummary", Dock = DockStyle.Left, Width = 300, AllowUserToAddRows = false, ReadOnly = true, RowHeadersVisible = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+            summary.Columns.Add("cAttribute", "Attribute");
+            foreach (string property in properties)
+                summary.Rows.Add(property);
+            page.Controls.Add(new ucAttribute { Dock = DockStyle.Fill });
+            page.Controls.Add(summary);
+        }
 
         #region Public members
         public void LoadAttribute(ADPropertyParameters attr)
@@ -219,9 +234,10 @@ namespace ADAccountTracker
             if (MessageBox.Show("Are you sure that wanted to re-store configuration to default?", "Restore", MessageBoxButtons.YesNo,
                     MessageBoxIcon.Question) == DialogResult.Yes)
             {
-                // Everything is cleared first so that reloading the defaults does not add
-                // duplicate tabs, combo entries or rows.
-                tcMain.TabPages.Clear();
+                // Everything but the General page is cleared first so that reloading the defaults
+                // does not add duplicate tabs, combo entries or rows.
+                foreach (TabPage page in tcMain.TabPages.Cast<TabPage>().Where(p => p != tpGeneral).ToList())
+                    tcMain.TabPages.Remove(page);
 
                 dgvAttrs.Rows.Clear();
                 cmbTabs.Items.Clear();
@@ -244,6 +260,7 @@ namespace ADAccountTracker
                             Name = t.Name
                         };
                         tcMain.TabPages.Add(page);
+                        FillTabPage(page, t.Properties);
                         cmbTabs.Items.Add(t.Name);
                     }
 
@@ -324,19 +341,19 @@ namespace ADAccountTracker
         private System.Windows.Forms.SplitContainer splitContainer2;
         private System.Windows.Forms.ListBox lbTemplate;
         private System.Windows.Forms.SplitContainer splitContainer3;
-        private ASNDesktopControlsLib.ButtonExt btnYesShowEAttr;
-        private ASNDesktopControlsLib.ButtonExt btnYesShowAttr;
+        private BELLARIADesktopControlsLib.ButtonExt btnYesShowEAttr;
+        private BELLARIADesktopControlsLib.ButtonExt btnYesShowAttr;
         private System.Windows.Forms.ComboBox cmbTabs;
-        private ASNDesktopControlsLib.ButtonExt btnAddTab;
-        private ASNDesktopControlsLib.ButtonExt btnAddAttr;
+        private BELLARIADesktopControlsLib.ButtonExt btnAddTab;
+        private BELLARIADesktopControlsLib.ButtonExt btnAddAttr;
         private System.Windows.Forms.ListBox lbProperties;
         private System.Windows.Forms.Panel pTop;
-        private ASNDesktopControlsLib.LabelExt lblTitle;
+        private BELLARIADesktopControlsLib.LabelExt lblTitle;
         private System.Windows.Forms.Panel pBottom;
-        private ASNDesktopControlsLib.ButtonExt btnCancel;
-        private ASNDesktopControlsLib.ButtonExt btnGlobal;
-        private ASNDesktopControlsLib.ButtonExt btnRestoreDefault;
-        private ASNDesktopControlsLib.ButtonExt btnSave;
+        private BELLARIADesktopControlsLib.ButtonExt btnCancel;
+        private BELLARIADesktopControlsLib.ButtonExt btnGlobal;
+        private BELLARIADesktopControlsLib.ButtonExt btnRestoreDefault;
+        private BELLARIADesktopControlsLib.ButtonExt btnSave;
         private System.Windows.Forms.Panel pMsg;
         private System.Windows.Forms.Label lblButtonMsg;
 
@@ -351,19 +368,19 @@ namespace ADAccountTracker
             this.splitContainer2 = new System.Windows.Forms.SplitContainer();
             this.lbTemplate = new System.Windows.Forms.ListBox();
             this.splitContainer3 = new System.Windows.Forms.SplitContainer();
-            this.btnYesShowEAttr = new ASNDesktopControlsLib.ButtonExt();
-            this.btnYesShowAttr = new ASNDesktopControlsLib.ButtonExt();
+            this.btnYesShowEAttr = new BELLARIADesktopControlsLib.ButtonExt();
+            this.btnYesShowAttr = new BELLARIADesktopControlsLib.ButtonExt();
             this.cmbTabs = new System.Windows.Forms.ComboBox();
-            this.btnAddTab = new ASNDesktopControlsLib.ButtonExt();
-            this.btnAddAttr = new ASNDesktopControlsLib.ButtonExt();
+            this.btnAddTab = new BELLARIADesktopControlsLib.ButtonExt();
+            this.btnAddAttr = new BELLARIADesktopControlsLib.ButtonExt();
             this.lbProperties = new System.Windows.Forms.ListBox();
             this.pTop = new System.Windows.Forms.Panel();
-            this.lblTitle = new ASNDesktopControlsLib.LabelExt();
+            this.lblTitle = new BELLARIADesktopControlsLib.LabelExt();
             this.pBottom = new System.Windows.Forms.Panel();
-            this.btnCancel = new ASNDesktopControlsLib.ButtonExt();
-            this.btnGlobal = new ASNDesktopControlsLib.ButtonExt();
-            this.btnRestoreDefault = new ASNDesktopControlsLib.ButtonExt();
-            this.btnSave = new ASNDesktopControlsLib.ButtonExt();
+            this.btnCancel = new BELLARIADesktopControlsLib.ButtonExt();
+            this.btnGlobal = new BELLARIADesktopControlsLib.ButtonExt();
+            this.btnRestoreDefault = new BELLARIADesktopControlsLib.ButtonExt();
+            this.btnSave = new BELLARIADesktopControlsLib.ButtonExt();
             this.pMsg = new System.Windows.Forms.Panel();
             this.lblButtonMsg = new System.Windows.Forms.Label();
             this.pMain.SuspendLayout();
@@ -539,7 +556,7 @@ namespace ADAccountTracker
             this.btnYesShowEAttr.Size = new System.Drawing.Size(52, 23);
             this.btnYesShowEAttr.TabIndex = 4;
             this.btnYesShowEAttr.Text = "YES";
-            this.btnYesShowEAttr.Theme = ASNDesktopControlsLib.ButtonThemes.ahvOrage;
+            this.btnYesShowEAttr.Theme = BELLARIADesktopControlsLib.ButtonThemes.ahvOrage;
             this.btnYesShowEAttr.UseVisualStyleBackColor = false;
             // 
             // btnYesShowAttr
@@ -550,7 +567,7 @@ namespace ADAccountTracker
             this.btnYesShowAttr.Size = new System.Drawing.Size(52, 23);
             this.btnYesShowAttr.TabIndex = 3;
             this.btnYesShowAttr.Text = "YES";
-            this.btnYesShowAttr.Theme = ASNDesktopControlsLib.ButtonThemes.ahvOrage;
+            this.btnYesShowAttr.Theme = BELLARIADesktopControlsLib.ButtonThemes.ahvOrage;
             this.btnYesShowAttr.UseVisualStyleBackColor = false;
             // 
             // cmbTabs
@@ -568,8 +585,8 @@ namespace ADAccountTracker
             this.btnAddTab.Name = "btnAddTab";
             this.btnAddTab.Size = new System.Drawing.Size(52, 23);
             this.btnAddTab.TabIndex = 1;
-            this.btnAddTab.Text = "YES";
-            this.btnAddTab.Theme = ASNDesktopControlsLib.ButtonThemes.ahvOrage;
+            this.btnAddTab.Text = "Add tab";
+            this.btnAddTab.Theme = BELLARIADesktopControlsLib.ButtonThemes.ahvOrage;
             this.btnAddTab.UseVisualStyleBackColor = false;
             this.btnAddTab.Click += new System.EventHandler(this.btnAddTab_Click);
             // 
@@ -581,7 +598,7 @@ namespace ADAccountTracker
             this.btnAddAttr.Size = new System.Drawing.Size(192, 23);
             this.btnAddAttr.TabIndex = 0;
             this.btnAddAttr.Text = "Add attributes";
-            this.btnAddAttr.Theme = ASNDesktopControlsLib.ButtonThemes.ahvOrage;
+            this.btnAddAttr.Theme = BELLARIADesktopControlsLib.ButtonThemes.ahvOrage;
             this.btnAddAttr.UseVisualStyleBackColor = false;
             this.btnAddAttr.Click += new System.EventHandler(this.btnAddAttr_Click);
             // 
@@ -619,7 +636,7 @@ namespace ADAccountTracker
             this.lblTitle.Text = "Object Properties";
             this.lblTitle.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.lblTitle.TextHorizontalMargin = 40;
-            this.lblTitle.TextVerticalAlignment = ASNDesktopControlsLib.Alignment.Center;
+            this.lblTitle.TextVerticalAlignment = BELLARIADesktopControlsLib.Alignment.Center;
             this.lblTitle.Paint += new System.Windows.Forms.PaintEventHandler(this.lblTitle_Paint);
             // 
             // pBottom
@@ -642,7 +659,7 @@ namespace ADAccountTracker
             this.btnCancel.Size = new System.Drawing.Size(100, 23);
             this.btnCancel.TabIndex = 3;
             this.btnCancel.Text = "Cancel";
-            this.btnCancel.Theme = ASNDesktopControlsLib.ButtonThemes.ahvBlue;
+            this.btnCancel.Theme = BELLARIADesktopControlsLib.ButtonThemes.ahvBlue;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // btnGlobal
@@ -652,7 +669,7 @@ namespace ADAccountTracker
             this.btnGlobal.Size = new System.Drawing.Size(153, 23);
             this.btnGlobal.TabIndex = 2;
             this.btnGlobal.Text = "Global selection";
-            this.btnGlobal.Theme = ASNDesktopControlsLib.ButtonThemes.ahvBlue;
+            this.btnGlobal.Theme = BELLARIADesktopControlsLib.ButtonThemes.ahvBlue;
             this.btnGlobal.Click += new System.EventHandler(this.btnGlobal_Click);
             // 
             // btnRestoreDefault
@@ -662,7 +679,7 @@ namespace ADAccountTracker
             this.btnRestoreDefault.Size = new System.Drawing.Size(165, 23);
             this.btnRestoreDefault.TabIndex = 0;
             this.btnRestoreDefault.Text = "Restore default";
-            this.btnRestoreDefault.Theme = ASNDesktopControlsLib.ButtonThemes.ahvBlue;
+            this.btnRestoreDefault.Theme = BELLARIADesktopControlsLib.ButtonThemes.ahvBlue;
             this.btnRestoreDefault.Click += new System.EventHandler(this.btnRestoreDefault_Click);
             // 
             // btnSave
@@ -672,7 +689,7 @@ namespace ADAccountTracker
             this.btnSave.Size = new System.Drawing.Size(101, 23);
             this.btnSave.TabIndex = 1;
             this.btnSave.Text = "Save";
-            this.btnSave.Theme = ASNDesktopControlsLib.ButtonThemes.ahvBlue;
+            this.btnSave.Theme = BELLARIADesktopControlsLib.ButtonThemes.ahvBlue;
             this.btnSave.Click += new System.EventHandler(this.btnSaveTop_Click);
             // 
             // pMsg

@@ -1,7 +1,7 @@
 namespace ADAccountTracker
 {
     using ADAccountTracker.Properties;
-    using ASNDesktopControlsLib;
+    using BELLARIADesktopControlsLib;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -196,10 +196,14 @@ namespace ADAccountTracker
             }
         }
 
+        private void lvTabs_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            this.FormAttrTab_Paint(sender, null);
+        }
+
         private void FormAttrTab_Paint(object sender, PaintEventArgs e)
         {
-            // Button states are recomputed on every paint rather than on selection changes, so
-            // they only stay current while the form repaints.
+            // Button states are recomputed on every paint and on every selection change.
             int index = this.lvTabs.SelectedIndices.Count > 0 ? this.lvTabs.SelectedIndices[0] : -1;
             this.btnRemove.Enabled = index >= 0;
             this.btnEdit.Enabled = index >= 0;
@@ -244,6 +248,7 @@ namespace ADAccountTracker
             this.lvTabs.UseCompatibleStateImageBehavior = false;
             this.lvTabs.View = View.Details;
             this.lvTabs.AfterLabelEdit += new LabelEditEventHandler(this.lvTabs_AfterLabelEdit);
+            this.lvTabs.SelectedIndexChanged += new EventHandler(this.lvTabs_SelectedIndexChanged);
             this.chName.Text = "Tab Name";
             this.chName.Width = 215;
             this.btnAdd.Anchor = AnchorStyles.Top | AnchorStyles.Right;
@@ -322,7 +327,7 @@ namespace ADAccountTracker
             this.Name = "FormAttrTab";
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "Select Attributes";
+            this.Text = "Tabs";
             this.Paint += new PaintEventHandler(this.FormAttrTab_Paint);
             this.ResumeLayout(false);
         }

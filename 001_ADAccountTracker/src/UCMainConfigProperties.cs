@@ -1,5 +1,7 @@
+using System.Linq;
 using System.Windows.Forms;
 using CommonLibrary;
+using GeneralLib.DesktopControls;
 using IADAccountTracker;
 
 namespace ADAccountTracker
@@ -22,6 +24,9 @@ namespace ADAccountTracker
             UCMainConfig.AddRow(table, "", cbLoadChart);
             var btnSave = UCMainConfig.AddRow(table, "", new Button { Text = "Save" });
             UCMainConfig.AddRow(table, "", lblStatus);
+            UCMainConfig.AddRow(table, "Property tabs:", new Button { Text = "User accounts...", AutoSize = true }).Click += (s, e) => EditTabs(ObjectType.User);
+            UCMainConfig.AddRow(table, "", new Button { Text = "Computer accounts...", AutoSize = true }).Click += (s, e) => EditTabs(ObjectType.Computer);
+            UCMainConfig.AddRow(table, "", new Button { Text = "Tab list of user accounts...", AutoSize = true }).Click += (s, e) => EditTabList();
             cmbDoubleClick.Items.AddRange(new object[] { "Properties", "Account Control", "Reset Password" });
             btnSave.Click += (s, e) => Save();
             Controls.Add(table);
@@ -32,6 +37,23 @@ namespace ADAccountTracker
                 string loadChart = Settings.ReadString(LoadChartKey);
                 cbLoadChart.Checked = loadChart == "" || GF.IsTrue(loadChart) != 0;
             };
+        }
+
+        private void EditTabs(ObjectType objType)
+        {
+            using (var dialog = new FormAttrConfig(objType))
+                dialog.ShowDialog(this);
+        }
+
+        /// <summary>The order and names of the user accounts' tabs, each keeping its attributes.</summary>
+        private void EditTabList()
+        {
+            using (var conf = new ADPropertiesConfiguration(true))
+            using (var dialog = new FormAttrTab(conf.GetTabs().ToDictionary(t => t.Name, t => string.Join(", ", t.Properties))))
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    conf.SetTabs(dialog.Tabs);
+            }
         }
 
         private void Save()

@@ -165,6 +165,8 @@ namespace ADAccountTracker
         {
             if (e.ClickedItem.Tag is ADAction)
                 DoAction((ADAction)e.ClickedItem.Tag);
+            else if (e.ClickedItem == tsmiRightAttr)
+                tsmiRightAttr_Click(sender, e);
         }
 
         private void tsmActionItem_Click(object sender, EventArgs e)
@@ -760,6 +762,40 @@ namespace ADAccountTracker
             }
         }
         #endregion
+
+        /// <summary>
+        /// Maps the report's columns to attributes, then writes each selected row's column values to
+        /// that row's object: added, replacing the one attribute, or removed; and shows what the
+        /// directory answered.
+        /// </summary>
+        private void tsmiRightAttr_Click(object sender, EventArgs e)
+        {
+            using (var form = new FormAddRemoveColADObjUpdate(ReportEngines.GetReportColumns(_selectobj, _selectfeature), _selectobj))
+            {
+                if (form.ShowDialog(this) != DialogResult.OK || form.UpdatedColumns == null)
+                    return;
+                try
+                {
+                    var answers = new List<string>();
+                    foreach (DataGridViewRow row in dgvReport.SelectedRows)
+                    {
+                        var data = new Dictionary<string, object>();
+                        foreach (var map in form.UpdatedColumns)
+                        {
+                            string[] columns = form.DicReplace != null ? form.DicReplace[map.Key] : new[] { map.Value };
+                            data[map.Key] = form.IsAddSelected || form.DicReplace != null ? string.Join(" ", columns.Select(c => Convert.ToString(row.Cells[c].Value))) : null;
+                        }
+                        string dn = row.Cells["dn"].Value.ToString();
+                        answers.Add(dn + ": " + Helper.ADObjectCreationUtil.UpdateObject(dn, data, AttributeUpdationMode.BroadcastWithFailure, CurrentSettings.currentScopeMgmt));
+                    }
+                    MessageBox.Show(this, answers.Count == 0 ? "No row is selected." : string.Join(Environment.NewLine, answers), "Attributes", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(this, "Error from Actions: " + ex.Message, "Action error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
+        }
 
         #region Manegement buttons
 

@@ -463,5 +463,10 @@ namespace ADAccountTracker.Properties
 		{
 			get { return (Bitmap)ResourceManager.GetObject("SalesTeam", resourceCulture); }
 		}
+
+		internal static Icon ASNTool
+		{
+			get { return (Icon)ResourceManager.GetObject("ASNTool", resourceCulture); }
+		}
 	}
 }

@@ -17,6 +17,9 @@ namespace BELLARIADesktopControlsLib
     {
         protected IContainer components;
 
+        /// <summary>The panel that holds a dialog's content; the dialog adds it to its controls.</summary>
+        protected Panel pMain = new Panel();
+
         /// <summary>The program's icon.</summary>
         public Icon ICON
         {
