@@ -64,7 +64,7 @@ namespace Tests
             return texts;
         }
 
-        private static void OnForm(Func<Form, bool> which, Action<Form> act)
+        internal static void OnForm(Func<Form, bool> which, Action<Form> act)
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>

@@ -386,13 +386,13 @@ namespace ADAccountTracker
             this.label63.Text = "Restore All - Restore all lines to default condition;  Up - Line up;  Dn - Line " +
                 "down";
             this.tpAdministrator.Size = new System.Drawing.Size(611, 418);
+            this.LayoutControls();
             this.tpAdministrator.Controls.SetChildIndex(this.pnlLKP, 0);
             this.tpAdministrator.Controls.SetChildIndex(this.label5, 0);
             this.tpAdministrator.Controls.SetChildIndex(this.label4, 0);
             this.tpAdministrator.Controls.SetChildIndex(this.label3, 0);
             this.tpAdministrator.Controls.SetChildIndex(this.label2, 0);
             this.tpAdministrator.Controls.SetChildIndex(this.label1, 0);
-            this.tpAdministrator.Controls.SetChildIndex(this.cbMacResDefVal, 0);
             this.tpAdministrator.Controls.SetChildIndex(this.lblMacRes, 0);
             this.tpAdministrator.Controls.SetChildIndex(this.cbMacCellUpperBound, 0);
             this.tpAdministrator.Controls.SetChildIndex(this.cbMacSam, 0);
@@ -401,7 +401,6 @@ namespace ADAccountTracker
             this.tpAdministrator.Controls.SetChildIndex(this.cbMacUPN, 0);
             this.tpAdministrator.Controls.SetChildIndex(this.cbMacKey, 0);
             this.tpAdministrator.Controls.SetChildIndex(this.cbMacSame, 0);
-            this.tpAdministrator.Controls.SetChildIndex(this.cbEnableAdminNotify, 0);
             this.tpAdministrator.Controls.SetChildIndex(this.label7, 0);
             this.tpAdministrator.Controls.SetChildIndex(this.label6, 0);
             this.tpAdministrator.Controls.SetChildIndex(this.label13, 0);
@@ -634,6 +633,7 @@ namespace ADAccountTracker
             // Change events fire while InitializeComponent and Initialize set control values.
             // Until the form is marked loaded, no diff is computed.
             if (!this.loaded) return;
+            mailContentPars = ListedLines();
             // The diff compares the in-memory lines against a fresh load from storage, so it shows
             // only the unsaved edits.
             tbDiff.Text = MailContentParsVector.Diff(mailContentPars,
@@ -1011,6 +1011,7 @@ namespace ADAccountTracker
             }
             MailContentSettings1.EnableAdminNotification = cbEnableAdminNotify.Checked;
             MailContentSettings1.AdminRecipientValue = tbAdminRecipientValue.Text;
+            KeepHeaderSettings();
             try
             {
 
@@ -1759,7 +1760,7 @@ namespace ADAccountTracker
         private void lblHeader_Paint(object sender, PaintEventArgs e)
         {
             //Initialize the language selection list.
-            if (!ADAction.Equals(ADAction.DisableComputer))
+            if (!ADAction.Equals(ADAction.DisableComputer) && cmbLanguages.Items.Count == 0)
             {
                 cmbLanguages.Items.Clear();
                 cmbLanguages.Items.AddRange(CultureInfo.GetCultures(CultureTypes.SpecificCultures));

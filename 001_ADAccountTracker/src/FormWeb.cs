@@ -1,7 +1,7 @@
 namespace ADAccountTracker
 {
   using ADAccountTracker.Properties;
-  using ASNDesktopControlsLib;
+  using BELLARIADesktopControlsLib;
   using System;
   using System.ComponentModel;
   using System.Drawing;

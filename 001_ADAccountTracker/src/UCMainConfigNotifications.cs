@@ -31,6 +31,7 @@ namespace ADAccountTracker
             UCMainConfig.AddRow(table, "Subject:", txtSubject);
             UCMainConfig.AddRow(table, "Body:", txtBody);
             var btnSave = UCMainConfig.AddRow(table, "", new Button { Text = "Save" });
+            UCMainConfig.AddRow(table, "", new Button { Text = "Edit the mail content..." }).Click += (s, e) => EditMailContent();
             UCMainConfig.AddRow(table, "", lblStatus);
             cmbAction.Items.AddRange(NoticeActions.Cast<object>().ToArray());
             cmbAction.SelectedIndexChanged += (s, e) => ShowNotice((ADAction)cmbAction.SelectedItem);
@@ -61,6 +62,20 @@ namespace ADAccountTracker
         private void KeepShown()
         {
             settings.Notices[shown.Value] = new MailContent { Send = cbSend.Checked, MailAttribute = txtAttribute.Text.Trim(), Subject = txtSubject.Text, Body = txtBody.Text };
+        }
+
+        /// <summary>The mail content editor for the action shown; the notice it saves is shown again.</summary>
+        private void EditMailContent()
+        {
+            using (var editor = new FormMailContent(GeneralLib.DesktopControls.ObjectType.User, shown.Value, false))
+            {
+                if (editor.ShowDialog(this) != DialogResult.OK)
+                    return;
+            }
+            settings = MailContentSettings.Load(false, CurrentSettings._currentScope);
+            var action = shown.Value;
+            shown = null;
+            ShowNotice(action);
         }
 
         private void Save()

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 namespace BELLARIADesktopControlsLib
@@ -62,6 +63,51 @@ namespace BELLARIADesktopControlsLib
                 while (horizontal > 4) horizontal >>= 4;
                 TextAlign = (ContentAlignment)(horizontal << 4);
             }
+        }
+    }
+
+    /// <summary>
+    /// A button drawn as a gradient from one centre colour to the other, split at the centre position, inside its
+    /// border colours; while pressed it uses the PC colours and text.
+    /// </summary>
+    public class ButtonRounded : Button
+    {
+        private bool pressed;
+
+        public Color BorderColor1 { get; set; }
+        public Color BorderColor2 { get; set; }
+        public Color CenterColor1 { get; set; }
+        public Color CenterColor1PC { get; set; }
+        public Color CenterColor2 { get; set; }
+        public Color CenterColor2PC { get; set; }
+        public float CenterPosition { get; set; } = 0.5F;
+        public float CenterPositionPC { get; set; } = 0.5F;
+        public string TextAlignCenterPC { get; set; }
+        public string TextPC { get; set; }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            pressed = true;
+            base.OnMouseDown(e);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            pressed = false;
+            base.OnMouseUp(e);
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            var bounds = new Rectangle(0, 0, Width - 1, Height - 1);
+            using (var brush = new LinearGradientBrush(bounds, pressed ? CenterColor1PC : CenterColor1, pressed ? CenterColor2PC : CenterColor2, LinearGradientMode.Vertical))
+            using (var border = new LinearGradientBrush(bounds, BorderColor1, BorderColor2, LinearGradientMode.Vertical))
+            {
+                brush.SetBlendTriangularShape(pressed ? CenterPositionPC : CenterPosition);
+                e.Graphics.FillRectangle(brush, bounds);
+                e.Graphics.DrawRectangle(new Pen(border), bounds);
+            }
+            TextRenderer.DrawText(e.Graphics, pressed && !string.IsNullOrEmpty(TextPC) ? TextPC : Text, Font, bounds, ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
         }
     }
 

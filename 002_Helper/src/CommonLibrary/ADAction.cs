@@ -11,6 +11,14 @@ namespace CommonLibrary
         DeleteComputer,
         DisableUser,
         DisableComputer,
-        Summary
+        Summary,
+        AccountExpirationSetup,
+        IntegrateExchange,
+        HideFromGAL,
+        MailForward,
+        RemoveMemberships,
+        OpenDoc,
+        Forward,
+        AccountDisable
     }
 }

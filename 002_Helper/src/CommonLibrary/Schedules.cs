@@ -29,6 +29,18 @@ namespace CommonLibrary
         {
             using (var reader = new StringReader(xml)) return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
         }
+
+        /// <summary>The settings kept in the file, else new ones.</summary>
+        protected static T LoadFile(string path, Func<T> create)
+        {
+            return File.Exists(path) ? FromXml(File.ReadAllText(path)) : create();
+        }
+
+        protected void SaveFile(string path)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, GetXmlStringFromInstance());
+        }
     }
 
     /// <summary>What one expiration alert mails: how many days ahead, its subject, body and type.</summary>

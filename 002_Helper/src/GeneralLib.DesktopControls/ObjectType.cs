@@ -1,6 +1,6 @@
 namespace GeneralLib.DesktopControls
 {
-    /// <summary>Directory object types; the names of the first ones are their LDAP class and category names.</summary>
+    /// <summary>Directory object types; the names of the first ones are their LDAP class and category names, the last ones are kinds of notification mail.</summary>
     public enum ObjectType
     {
         User,
@@ -9,6 +9,12 @@ namespace GeneralLib.DesktopControls
         Contact,
         DefaultUser,
         IADUser,
-        IADComputer
+        IADComputer,
+        UserField,
+        FieldUpdate,
+        NameChange,
+        AccountLifeCycle,
+        Certification,
+        Reminder
     }
 }
