@@ -16,6 +16,8 @@ namespace ADAccountTracker
         internal static readonly string[,] Screens = { { "Home", "home" }, { "Management", "mgmt" }, { "Configuration", "config" }, { "Reporting", "reportgray" } };
 
         private ToolStrip tsNavigation;
+        private ToolStripDropDownButton tsSchedules;
+        private FormServiceConfig serviceWindow;
         private Panel pnlContent;
         private UCHome home;
         private int configIndex;
@@ -85,7 +87,21 @@ namespace ADAccountTracker
 
         private void tsNavigation_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-            ShowScreen(tsNavigation.Items.IndexOf(e.ClickedItem));
+            if (e.ClickedItem != tsSchedules)
+                ShowScreen(tsNavigation.Items.IndexOf(e.ClickedItem));
+        }
+
+        /// <summary>The service window, placed under the item that opens it; the item closes it again.</summary>
+        private void ShowServiceWindow()
+        {
+            if (serviceWindow != null)
+            {
+                serviceWindow.Close();
+                return;
+            }
+            serviceWindow = new FormServiceConfig { Location = tsNavigation.PointToScreen(new Point(tsSchedules.Bounds.Left, tsSchedules.Bounds.Bottom)) };
+            serviceWindow.FormClosed += (s, e) => serviceWindow = null;
+            serviceWindow.Show(this);
         }
 
         private void InitializeComponent()
@@ -100,6 +116,9 @@ namespace ADAccountTracker
             {
                 this.tsNavigation.Items.Add(new ToolStripButton(Screens[i, 0], (Image)Properties.Resources.ResourceManager.GetObject(Screens[i, 1])));
             }
+            this.tsSchedules = new ToolStripDropDownButton("Schedules", (Image)Properties.Resources.ResourceManager.GetObject("config"));
+            this.tsSchedules.DropDownItems.Add("Service", null, (s, e) => ShowServiceWindow());
+            this.tsNavigation.Items.Add(this.tsSchedules);
             this.tsNavigation.GripStyle = ToolStripGripStyle.Hidden;
             this.tsNavigation.ImageScalingSize = new Size(24, 24);
             this.tsNavigation.Name = "tsNavigation";

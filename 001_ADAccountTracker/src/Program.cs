@@ -15,8 +15,14 @@ internal static class Program
     /// The main entry point for the application.
     /// </summary>
     [STAThread]
-    private static void Main()
+    private static void Main(string[] args)
     {
+        // mono-service runs this entry point with "--service": the monitoring service, no window.
+        if (Array.IndexOf(args, "--service") >= 0)
+        {
+            AccountTrackingMonitor.Run();
+            return;
+        }
         // Text rendering must be set before the first window is created, or it throws.
         Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(false);

@@ -19,17 +19,8 @@ namespace Helper
         /// <summary>The state of the monitoring service as the service manager reports it; Uninstalled when it does not know the service.</summary>
         public static ServiceState GetServiceState()
         {
-            try
-            {
-                using (var service = new ServiceController(Config.AccountTrackingMonitor.ServiceName))
-                {
-                    return (ServiceState)Enum.Parse(typeof(ServiceState), service.Status.ToString());
-                }
-            }
-            catch (Exception)
-            {
-                return ServiceState.Uninstalled;
-            }
+            string status;
+            return new ServiceService(Config.AccountTrackingMonitor.ServiceName).GetStatus(out status);
         }
 
         public static string GetScheduleAlertFolder(string scope)

@@ -111,6 +111,31 @@ namespace BELLARIADesktopControlsLib
         }
     }
 
+    /// <summary>A label that paints without flicker, for labels drawn by their owner.</summary>
+    public class PLabel : Label
+    {
+        public PLabel()
+        {
+            DoubleBuffered = true;
+        }
+    }
+
+    /// <summary>The number of the program's windows of one kind that are open.</summary>
+    public static class FormCounter
+    {
+        private static int count;
+
+        public static void Increment()
+        {
+            System.Threading.Interlocked.Increment(ref count);
+        }
+
+        public static void Decrement()
+        {
+            System.Threading.Interlocked.Decrement(ref count);
+        }
+    }
+
     /// <summary>A panel of the dialogs' flat look.</summary>
     public class MetroPanel : Panel
     {

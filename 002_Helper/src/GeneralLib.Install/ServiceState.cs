@@ -1,9 +1,10 @@
 namespace GeneralLib.Install
 {
-    /// <summary>The state of the program's monitoring service.</summary>
+    /// <summary>The state of the program's monitoring service; a running service has also started.</summary>
     public enum ServiceState
     {
         Running,
+        Started = Running,
         Stopped,
         Paused,
         StartPending,
@@ -12,7 +13,6 @@ namespace GeneralLib.Install
         PausePending,
         Uninstalled,
         Error,
-        Started,
         Journal
     }
 }
