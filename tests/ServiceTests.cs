@@ -71,6 +71,70 @@ namespace Tests
         }
 
         [Fact]
+        public void An_alert_schedule_saved_in_its_window_is_the_one_the_trigger_reads()
+        {
+            int hour = (DateTime.Now.Hour + 2) % 24;
+            using (var form = new FormNewSchedule())
+            {
+                form.Show();
+                Field<ComboBox>(form, "cbScope").Text = "OU=Staff," + Sample.Base;
+                Field<NumericUpDown>(form, "nudHour").Value = hour;
+                Field<NumericUpDown>(form, "nudMinute").Value = 15;
+                Field<CheckBox>(form, "cbPassexpAlert").Checked = true;
+                Field<TextBox>(form, "txtTargetMails").Text = "admin@sample.test; help@sample.test";
+                Field<TextBox>(form, "txtUserName").Text = "Administrator@sample.test";
+                Field<TextBox>(form, "txtPassword").Text = "Passw0rd!";
+                Call(form, "btnOK_Click", null, EventArgs.Empty);
+
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+
+            var saved = AccPwdAlertInfo.ConvertStringToInstance(ExpireAlertTriggerUtil.LoadConfiguredAlertSchedule(""));
+            Assert.True(saved.IsNeedPassExpAlert && !saved.IsNeedAccExpAlert);
+            Assert.Equal(new[] { "admin@sample.test", "help@sample.test" }, saved.TargetMailIds);
+            var sendTime = DateTime.Today.AddHours(hour).AddMinutes(15);
+            Assert.Equal(sendTime > DateTime.Now ? sendTime : sendTime.AddDays(1), ExpireAlertTriggerUtil.GetNextRun(saved));
+        }
+
+        [Fact]
+        public void An_alert_runs_next_today_before_its_send_time_and_tomorrow_after_it()
+        {
+            var now = DateTime.Now;
+            var later = new AccPwdAlertInfo { SendTime = new[] { 23, 59 } };
+            var earlier = new AccPwdAlertInfo { SendTime = new[] { 0, 0 } };
+
+            if (now.Hour < 23 || now.Minute < 59)
+                Assert.Equal(DateTime.Today.AddHours(23).AddMinutes(59), ExpireAlertTriggerUtil.GetNextRun(later));
+            Assert.Equal(DateTime.Today.AddDays(1), ExpireAlertTriggerUtil.GetNextRun(earlier));
+        }
+
+        [Fact]
+        public void An_alert_schedule_for_a_scope_that_does_not_answer_is_not_saved()
+        {
+            CurrentSettings.currentScopeMgmt = new GeneralLib.ScopeManagement { DomainName = "sample.test", Scope = Sample.Base, ConnectedDC = "olddc.invalid", Username = "Administrator@sample.test", Password = "Passw0rd!" };
+            try
+            {
+                using (var form = new FormNewSchedule())
+                {
+                    form.Show();
+                    Field<ComboBox>(form, "cbScope").Text = Sample.Base;
+                    Field<CheckBox>(form, "cbAccexpAlert").Checked = true;
+                    Field<TextBox>(form, "txtUserName").Text = "Administrator@sample.test";
+                    Field<TextBox>(form, "txtPassword").Text = "Passw0rd!";
+                    Call(form, "btnOK_Click", null, EventArgs.Empty);
+
+                    Assert.NotEqual("Credentials verified.", Field<Label>(form, "lblCredStatus").Text);
+                    Assert.NotEqual(DialogResult.OK, form.DialogResult);
+                }
+                Assert.Equal("", ExpireAlertTriggerUtil.LoadConfiguredAlertSchedule(""));
+            }
+            finally
+            {
+                CurrentSettings.currentScopeMgmt = null;
+            }
+        }
+
+        [Fact]
         public void A_service_the_service_manager_does_not_know_is_not_installed()
         {
             string status;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -20,9 +21,13 @@ namespace ADAccountTracker
 {
     public partial class FormNewSchedule : FormBase
     {
+        /// <summary>The scope the schedule is for: the current one, "" for the current domain.</summary>
+        private readonly string scope = CurrentSettings._currentScope ?? string.Empty;
+
         public FormNewSchedule()
         {
             InitializeComponent();
+            InitializeToUI();
         }
 
         /// <summary>
@@ -50,27 +55,52 @@ namespace ADAccountTracker
             DrawLine(sender, e.Graphics, Color.DarkBlue, 2, DashStyle.Solid);
         }
 
+        /// <summary>Lists the scope and the OUs under it, read from the directory.</summary>
         private void btnScope_Click(object sender, EventArgs e)
         {
-          
-
+            try
+            {
+                var scopeMgmt = CurrentSettings.currentScopeMgmt;
+                using (var root = scopeMgmt == null ? System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().GetDirectoryEntry() : new DirectoryEntry(string.Format("LDAP://{0}/{1}", scopeMgmt.ConnectedDC, scopeMgmt.Scope), scopeMgmt.Username, scopeMgmt.Password))
+                using (var searcher = new DirectorySearcher(root, "(objectClass=organizationalUnit)", new[] { "distinguishedName" }))
+                using (SearchResultCollection found = searcher.FindAll())
+                {
+                    cbScope.Items.Clear();
+                    foreach (SearchResult ou in found)
+                        cbScope.Items.Add(ou.Properties["distinguishedName"][0].ToString());
+                }
+            }
+            catch (Exception ex)
+            {
+                lblSummary.Text = "The scope cannot be read: " + ex.Message;
+            }
         }
 
         private void btnselect_Click(object sender, EventArgs e)
         {
-            
+            UICredentialValidation();
         }
 
+        /// <summary>Saves the schedule and arms it when the service runs.</summary>
         private void btnOK_Click(object sender, EventArgs e)
         {
-         
-
+            if (!UIValidation() || !UICredentialValidation())
+                return;
+            AccPwdAlertInfo alert = GetAlertMgmtFromUI();
+            string message;
+            if (!ExpireAlertTriggerUtil.SaveAndStartAlertSchedule(alert, out message))
+            {
+                lblSummary.Text = "The schedule was not saved.";
+                return;
+            }
+            DialogResult = DialogResult.OK;
         }
 
-       
+        /// <summary>Shows when the schedule runs next and last ran, and the state of the service that runs it.</summary>
         private void ScheduleStatus(AccPwdAlertInfo alert)
         {
-           
+            lblSummary.Text = string.Format("Next run: {0:g}{1}\nService: {2}", ExpireAlertTriggerUtil.GetNextRun(alert),
+                alert.LastRun == DateTime.MinValue ? string.Empty : string.Format(", last run: {0:g}", alert.LastRun), ServiceHelpUtil.GetServiceState());
         }
 
         /// <summary>
@@ -79,9 +109,20 @@ namespace ADAccountTracker
         /// <returns>If UI Validation Failed false will be returned</returns>
         private bool UIValidation()
         {
-            
-            // Always returns true, so a save is never blocked by UI validation.
-            return true;
+            string error = null;
+            if (!cbAccexpAlert.Checked && !cbPassexpAlert.Checked)
+                error = "Choose the account or the password expiration alert, or both.";
+            else if (cbScope.Text.Trim().Length == 0)
+                error = "Choose the scope or OU.";
+            else if (Recipients().Any(mail => !Utility.ValidateEmailAddress(mail)))
+                error = "An administrator mail address is not valid.";
+            lblSummary.Text = error ?? string.Empty;
+            return error == null;
+        }
+
+        private string[] Recipients()
+        {
+            return txtTargetMails.Text.Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(mail => mail.Trim()).ToArray();
         }
 
         /// <summary>
@@ -90,8 +131,33 @@ namespace ADAccountTracker
         /// <returns></returns>
         private bool UICredentialValidation()
         {
-            // Always returns true, so the credential check never rejects a value.
-            return true;
+            string error = CheckCredentials(txtUserName.Text, txtPassword.Text);
+            lblCredStatus.Text = error ?? "Credentials verified.";
+            return error == null;
+        }
+
+        /// <summary>
+        /// Binds to the scope with the run-as account; none runs as the program's identity. Gives the reason it
+        /// cannot, or null.
+        /// </summary>
+        private static string CheckCredentials(string user, string password)
+        {
+            if (user.Trim().Length == 0)
+                return null;
+            var scopeMgmt = CurrentSettings.currentScopeMgmt;
+            try
+            {
+                using (var domain = System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain())
+                using (var entry = new DirectoryEntry(scopeMgmt == null ? "LDAP://" + domain.Name : string.Format("LDAP://{0}/{1}", scopeMgmt.ConnectedDC, scopeMgmt.Scope), user, password))
+                {
+                    var bound = entry.NativeObject;
+                }
+                return null;
+            }
+            catch (Exception ex)
+            {
+                return ex.Message;
+            }
         }
 
         /// <summary>
@@ -100,9 +166,32 @@ namespace ADAccountTracker
         /// <returns></returns>
         private AccPwdAlertInfo GetAlertMgmtFromUI()
         {
-
-            // Always returns null; a caller that uses the result without checking it will fail.
-            return null;
+            var alert = new AccPwdAlertInfo
+            {
+                TargetDomain = scope,
+                ManagedScope = cbScope.Text.Trim(),
+                UserName = txtUserName.Text.Trim(),
+                Password = txtPassword.Text,
+                SendTime = new[] { (int)nudHour.Value, (int)nudMinute.Value },
+                IsNeedAccExpAlert = cbAccexpAlert.Checked,
+                IsNeedPassExpAlert = cbPassexpAlert.Checked,
+                IsNotNeedChildContUsers = chkChildOUs.Checked,
+                TargetMailIds = Recipients().ToList(),
+                MailAttribute = lbSelectedAttrs.Items.Cast<string>().ToList(),
+                AdminMailSubject = txtAdminSubject.Text,
+                AdminMailContent = txtAlertMsg.Text,
+            };
+            alert.AccAlertInfo.ExpiredDays = (int)nudAccDays.Value;
+            alert.AccAlertInfo.MailSubject = txtAccSubject.Text;
+            alert.AccAlertInfo.MailContent = txtAccContent.Text;
+            alert.PassAlertInfo.ExpiredDays = (int)nudPassDays.Value;
+            alert.PassAlertInfo.MailSubject = txtPassSubject.Text;
+            alert.PassAlertInfo.MailContent = txtPassContent.Text;
+            if (alert.IsNeedAccExpAlert)
+                alert.AlertTypes.Add(AlertType.Account.ToString());
+            if (alert.IsNeedPassExpAlert)
+                alert.AlertTypes.Add(AlertType.Password.ToString());
+            return alert;
         }
 
         /// <summary>
@@ -111,7 +200,29 @@ namespace ADAccountTracker
         /// <param name="AlertInfo"></param>
         private void SetToUI(AccPwdAlertInfo AlertInfo)
         {
-
+            cbScope.Text = AlertInfo.ManagedScope ?? string.Empty;
+            txtUserName.Text = AlertInfo.UserName ?? string.Empty;
+            txtPassword.Text = AlertInfo.Password ?? string.Empty;
+            nudHour.Value = AlertInfo.SendTime[0];
+            nudMinute.Value = AlertInfo.SendTime[1];
+            cbAccexpAlert.Checked = AlertInfo.IsNeedAccExpAlert;
+            cbPassexpAlert.Checked = AlertInfo.IsNeedPassExpAlert;
+            chkChildOUs.Checked = AlertInfo.IsNotNeedChildContUsers;
+            txtTargetMails.Text = string.Join("; ", AlertInfo.TargetMailIds);
+            lbSelectedAttrs.Items.Clear();
+            lbSelectedAttrs.Items.AddRange(AlertInfo.MailAttribute.Cast<object>().ToArray());
+            lbMailAttrs.Items.Clear();
+            lbMailAttrs.Items.AddRange(new[] { "mail", "userPrincipalName", "otherMailbox", "proxyAddresses" }.Except(AlertInfo.MailAttribute).Cast<object>().ToArray());
+            nudAccDays.Value = AlertInfo.AccAlertInfo.ExpiredDays;
+            txtAccSubject.Text = AlertInfo.AccAlertInfo.MailSubject ?? string.Empty;
+            txtAccContent.Text = AlertInfo.AccAlertInfo.MailContent ?? string.Empty;
+            nudPassDays.Value = AlertInfo.PassAlertInfo.ExpiredDays;
+            txtPassSubject.Text = AlertInfo.PassAlertInfo.MailSubject ?? string.Empty;
+            txtPassContent.Text = AlertInfo.PassAlertInfo.MailContent ?? string.Empty;
+            txtAdminSubject.Text = AlertInfo.AdminMailSubject ?? string.Empty;
+            txtAlertMsg.Text = AlertInfo.AdminMailContent ?? string.Empty;
+            pnlAccExpiration.Enabled = cbAccexpAlert.Checked;
+            pnlPassExpiration.Enabled = cbPassexpAlert.Checked;
         }
         /// <summary>
         /// Event triggers when checked or unchecked the password expiration.
@@ -120,7 +231,7 @@ namespace ADAccountTracker
         /// <param name="e">Event Argument</param>
         private void cbPassexpAlert_CheckedChanged(Object sender, EventArgs e)
         {
-
+            pnlPassExpiration.Enabled = cbPassexpAlert.Checked;
         }
 
         /// <summary>
@@ -130,7 +241,7 @@ namespace ADAccountTracker
         /// <param name="e">Event Argument</param>
         private void cbAccexpAlert_CheckedChanged(Object sender, EventArgs e)
         {
-
+            pnlAccExpiration.Enabled = cbAccexpAlert.Checked;
         }
 
         /// <summary>
@@ -140,7 +251,8 @@ namespace ADAccountTracker
         /// <param name="e"></param>
         private void cmsRightClick_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-
+            // "Select All" turns both alerts on, "Clear All" both off.
+            cbAccexpAlert.Checked = cbPassexpAlert.Checked = e.ClickedItem.Text == "Select All";
         }
 
         /// <summary>
@@ -189,7 +301,8 @@ namespace ADAccountTracker
         /// <param name="e">Event Argument</param>
         private void lnkAccContentOption_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-          
+            using (var macros = new MacroDialog())
+                macros.ShowDialog(this);
         }
 
         /// <summary>
@@ -199,7 +312,7 @@ namespace ADAccountTracker
         /// <param name="e">Event Argument</param>
         private void lnkPassContentOption_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-          
+            lnkAccContentOption_LinkClicked(sender, e);
         }
 
         /// <summary>
@@ -224,16 +337,20 @@ namespace ADAccountTracker
         /// <param name="e">LinkLabelLinkClicked Event Argument</param>
         private void lbllinkverifycredentials_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            
+            if (bgwCheck.IsBusy)
+                return;
+            lblCredStatus.Text = "Verifying...";
+            bgwCheck.RunWorkerAsync(new[] { txtUserName.Text, txtPassword.Text });
         }
         private void bgwCheck_DoWork(object sender, DoWorkEventArgs e)
         {
-          
+            var credentials = (string[])e.Argument;
+            e.Result = CheckCredentials(credentials[0], credentials[1]);
         }
 
         private void bgwCheck_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-           
+            lblCredStatus.Text = (string)e.Result ?? "Credentials verified.";
         }
 
         /// <summary>
@@ -243,7 +360,15 @@ namespace ADAccountTracker
         /// <param name="e">EventArgs Event Argument</param>
         private void btnAdd_Click(object sender, EventArgs e)
         {
-          
+            MoveSelected(lbMailAttrs, lbSelectedAttrs);
+        }
+
+        private static void MoveSelected(ListBox from, ListBox to)
+        {
+            if (from.SelectedItem == null)
+                return;
+            to.Items.Add(from.SelectedItem);
+            from.Items.Remove(from.SelectedItem);
         }
 
         /// <summary>
@@ -253,7 +378,7 @@ namespace ADAccountTracker
         /// <param name="e">EventArgs Event Argument</param>
         private void btnRemove_Click(object sender, EventArgs e)
         {
-         
+            MoveSelected(lbSelectedAttrs, lbMailAttrs);
         }
 
         private void gbgeneral_Paint(object sender, PaintEventArgs e)
@@ -320,18 +445,28 @@ namespace ADAccountTracker
         /// </summary>
         private void InitializeToUI()
         {   
+            CmsRightClickLoadActions();
+            string saved = ExpireAlertTriggerUtil.LoadConfiguredAlertSchedule(scope);
+            AccPwdAlertInfo alert = saved.Length == 0 ? new AccPwdAlertInfo { TargetDomain = scope } : AccPwdAlertInfo.ConvertStringToInstance(saved);
+            if (saved.Length == 0)
+                ResetAccandPassAlert(alert);
+            SetToUI(alert);
+            SetDefaultOrSavedText();
+            ScheduleStatus(alert);
         }
 
+        /// <summary>The account and password alerts as they are before any is set: a week ahead, with their macros.</summary>
         private void ResetAccandPassAlert(AccPwdAlertInfo alert)
         {
-           
-
+            alert.AccAlertInfo = new AlertInfo { Type = AlertType.Account.ToString(), ExpiredDays = 7, MailSubject = "Your account expires soon", MailContent = "Your account expires on [AccountExpirationDate]." };
+            alert.PassAlertInfo = new AlertInfo { Type = AlertType.Password.ToString(), ExpiredDays = 7, MailSubject = "Your password expires soon", MailContent = "Your password expires in [DaysUntilPasswordExpiration] days, on [PasswordExpirationDate]." };
         }
 
         private void btnReset_Click(object sender, EventArgs e)
         {
-           
-
+            AccPwdAlertInfo alert = GetAlertMgmtFromUI();
+            ResetAccandPassAlert(alert);
+            SetToUI(alert);
         }
 
         private void gbRunAs_Paint(object sender, PaintEventArgs e)
@@ -344,16 +479,26 @@ namespace ADAccountTracker
             DrawLine(sender, e.Graphics, Color.DarkBlue, 2, DashStyle.Solid);
         }
 
+        /// <summary>Shows the log of the schedule's last run.</summary>
         private void lnklbllastTriggerSummary_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            // Only the loading indicator is shown here; nothing in this handler hides it again.
+            // The loading indicator shows while the log is found and opened.
             picLoading.Visible = true;
+            string log = System.IO.Path.Combine(ServiceHelpUtil.GetScheduleAlertFolder(scope), "Log.html");
+            if (System.IO.File.Exists(log))
+                new FormWeb(new Uri(log)).Show(this);
+            else
+                lblSummary.Text = "The schedule has not run yet.";
+            picLoading.Visible = false;
         }
 
         private void lnklblRefresh_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            // Like the summary link, this only shows the loading indicator and never hides it.
+            // The loading indicator shows while the saved schedule is read again.
             picLoading.Visible = true;
+            string saved = ExpireAlertTriggerUtil.LoadConfiguredAlertSchedule(scope);
+            ScheduleStatus(saved.Length == 0 ? GetAlertMgmtFromUI() : AccPwdAlertInfo.ConvertStringToInstance(saved));
+            picLoading.Visible = false;
         }
     }
 }

@@ -91,6 +91,12 @@ namespace ADAccountTracker
                 ShowScreen(tsNavigation.Items.IndexOf(e.ClickedItem));
         }
 
+        private void ShowDialogOf(Form dialog)
+        {
+            using (dialog)
+                dialog.ShowDialog(this);
+        }
+
         /// <summary>The service window, placed under the item that opens it; the item closes it again.</summary>
         private void ShowServiceWindow()
         {
@@ -117,6 +123,7 @@ namespace ADAccountTracker
                 this.tsNavigation.Items.Add(new ToolStripButton(Screens[i, 0], (Image)Properties.Resources.ResourceManager.GetObject(Screens[i, 1])));
             }
             this.tsSchedules = new ToolStripDropDownButton("Schedules", (Image)Properties.Resources.ResourceManager.GetObject("config"));
+            this.tsSchedules.DropDownItems.Add("Alert schedule", null, (s, e) => ShowDialogOf(new FormNewSchedule()));
             this.tsSchedules.DropDownItems.Add("Service", null, (s, e) => ShowServiceWindow());
             this.tsNavigation.Items.Add(this.tsSchedules);
             this.tsNavigation.GripStyle = ToolStripGripStyle.Hidden;

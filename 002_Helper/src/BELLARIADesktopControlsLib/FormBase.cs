@@ -9,6 +9,11 @@ namespace BELLARIADesktopControlsLib
         None
     }
 
+    public enum PerfKey { Formnewschedule }
+    public enum FormId { FormNewScheduleId }
+    public enum FormState { FormLoaded }
+    public enum FactoryId { Perfmeterfactory }
+
     /// <summary>Says that the user changed or confirmed something.</summary>
     public delegate void OKClicked();
 
@@ -24,6 +29,20 @@ namespace BELLARIADesktopControlsLib
         public Icon ICON
         {
             get { return Icon.FromHandle(ADAccountTracker.Properties.Resources.adiatlogo.GetHicon()); }
+        }
+
+        /// <summary>Records that the form reached that state, with the time, in the trace.</summary>
+        protected void PerformanceMeterInvoker(PerfKey key, FormId form, FormState state, FactoryId factory)
+        {
+            System.Diagnostics.Trace.WriteLine(string.Format("{0:o} {1} {2} {3} {4}", System.DateTime.Now, factory, key, form, state));
+        }
+
+        /// <summary>A line of that colour, width and style along the bottom of the control.</summary>
+        protected void DrawLine(object control, Graphics graphics, Color color, int width, System.Drawing.Drawing2D.DashStyle style)
+        {
+            var bounds = ((Control)control).ClientRectangle;
+            using (var pen = new Pen(color, width) { DashStyle = style })
+                graphics.DrawLine(pen, 0, bounds.Bottom - width, bounds.Right, bounds.Bottom - width);
         }
 
         /// <summary>The dialog look: white, opened over its owner, not in the task bar; FormStyles.None has no border.</summary>
