@@ -135,6 +135,51 @@ namespace Tests
         }
 
         [Fact]
+        public void A_report_schedule_saved_in_its_window_is_read_back()
+        {
+            using (var form = new FormScheduleReports())
+            {
+                form.Show();
+                Field<CheckBox>(form, "chbEnableThisSchedule").Checked = true;
+                Field<CheckBox>(form, "chbInactiveAccount").Checked = true;
+                Field<CheckBox>(form, "CheckBox7").Checked = true;
+                Field<DateTimePicker>(form, "dtpScheduleTime").Value = DateTime.Today.AddHours(6).AddMinutes(30);
+                Call(form, "btnSave_Click", null, EventArgs.Empty);
+            }
+
+            var saved = ADATSchedule.GetInstanceFromXmlStr(ExpireReportTriggerUtil.LoadConfiguredReportSchedule(""));
+            Assert.Equal(new[] { 6, 30 }, saved.RunTime);
+            Assert.Equal(AvailableFilters.Inactive_Account, saved.Info.Single().FilterType);
+            Assert.Equal(1 + 2 + 4 + 8 + 16, saved.ScheduleDay);
+            using (var form = new FormScheduleReports())
+            {
+                form.Show();
+                Assert.Equal(new[] { true, true, true, true, true, false, false, false, false }, Enumerable.Range(1, 9).Select(i => Field<CheckBox>(form, "CheckBox" + i).Checked));
+                Assert.True(Field<CheckBox>(form, "chbInactiveAccount").Checked);
+            }
+        }
+
+        [Fact]
+        public void The_days_of_a_report_schedule_are_flags_that_read_back_as_the_days_chosen()
+        {
+            using (var form = new FormScheduleReports())
+            {
+                form.Show();
+                Field<CheckBox>(form, "chbEnableThisSchedule").Checked = true;
+                foreach (string day in new[] { "CheckBox1", "CheckBox3", "CheckBox9" })
+                    Field<CheckBox>(form, day).Checked = true;
+                var schedule = (ADATSchedule)typeof(FormScheduleReports).GetMethod("GetScheReportMgmtFromUI", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, null);
+                Assert.Equal(1 + 4 + 64, schedule.ScheduleDay);
+
+                foreach (string day in new[] { "CheckBox1", "CheckBox3", "CheckBox9" })
+                    Field<CheckBox>(form, day).Checked = false;
+                schedule.ScheduleDay = 8 + 32;
+                Call(form, "SetToUI", schedule);
+                Assert.Equal(new[] { false, false, false, true, false, false, false, true, false }, Enumerable.Range(1, 9).Select(i => Field<CheckBox>(form, "CheckBox" + i).Checked));
+            }
+        }
+
+        [Fact]
         public void A_service_the_service_manager_does_not_know_is_not_installed()
         {
             string status;

@@ -20,14 +20,6 @@ namespace ADAccountTracker
         private BackgroundWorker bgwCheck;
         private PictureBox picLoading;
 
-        private static T Add<T>(Control parent, T control, int x, int y, int width) where T : Control
-        {
-            control.Location = new Point(x, y);
-            control.Width = width;
-            parent.Controls.Add(control);
-            return control;
-        }
-
         private void InitializeComponent()
         {
             this.components = new Container();

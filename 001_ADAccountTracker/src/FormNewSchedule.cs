@@ -140,7 +140,7 @@ namespace ADAccountTracker
         /// Binds to the scope with the run-as account; none runs as the program's identity. Gives the reason it
         /// cannot, or null.
         /// </summary>
-        private static string CheckCredentials(string user, string password)
+        internal static string CheckCredentials(string user, string password)
         {
             if (user.Trim().Length == 0)
                 return null;

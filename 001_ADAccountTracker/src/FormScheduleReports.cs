@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using CommonLibrary;
 using System.Windows.Forms;
 using System.ComponentModel;
@@ -39,6 +40,7 @@ namespace ADAccountTracker
         public FormScheduleReports()
         {
             InitializeComponent();
+            m_BridgeHandler = new GeneralLib.DataManager.ReportScheduleBridge(scope, UICredentialValidation);
         }
 
         #region UI Events
@@ -114,6 +116,9 @@ namespace ADAccountTracker
             {
                 return;
             }
+            // The list shows the reports the schedule has written so far.
+            ADATSchedule saved;
+            GetFromLocalDataTableS(m_DataTable, out saved);
         }
 
         #endregion
@@ -179,6 +184,12 @@ namespace ADAccountTracker
         /// <param name="e">To hold EventArgs.</param>
         private void FormScheduleReports_Load(object sender, EventArgs e)
         {
+            // The saved schedule of the scope, and the reports it has written.
+            GetFromLocalDataTableS(m_DataTable, out globalADATSchedule);
+            InitializeToUI();
+            SetValueToUI();
+            dgvReports.DataSource = m_DataTable;
+            ScheduleStatus(globalADATSchedule);
         }
 
         /// <summary>
@@ -230,6 +241,11 @@ namespace ADAccountTracker
             if (adatSchedule == null)
             {
                 return;
+            }
+            if (adatSchedule.Info.Count > 0)
+            {
+                tiMsg.Text = string.Format("Next run: {0:g}. Service: {1}.", ExpireReportTriggerUtil.GetNextRun(adatSchedule), ServiceHelpUtil.GetServiceState());
+                tiMsg.Visible = true;
             }
         }
 
@@ -300,7 +316,10 @@ namespace ADAccountTracker
 
         private bool UICredentialValidation()
         {
-            return true;
+            // The run-as account binds to the scope; none runs as the program's identity.
+            string error = FormNewSchedule.CheckCredentials(txtUserName.Text, txtPassword.Text);
+            lblStatus.Text = error ?? "Credentials verified.";
+            return error == null;
         }
 
         /// <summary>
@@ -336,6 +355,8 @@ namespace ADAccountTracker
                    string.IsNullOrEmpty(cbSpecificUserQuery.Text) ? 0 : int.Parse(cbSpecificUserQuery.Tag.ToString());
 
             adSchedule.SchedulerFunctionality = chbEnableThisSchedule.Checked;
+            adSchedule.UserName = txtUserName.Text.Trim();
+            adSchedule.Password = txtPassword.Text;
             adSchedule.ScheduleStatus = true;
 
             // adSchedule was just created, so this branch depends only on the default value of
@@ -394,6 +415,11 @@ namespace ADAccountTracker
         private void SetToUI(ADATSchedule AdSchedule)
         {
             chbEnableThisSchedule.Checked = AdSchedule.SchedulerFunctionality;
+            chbInactiveAccount.Checked = AdSchedule.m_bInactiveAccountExReq;
+            chbNewAccount.Checked = AdSchedule.m_bNewAccount;
+            chbFirstTimeOt.Checked = AdSchedule.m_bFirstTimeOT;
+            txtUserName.Text = AdSchedule.UserName ?? string.Empty;
+            txtPassword.Text = AdSchedule.Password ?? string.Empty;
 
          
             // Schdule Execution significance
@@ -501,6 +527,15 @@ namespace ADAccountTracker
         /// <param name="e">To hold LinkLabelLinkClickedEventArgs.</param>
         private void lnklbllastTriggerSummary_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
+            // The newest report the schedule wrote.
+            var newest = m_DataTable.Rows.Cast<System.Data.DataRow>().LastOrDefault();
+            if (newest == null)
+            {
+                tiMsg.Text = "The schedule has not run yet.";
+                tiMsg.Visible = true;
+                return;
+            }
+            new FormWeb(new Uri((string)newest["ReportPath"])).Show(this);
         }
 
         /// <summary>
@@ -582,6 +617,9 @@ namespace ADAccountTracker
         /// <param name="e">To hold EventArgs.</param>
         private void btnReset_Click(object sender, EventArgs e)
         {
+            // The saved schedule is shown again.
+            GetFromLocalDataTableS(m_DataTable, out globalADATSchedule);
+            InitializeToUI();
         }
 
         /// <summary>
@@ -591,6 +629,9 @@ namespace ADAccountTracker
         /// <param name="e">To hold LinkLabelLinkClickedEventArgs.</param>
         private void lnklblRefresh_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
+            ADATSchedule saved;
+            GetFromLocalDataTableS(m_DataTable, out saved);
+            ScheduleStatus(saved);
         }
     }
 }

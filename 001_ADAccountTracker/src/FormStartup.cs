@@ -124,6 +124,7 @@ namespace ADAccountTracker
             }
             this.tsSchedules = new ToolStripDropDownButton("Schedules", (Image)Properties.Resources.ResourceManager.GetObject("config"));
             this.tsSchedules.DropDownItems.Add("Alert schedule", null, (s, e) => ShowDialogOf(new FormNewSchedule()));
+            this.tsSchedules.DropDownItems.Add("Report schedule", null, (s, e) => ShowDialogOf(new FormScheduleReports()));
             this.tsSchedules.DropDownItems.Add("Service", null, (s, e) => ShowServiceWindow());
             this.tsNavigation.Items.Add(this.tsSchedules);
             this.tsNavigation.GripStyle = ToolStripGripStyle.Hidden;

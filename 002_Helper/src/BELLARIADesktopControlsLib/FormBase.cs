@@ -31,6 +31,15 @@ namespace BELLARIADesktopControlsLib
             get { return Icon.FromHandle(ADAccountTracker.Properties.Resources.adiatlogo.GetHicon()); }
         }
 
+        /// <summary>Places the control in the parent at that point and width, for dialogs laid out in code.</summary>
+        protected static T Add<T>(Control parent, T control, int x, int y, int width) where T : Control
+        {
+            control.Location = new Point(x, y);
+            control.Width = width;
+            parent.Controls.Add(control);
+            return control;
+        }
+
         /// <summary>Records that the form reached that state, with the time, in the trace.</summary>
         protected void PerformanceMeterInvoker(PerfKey key, FormId form, FormState state, FactoryId factory)
         {

@@ -108,7 +108,27 @@ namespace CommonLibrary
         public string MailResult { get; set; }
         public DateTime LastRun { get; set; }
         public DateTime NextRun { get; set; }
-        public ScheduleStatus Status { get; set; }
+        public GeneralLib.SchedulerUtil.ScheduleStatus Status { get; set; }
+
+        // The schedule as the report schedule window sets it: the kinds of accounts reported, the days
+        // (eWeek flags), the time of day and the window of hours it may run in.
+        public bool m_bInactiveAccountExReq;
+        public bool m_bNewAccount;
+        public bool m_bFirstTimeOT;
+        public int m_PolicyID;
+        public bool SchedulerFunctionality { get; set; }
+        public bool ScheduleStatus { get; set; }
+        public int ScheduleDay { get; set; }
+        public int RepeatAfterMinutes { get; set; }
+        public DateTime ScheduledTime { get; set; }
+        public DateTime StartTime { get; set; }
+        public DateTime EndTime { get; set; }
+
+        /// <summary>An enabled schedule runs on its own days and times.</summary>
+        public bool UseGlobalSchedule
+        {
+            get { return SchedulerFunctionality; }
+        }
 
         public static ADATSchedule GetInstanceFromXmlStr(string xml)
         {
