@@ -1,19 +1,17 @@
 using ADAccountTracker;
 using ADAccountTracker.DataAccessLayer;
-using ValriRix;
-using WelleTor;
+using BELLARIADesktopControlsLib;
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using Encryption;
 using ADAccountTracker.Business.ObjectHelpers;
 
 namespace ADAccountTracker
 {
-    public partial class FormSchedules : ValriRix.FormBase
+    public partial class FormSchedules : BELLARIADesktopControlsLib.FormBase
     {
         protected override void Dispose(bool disposing)
         {
@@ -26,13 +24,14 @@ namespace ADAccountTracker
 
         private void InitializeComponent()
         {
+            this.components = new Container();
             DataGridViewCellStyle dataGridViewCellStyle1 = new DataGridViewCellStyle();
             DataGridViewCellStyle dataGridViewCellStyle2 = new DataGridViewCellStyle();
             this.pnlTop = new Panel();
             this.lblTitle = new Label();
             this.dgvAlerts = new DataGridView();
             this.pnlBottom = new Panel();
-            this.btnClose = new ValriRix.Button();
+            this.btnClose = new BELLARIADesktopControlsLib.ButtonExt();
             this.toolTip = new ToolTip(this.components);
             this.pnlTop.SuspendLayout();
             ((ISupportInitialize)this.dgvAlerts).BeginInit();
@@ -135,6 +134,7 @@ namespace ADAccountTracker
             this.StartPosition = FormStartPosition.CenterParent;
             this.Title = "Schedules";
             this.Load += new EventHandler(this.FormSchedules_Load);
+            this.AddScheduleControls();
             this.pnlTop.ResumeLayout(false);
             ((ISupportInitialize)this.dgvAlerts).EndInit();
             this.pnlBottom.ResumeLayout(false);
@@ -178,7 +178,7 @@ namespace ADAccountTracker
             dgvAlerts.AllowDrop = false;
 
             // hide edit button for normal users
-            this.dgvAlerts.Columns[3].Visible = (MainForm.SESSION_MODEL.LoggedInUser.IsAdmin);
+            this.dgvAlerts.Columns[3].Visible = (FormStartup.SESSION_MODEL.LoggedInUser.IsAdmin);
         }
 
         private void lblTitle_Paint(object sender, PaintEventArgs e)
@@ -239,14 +239,14 @@ namespace ADAccountTracker
                         + _lBusiness.Item(index).OU + "; "
                         + _lBusiness.Item(index).UserStatus + "; "
                         + _lBusiness.Item(index).ExcludeUsers + "; "
-                        + MainForm.SESSION_MODEL.LoggedInUser.Username + " - " + MainForm.SESSION_MODEL.LoggedInUser.FullName
+                        + FormStartup.SESSION_MODEL.LoggedInUser.Username + " - " + FormStartup.SESSION_MODEL.LoggedInUser.FullName
                 });
                 // Single throws if no schedule element matches the name, or if more than one does.
                 // Schedule names must therefore be unique in the selected store.
                 XElement scheduleElement = null;
                 // Test mode keeps its own XML data. Every read and save in this method picks the
                 // store from the same TestMode flag.
-                if (!MainForm.SESSION_MODEL.TestMode)
+                if (!FormStartup.SESSION_MODEL.TestMode)
                 {
                     scheduleElement = (from al in _xmlData.Elements("Schedules")
                                        where al.Attribute("name").Value == (string)l.Item(index).Name
@@ -262,7 +262,7 @@ namespace ADAccountTracker
                 var scheduleValues = new ELet
                 {
                     DisplayName = f.txtName.Text,
-                    TestMode = MainForm.SESSION_MODEL.TestMode
+                    TestMode = FormStartup.SESSION_MODEL.TestMode
                 };
 
                 scheduleValues.SetValue("name", f.txtName.Text.FullTrim());
@@ -307,19 +307,19 @@ namespace ADAccountTracker
                 scheduleValues.SetValue("OU", f.txtOrganizationUnit.Text);
                 scheduleValues.SetValue("userstatus", (sbyte)f.userStatus);
                 scheduleValues.SetValue("excludeusers", f.txtCommaSeparatedSamAccountNames.Text);
-                scheduleValues.SetValue("testmode", MainForm.SESSION_MODEL.TestMode);
+                scheduleValues.SetValue("testmode", FormStartup.SESSION_MODEL.TestMode);
 
 
                 // ApplyValues writes the collected values into the matched element before the
                 // store is updated by name.
                 ApplyValues(scheduleElement, scheduleValues);
-                if (!MainForm.SESSION_MODEL.TestMode)
+                if (!FormStartup.SESSION_MODEL.TestMode)
                     _dataAccess.UpdateXmlTable("Schedules", "name", (string)_lBusiness.Item(index).Name);
                 else
                     _dataAccess.UpdateXmlTable_Test("Schedules", "name", (string)_lBusiness.Item(index).Name);
                 // The list is rebuilt from storage, which replaces any in-memory state. The grid
                 // is then reloaded from that list.
-                _lBusiness = _dataAccess.FillXmlList_Schedules(MainForm.SESSION_MODEL.TestMode);
+                _lBusiness = _dataAccess.FillXmlList_Schedules(FormStartup.SESSION_MODEL.TestMode);
                 LoadAlerts();
             }
             // The dialog is disposed only after all of its control values have been read.
@@ -340,7 +340,7 @@ namespace ADAccountTracker
         /// </summary>
         private void dgvAlerts_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex >= 0 && MainForm.SESSION_MODEL.LoggedInUser.IsAdmin)
+            if (e.RowIndex >= 0 && FormStartup.SESSION_MODEL.LoggedInUser.IsAdmin)
                 EditAlertDetails(e.RowIndex);
         }
 
@@ -363,6 +363,7 @@ namespace ADAccountTracker
                 {
                     f.Dispose();
 
+                    _Alert.Copy(f._bBusiness);
                     _Alert.Name = f.txtName.Text.FullTrim();
                     // The duplicate check is an exact, case-sensitive comparison against the
                     // trimmed name.
@@ -395,10 +396,11 @@ namespace ADAccountTracker
                     // The new alert is added to the list before the schedule file is written, so
                     // the file includes it.
                     _lBusiness.Add(_Alert);
-                    if (!MainForm.SESSION_MODEL.TestMode)
-                        schedulesElement = _xmlData.Element("Schedules");
+                    // A new schedule is a new element of the store.
+                    if (!FormStartup.SESSION_MODEL.TestMode)
+                        _xmlData.Add(schedulesElement = new XElement("Schedules"));
                     else
-                        schedulesElement = _xmlDataTest.Element("Schedules");
+                        _xmlDataTest.Add(schedulesElement = new XElement("Schedules"));
 
                     schedule_logic.create_schedule_file(_lBusiness);
                     _dataAccess.ArchiveAudit(new Audit()
@@ -419,12 +421,12 @@ namespace ADAccountTracker
                             + _Alert.OU + "; "
                             + _Alert.UserStatus + "; "
                             + _Alert.ExcludeUsers + "; "
-                            + MainForm.SESSION_MODEL.LoggedInUser.Username + " - " + MainForm.SESSION_MODEL.LoggedInUser.FullName
+                            + FormStartup.SESSION_MODEL.LoggedInUser.Username + " - " + FormStartup.SESSION_MODEL.LoggedInUser.FullName
                     });
                     var newScheduleValues = new ELet
                     {
                         DisplayName = f.txtName.Text,
-                        TestMode = MainForm.SESSION_MODEL.TestMode
+                        TestMode = FormStartup.SESSION_MODEL.TestMode
                     };
 
                     newScheduleValues.SetValue("name", f.txtName.Text.FullTrim());
@@ -460,17 +462,17 @@ namespace ADAccountTracker
                     newScheduleValues.SetValue("OU", f.txtOrganizationUnit.Text);
                     newScheduleValues.SetValue("userstatus", (sbyte)f.userStatus);
                     newScheduleValues.SetValue("excludeusers", f.txtCommaSeparatedSamAccountNames.Text);
-                    newScheduleValues.SetValue("testmode", MainForm.SESSION_MODEL.TestMode);
+                    newScheduleValues.SetValue("testmode", FormStartup.SESSION_MODEL.TestMode);
 
 
                     ApplyValues(schedulesElement, newScheduleValues);
                     // A new schedule saves the whole Schedules table, whereas an edit updates a
                     // single row by name.
-                    if (!MainForm.SESSION_MODEL.TestMode)
+                    if (!FormStartup.SESSION_MODEL.TestMode)
                         _dataAccess.SaveXmlTable("Schedules");
                     else
                         _dataAccess.SaveXmlTable_Test("Schedules");
-                    _lBusiness = _dataAccess.FillXmlList_Schedules(MainForm.SESSION_MODEL.TestMode);
+                    _lBusiness = _dataAccess.FillXmlList_Schedules(FormStartup.SESSION_MODEL.TestMode);
                     LoadAlerts();
                 }
                 else

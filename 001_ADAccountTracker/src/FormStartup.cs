@@ -22,6 +22,15 @@ namespace ADAccountTracker
         private UCHome home;
         private int configIndex;
 
+        private static SessionModel session;
+
+        /// <summary>The session of the account the program runs as (App.config's DirectoryUser).</summary>
+        public static SessionModel SESSION_MODEL
+        {
+            get { return session ?? (session = new SessionModel(System.Configuration.ConfigurationManager.AppSettings["DirectoryUser"])); }
+            set { session = value; }
+        }
+
         public FormStartup()
         {
             InitializeComponent();
@@ -125,6 +134,7 @@ namespace ADAccountTracker
             this.tsSchedules = new ToolStripDropDownButton("Schedules", (Image)Properties.Resources.ResourceManager.GetObject("config"));
             this.tsSchedules.DropDownItems.Add("Alert schedule", null, (s, e) => ShowDialogOf(new FormNewSchedule()));
             this.tsSchedules.DropDownItems.Add("Report schedule", null, (s, e) => ShowDialogOf(new FormScheduleReports()));
+            this.tsSchedules.DropDownItems.Add("Alert schedules list", null, (s, e) => ShowDialogOf(new FormSchedules()));
             this.tsSchedules.DropDownItems.Add("Service", null, (s, e) => ShowServiceWindow());
             this.tsNavigation.Items.Add(this.tsSchedules);
             this.tsNavigation.GripStyle = ToolStripGripStyle.Hidden;

@@ -464,6 +464,26 @@ namespace ADAccountTracker.Properties
 			get { return (Bitmap)ResourceManager.GetObject("SalesTeam", resourceCulture); }
 		}
 
+		internal static Bitmap btnSmMedRed
+		{
+			get { return (Bitmap)ResourceManager.GetObject("btnSmMedRed", resourceCulture); }
+		}
+
+		internal static Bitmap btnSmMedRed_H
+		{
+			get { return (Bitmap)ResourceManager.GetObject("btnSmMedRed_H", resourceCulture); }
+		}
+
+		internal static Bitmap btnSmMedRed_D
+		{
+			get { return (Bitmap)ResourceManager.GetObject("btnSmMedRed_D", resourceCulture); }
+		}
+
+		internal static Bitmap btnSmMedRed_DN
+		{
+			get { return (Bitmap)ResourceManager.GetObject("btnSmMedRed_DN", resourceCulture); }
+		}
+
 		internal static Icon ASNTool
 		{
 			get { return (Icon)ResourceManager.GetObject("ASNTool", resourceCulture); }

@@ -31,6 +31,55 @@ namespace BELLARIADesktopControlsLib
             MinimumSize = new Size(0, 23);
         }
 
+        private Image imageNormal;
+
+        /// <summary>Whether the button keeps the fore colour it was given rather than its theme's.</summary>
+        public bool ForeColorSet { get; set; }
+        /// <summary>Where the button's image sits, and its size.</summary>
+        public Point Location2 { get; set; }
+        public Size Size2 { get; set; }
+        public Image ImageHover { get; set; }
+        public Image ImagePressed { get; set; }
+        public Image ImageSelected { get; set; }
+        public Image ImageDisabled { get; set; }
+
+        /// <summary>The image shown while the button is at rest.</summary>
+        public Image ImageNormal
+        {
+            get { return imageNormal; }
+            set { imageNormal = value; Image = value; }
+        }
+
+        public ContentAlignment TextAlignSet
+        {
+            get { return TextAlign; }
+            set { TextAlign = value; }
+        }
+
+        protected override void OnMouseEnter(System.EventArgs e)
+        {
+            Image = ImageHover ?? imageNormal;
+            base.OnMouseEnter(e);
+        }
+
+        protected override void OnMouseLeave(System.EventArgs e)
+        {
+            Image = Focused ? ImageSelected ?? imageNormal : imageNormal;
+            base.OnMouseLeave(e);
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            Image = ImagePressed ?? imageNormal;
+            base.OnMouseDown(e);
+        }
+
+        protected override void OnEnabledChanged(System.EventArgs e)
+        {
+            Image = Enabled ? imageNormal : ImageDisabled ?? imageNormal;
+            base.OnEnabledChanged(e);
+        }
+
         public ButtonThemes Theme
         {
             get { return theme; }

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -7,6 +8,24 @@ namespace BELLARIADesktopControlsLib
     public enum FormStyles
     {
         None
+    }
+
+    /// <summary>A control handed to a dialog's base, which shows it.</summary>
+    public struct IVisible
+    {
+        public Control Control;
+
+        public static implicit operator IVisible(Control control)
+        {
+            return new IVisible { Control = control };
+        }
+    }
+
+    /// <summary>The fonts and colours of the program's dialogs.</summary>
+    public static class AppStyles
+    {
+        public static readonly Font FormLabelMediumBoldFont = new Font("Microsoft Sans Serif", 12F, FontStyle.Bold);
+        public static readonly Color SelectedBackColor = Color.FromArgb(38, 59, 86);
     }
 
     public enum PerfKey { Formnewschedule }
@@ -24,6 +43,24 @@ namespace BELLARIADesktopControlsLib
 
         /// <summary>The panel that holds a dialog's content; the dialog adds it to its controls.</summary>
         protected Panel pMain = new Panel();
+
+        /// <summary>The controls the dialog shows once it is laid out.</summary>
+        protected IVisible[] _pControlsVisibleTrans;
+
+        /// <summary>The dialog's title: its caption.</summary>
+        public string Title
+        {
+            get { return Text; }
+            set { Text = value; }
+        }
+
+        /// <summary>A rule under the control that fades from the program's blue to its background.</summary>
+        protected void DrawGradient(Control control, PaintEventArgs e)
+        {
+            var rule = new Rectangle(0, control.Height - 3, Math.Max(1, control.Width), 3);
+            using (var brush = new System.Drawing.Drawing2D.LinearGradientBrush(rule, Color.FromArgb(38, 59, 86), control.BackColor, 0F))
+                e.Graphics.FillRectangle(brush, rule);
+        }
 
         /// <summary>The program's icon.</summary>
         public Icon ICON
