@@ -4,9 +4,12 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Globalization;
 using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Novell.Directory.Ldap;
 using Novell.Directory.Ldap.Asn1;
 
@@ -70,6 +73,7 @@ namespace System.DirectoryServices
         private static readonly Dictionary<string, Dictionary<string, SchemaAttribute>> schemas = new Dictionary<string, Dictionary<string, SchemaAttribute>>(StringComparer.OrdinalIgnoreCase);
         private static readonly Dictionary<string, string> namingContexts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private static readonly object sync = new object();
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
 
         /// <summary>The DNS name of the machine's domain, read from the configured controller.</summary>
         public static string CurrentDomainDnsName()
@@ -126,8 +130,22 @@ namespace System.DirectoryServices
             return conn;
         }
 
+        /// <summary>
+        /// Disconnects. The library's Disconnect closes the stream under its reader thread and aborts that thread,
+        /// which Mono answers with an exception on the reader that ends the process, or a runtime abort. So the
+        /// socket is shut down first: the reader meets the end of its stream, closes the connection itself and
+        /// ends, and Disconnect then has nothing left to close.
+        /// </summary>
         public static void Close(LdapConnection conn)
         {
+            object inner = typeof(LdapConnection).GetField("conn", Private).GetValue(conn);
+            var socket = (TcpClient)inner.GetType().GetField("socket", Private).GetValue(inner);
+            var reader = (Thread)inner.GetType().GetField("reader", Private).GetValue(inner);
+            if (socket != null && reader != null)
+            {
+                try { socket.Client?.Shutdown(SocketShutdown.Both); } catch (ObjectDisposedException) { } catch (SocketException) { }
+                reader.Join(5000);
+            }
             try { conn.Disconnect(); } catch { }
         }
 
