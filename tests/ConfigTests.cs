@@ -23,7 +23,7 @@ namespace Tests
             CurrentSettings._currentScope = null;
         }
 
-        private static T Show<T>(Form form, T page) where T : Control
+        internal static T Show<T>(Form form, T page) where T : Control
         {
             page.Dock = DockStyle.Fill;
             form.Controls.Add(page);

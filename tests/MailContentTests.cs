@@ -7,6 +7,7 @@ using ADAccountTracker;
 using CommonLibrary;
 using GeneralLib.DesktopControls;
 using Xunit;
+using static Tests.ConfigTests;
 using static Tests.ManagementTests;
 
 namespace Tests
@@ -69,6 +70,33 @@ namespace Tests
             Assert.Equal("\"Your account is disabled.\"" + Environment.NewLine + "New line", MailContentSettings.Load(false, null).GetNotifyArgs(ADAction.DisableUser)[4]);
             using (var form = Editor())
                 Assert.Equal(new[] { "", "Your account is disabled.", "New line", "" }, Lines(form));
+        }
+
+        [Fact]
+        public void A_line_saved_on_the_Notifications_page_shows_in_the_editor_and_survives_its_save()
+        {
+            using (var form = Editor())
+            {
+                Menu(form, "tsMailContent");
+                Select(form, 1);
+                Menu(form, "tsBold");
+                Call(form, "btnSave_Click", null, EventArgs.Empty);
+            }
+            using (var host = new Form())
+            {
+                var page = Show(host, new UCMainConfigNotifications());
+                Field<ComboBox>(page, "cmbAction").SelectedItem = ADAction.DisableUser;
+                Field<TextBox>(page, "txtBody").Text += Environment.NewLine + "Call the help desk.";
+                Call(page, "Save");
+            }
+
+            using (var form = Editor())
+            {
+                Assert.Equal(new[] { "", "New line", "Call the help desk.", "" }, Lines(form));
+                Assert.Equal(new[] { true, false }, Field<ListView>(form, "lvMailContent").Items.Cast<ListViewItem>().Skip(1).Take(2).Select(i => i.ForeColor == Color.Red));
+                Call(form, "btnSave_Click", null, EventArgs.Empty);
+            }
+            Assert.Equal("New line" + Environment.NewLine + "Call the help desk.", MailContentSettings.Load(false, null).GetNotifyArgs(ADAction.DisableUser)[4]);
         }
 
         [Fact]

@@ -270,6 +270,9 @@ namespace Tests
             {
                 var screen = ShowManagement(form);
                 RunReport(screen, "radioButton2");
+                var searchColumn = Field<ToolStripDropDownButton>(screen, "tsbddSearchCols");
+                Call(screen, "tsbddSearchCols_DropDownItemClicked", searchColumn, new ToolStripItemClickedEventArgs(searchColumn.DropDownItems[2]));
+                Assert.Equal("Logon Name", searchColumn.Text);
                 OnDialog<FormReportColumns>(dialog =>
                 {
                     Field<DataGridView>(dialog, "dgvCols").Rows[1].Cells[2].Value = false;
@@ -278,7 +281,8 @@ namespace Tests
                 Call(screen, "tsbColumns_Click", null, EventArgs.Empty);
                 WaitFor(() => !Field<BackgroundWorker>(screen, "bgwReports").IsBusy);
 
-                Assert.Equal(new[] { "[ALL]", "Name", "dn" }, Field<ToolStripDropDownButton>(screen, "tsbddSearchCols").DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+                Assert.Equal(new[] { "[ALL]", "Name", "dn" }, searchColumn.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+                Assert.Equal("[ALL]", searchColumn.Text);
             }
         }
 

@@ -59,7 +59,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A_schedule_added_and_then_edited_is_in_the_store_the_audit_and_the_schedule_file()
+        public void A_schedule_added_and_then_edited_and_renamed_is_in_the_store_the_audit_and_the_schedule_file()
         {
             using (var form = new FormSchedules())
             {
@@ -67,6 +67,7 @@ namespace Tests
                 AddThroughTheDialog(form, "Expiring staff");
                 OnDialog<FormAlertDetails>(dialog =>
                 {
+                    dialog.txtName.Text = "Expiring staff B";
                     dialog.txtEmail.Text = "help@sample.test";
                     Call(dialog, "Accept");
                 });
@@ -76,10 +77,12 @@ namespace Tests
             }
 
             var saved = XElement.Load(Path.Combine(folder, "Schedules.xml")).Elements("Schedules").Single();
-            Assert.Equal("Expiring staff", (string)saved.Attribute("name"));
+            Assert.Equal("Expiring staff B", (string)saved.Attribute("name"));
             Assert.Equal("help@sample.test", (string)saved.Attribute("email"));
-            Assert.Equal(new[] { "AddNewAlert", "EditAlert" }, File.ReadAllLines(Path.Combine(folder, "Audit.log")).Select(l => l.Split('\t')[1]));
-            Assert.StartsWith("Expiring staff\t", File.ReadAllText(Path.Combine(folder, "Schedules.txt")));
+            var audit = File.ReadAllLines(Path.Combine(folder, "Audit.log")).Select(l => l.Split('\t'));
+            Assert.Equal(new[] { "AddNewAlert", "EditAlert" }, audit.Select(a => a[1]));
+            Assert.StartsWith("Expiring staff B; ", audit.Last()[2]);
+            Assert.StartsWith("Expiring staff B\t", File.ReadAllText(Path.Combine(folder, "Schedules.txt")));
         }
 
         [Fact]

@@ -92,6 +92,7 @@ namespace Tests
             var saved = AccPwdAlertInfo.ConvertStringToInstance(ExpireAlertTriggerUtil.LoadConfiguredAlertSchedule(""));
             Assert.True(saved.IsNeedPassExpAlert && !saved.IsNeedAccExpAlert);
             Assert.Equal(new[] { "admin@sample.test", "help@sample.test" }, saved.TargetMailIds);
+            Assert.Equal(new[] { "mail" }, saved.MailAttribute);
             var sendTime = DateTime.Today.AddHours(hour).AddMinutes(15);
             Assert.Equal(sendTime > DateTime.Now ? sendTime : sendTime.AddDays(1), ExpireAlertTriggerUtil.GetNextRun(saved));
         }

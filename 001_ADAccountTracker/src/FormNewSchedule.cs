@@ -447,7 +447,7 @@ namespace ADAccountTracker
         {   
             CmsRightClickLoadActions();
             string saved = ExpireAlertTriggerUtil.LoadConfiguredAlertSchedule(scope);
-            AccPwdAlertInfo alert = saved.Length == 0 ? new AccPwdAlertInfo { TargetDomain = scope } : AccPwdAlertInfo.ConvertStringToInstance(saved);
+            AccPwdAlertInfo alert = saved.Length == 0 ? new AccPwdAlertInfo { TargetDomain = scope, MailAttribute = { "mail" } } : AccPwdAlertInfo.ConvertStringToInstance(saved);
             if (saved.Length == 0)
                 ResetAccandPassAlert(alert);
             SetToUI(alert);

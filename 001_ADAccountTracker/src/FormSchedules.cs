@@ -213,11 +213,12 @@ namespace ADAccountTracker
                 // The edited values are copied and SendNow is forced on before the schedule file
                 // is written and the audit entry is built. Both therefore reflect the edited
                 // schedule.
+                string oldName = (string)_lBusiness.Item(index).Name;
                 _lBusiness.Item(index).Copy(f._bBusiness);
                 _lBusiness.Item(index).SendNow = true;
 
                 // l refers to the same list as _lBusiness at this point. The lookup below uses the
-                // name after the copy.
+                // name before the edit, which the stored element still has.
                 var l = _lBusiness;
 
                 schedule_logic.create_schedule_file(_lBusiness);
@@ -249,13 +250,13 @@ namespace ADAccountTracker
                 if (!FormStartup.SESSION_MODEL.TestMode)
                 {
                     scheduleElement = (from al in _xmlData.Elements("Schedules")
-                                       where al.Attribute("name").Value == (string)l.Item(index).Name
+                                       where al.Attribute("name").Value == oldName
                                        select al).Single();
                 }
                 else
                 {
                     scheduleElement = (from al in _xmlDataTest.Elements("Schedules")
-                                       where al.Attribute("name").Value == (string)l.Item(index).Name
+                                       where al.Attribute("name").Value == oldName
                                        select al).Single();
                 }
 

@@ -483,6 +483,8 @@ namespace ADAccountTracker
             {
                 tsbddSearchCols.DropDown.Items.Add(item);
             }
+            if (!colNameList.Contains(tsbddSearchCols.Text))
+                tsbddSearchCols.Text = "[ALL]";
         }
 
 

@@ -53,18 +53,23 @@ namespace CommonLibrary
             return Path.Combine(CommonVariables.DataFolder, "MailContent", "Lines", objType + "_" + action + ".xml");
         }
 
+        /// <summary>The line as the notice body holds it: a quoted line in quotes.</summary>
+        private string BodyLine
+        {
+            get { return IsQuoted ? "\"" + Text + "\"" : Text; }
+        }
+
         /// <summary>
-        /// The body of the action's notice: the lines saved here, else the lines of the notice body that the
-        /// Notifications page keeps for the current scope.
+        /// The body of the action's notice: the lines of the notice body that the Notifications page keeps for the
+        /// current scope, each with the flags of the line saved here whose text is unchanged.
         /// </summary>
         public static MailContentPars Load(ObjectType objType, ADAction action)
         {
             var body = new MailContentPars();
             string path = FilePath(objType, action);
-            IEnumerable<string> contents = File.Exists(path)
-                ? XElement.Load(path).Elements("Line").Select(l => l.Value)
-                : BodyLines(MailContentSettings.Load(false, CurrentSettings._currentScope).Notices[action].Body);
-            body.lines.AddRange(contents.Select(c => new MailContentPars(c)));
+            var saved = File.Exists(path) ? XElement.Load(path).Elements("Line").Select(l => new MailContentPars(l.Value)).ToList() : new List<MailContentPars>();
+            foreach (string line in BodyLines(MailContentSettings.Load(false, CurrentSettings._currentScope).Notices[action].Body))
+                body.lines.Add(new MailContentPars(saved.FirstOrDefault(l => l.BodyLine == line)?.Content ?? line));
             return body;
         }
 
@@ -80,7 +85,7 @@ namespace CommonLibrary
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             new XElement("Lines", lines.Select(l => new XElement("Line", l.Content))).Save(path);
             var settings = MailContentSettings.Load(false, CurrentSettings._currentScope);
-            settings.Notices[action].Body = string.Join(Environment.NewLine, lines.Select(l => l.IsQuoted ? "\"" + l.Text + "\"" : l.Text));
+            settings.Notices[action].Body = string.Join(Environment.NewLine, lines.Select(l => l.BodyLine));
             settings.Save(false, CurrentSettings._currentScope);
         }
 

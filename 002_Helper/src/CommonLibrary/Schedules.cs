@@ -65,7 +65,7 @@ namespace CommonLibrary
         public bool IsNotNeedChildContUsers { get; set; }
         public List<string> AlertTypes { get; set; } = new List<string>();
         public List<string> TargetMailIds { get; set; } = new List<string>();
-        public List<string> MailAttribute { get; set; } = new List<string> { "mail" };
+        public List<string> MailAttribute { get; set; } = new List<string>();
         public List<string> ExcldeParticularUsers { get; set; } = new List<string>();
         public AlertInfo AccAlertInfo { get; set; } = new AlertInfo { Type = AlertType.Account.ToString() };
         public AlertInfo PassAlertInfo { get; set; } = new AlertInfo { Type = AlertType.Password.ToString() };
