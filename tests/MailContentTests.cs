@@ -99,6 +99,21 @@ namespace Tests
             Assert.Equal("New line" + Environment.NewLine + "Call the help desk.", MailContentSettings.Load(false, null).GetNotifyArgs(ADAction.DisableUser)[4]);
         }
 
+        [Theory]
+        [InlineData(ObjectType.User, ADAction.AccountExpirationSetup)]
+        [InlineData(ObjectType.Computer, ADAction.DisableComputer)]
+        public void Saving_the_mail_of_an_action_closes_the_editor_with_OK(ObjectType type, ADAction action)
+        {
+            using (var form = new FormMailContent(type, action, false))
+            {
+                form.Show();
+                using (OnForm(f => f.GetType().Name == "MessageBoxForm", box => box.Close()))
+                    Call(form, "btnSave_Click", null, EventArgs.Empty);
+
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+        }
+
         [Fact]
         public void Restore_all_shows_the_default_body()
         {
@@ -166,6 +181,9 @@ namespace Tests
                 Field<TextBox>(form, "tbDefLanguage").Text = "DA";
                 var languages = Field<ComboBox>(form, "cmbLanguages");
                 Call(form, "lblHeader_Paint", null, null);
+                var shown = OnMessageBox();
+                Call(form, "btnGlobal_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "Missing selection!" }, shown);
                 languages.SelectedItem = languages.Items.Cast<System.Globalization.CultureInfo>().First(c => c.Name == "da-DK");
                 Call(form, "btnGlobal_Click", null, EventArgs.Empty);
 
@@ -188,6 +206,7 @@ namespace Tests
                 Menu(form, "tsDown");
                 Select(form, 0);
                 Menu(form, "tsBold");
+                Menu(form, "tsDel");
 
                 Assert.Equal(before, Lines(form));
                 Assert.Single(Field<ListView>(form, "lvMailContent").Items[0].SubItems);

@@ -64,7 +64,8 @@ namespace Tests
             return texts;
         }
 
-        internal static void OnForm(Func<Form, bool> which, Action<Form> act)
+        /// <summary>Acts on the next form that shows; disposing the timer given back stops the wait.</summary>
+        internal static Timer OnForm(Func<Form, bool> which, Action<Form> act)
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -76,6 +77,7 @@ namespace Tests
                 act(dialog);
             };
             timer.Start();
+            return timer;
         }
 
         /// <summary>A click on a strip's item as Mono gives it: the strip's ItemClicked.</summary>
@@ -120,6 +122,22 @@ namespace Tests
                 Assert.StartsWith("Error: String ", Field<Label>(screen, "lblResult").Text);
                 Assert.EndsWith("the string table is not part of the source.", Field<Label>(screen, "lblResult").Text);
                 Assert.Equal(0, Field<DataTable>(screen, "resultTable").Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void A_search_while_a_report_runs_leaves_that_report_running()
+        {
+            using (var form = new Form())
+            {
+                var screen = ShowManagement(form);
+                Field<RadioButton>(screen, "radioButton2").Checked = true;
+                Call(screen, "btnSearch_Click", null, EventArgs.Empty);
+                WaitFor(() => !Field<BackgroundWorker>(screen, "bgwReports").IsBusy);
+                Application.DoEvents();
+
+                Assert.Equal("Disabled Users", Field<Label>(screen, "lblReportTableInfo").Text);
+                Assert.StartsWith("Error: String ", Field<Label>(screen, "lblResult").Text);
             }
         }
 
@@ -472,6 +490,7 @@ namespace Tests
 
                     ClickItem(strip, strip.Items.Cast<ToolStripItem>().Single(i => i.Text == page.Key));
                     Assert.IsType(page.Value, panel.Controls[0]);
+                    Assert.True(home.IsDisposed);
                 }
                 WaitForHome(main);
             }
@@ -493,6 +512,7 @@ namespace Tests
                 WaitFor(() => Field<Label>(screen, "lblReportTableInfo").Text == report && !Field<BackgroundWorker>(screen, "bgwReports").IsBusy);
 
                 Assert.Equal(report, Field<Label>(screen, "lblReportTableInfo").Text);
+                Assert.True(home.IsDisposed);
                 WaitForHome(main);
             }
         }

@@ -177,7 +177,34 @@ namespace Tests
                 schedule.ScheduleDay = 8 + 32;
                 Call(form, "SetToUI", schedule);
                 Assert.Equal(new[] { false, false, false, true, false, false, false, true, false }, Enumerable.Range(1, 9).Select(i => Field<CheckBox>(form, "CheckBox" + i).Checked));
+
+                Field<CheckBox>(form, "CheckBox4").Checked = Field<CheckBox>(form, "CheckBox8").Checked = false;
+                schedule.ScheduleDay = 64 + 1;
+                Call(form, "SetToUI", schedule);
+                Assert.Equal(new[] { true, false, false, false, false, false, false, false, true }, Enumerable.Range(1, 9).Select(i => Field<CheckBox>(form, "CheckBox" + i).Checked));
+
+                Field<CheckBox>(form, "CheckBox1").Checked = false;
+                schedule.ScheduleDay = 64;
+                Call(form, "SetToUI", schedule);
+                Assert.Equal(new[] { false, false, false, false, false, false, false, false, true }, Enumerable.Range(1, 9).Select(i => Field<CheckBox>(form, "CheckBox" + i).Checked));
             }
+        }
+
+        [Fact]
+        public void A_report_schedule_time_outside_its_window_is_not_saved()
+        {
+            using (var form = new FormScheduleReports())
+            {
+                form.Show();
+                Field<CheckBox>(form, "CheckBox1").Checked = true;
+                Field<DateTimePicker>(form, "dtpStartTime").Value = DateTime.Today.AddHours(10);
+                Field<DateTimePicker>(form, "dtpEndTime").Value = DateTime.Today.AddHours(12);
+                Field<DateTimePicker>(form, "dtpScheduleTime").Value = DateTime.Today.AddHours(9);
+                Call(form, "btnSave_Click", null, EventArgs.Empty);
+
+                Assert.Equal("Please enter the schedule time in between start and end time.", Field<Label>(form, "tiMsg").Text);
+            }
+            Assert.Equal(string.Empty, ExpireReportTriggerUtil.LoadConfiguredReportSchedule(""));
         }
 
         [Fact]

@@ -429,7 +429,9 @@ namespace ADAccountTracker
                             "(Authorized users currently idle)"
                         }), font2, SystemBrushes.WindowText, this.lblTitle.Width - this.lblTitle.Size.Width - 10f, ((float)this.lblTitle.Height - e.Graphics.MeasureString(this.lblTitle.Text, font2).Height) / 2f - 10f);
                     }
+                    font2.Dispose();
                 }
+                font.Dispose();
             }
             catch (Exception)
             {

@@ -1003,12 +1003,6 @@ namespace ADAccountTracker
         /// </summary>
         private void UpdateInstance()
         {
-            // Only user mail is written by this method. Every other type returns without saving or
-            // setting DialogResult.
-            if (objType != ObjectType.User)
-            {
-                return;
-            }
             MailContentSettings1.EnableAdminNotification = cbEnableAdminNotify.Checked;
             MailContentSettings1.AdminRecipientValue = tbAdminRecipientValue.Text;
             KeepHeaderSettings();
@@ -1019,50 +1013,51 @@ namespace ADAccountTracker
                 if (ADAction == ADAction.AccountExpirationSetup)
                 {
                     int index;
+                    // The list is cleared first, so a line is flagged only where one is found.
                     mailContentPars.Clear();
                     //CenterListBoxitem
                     if (MailCPSettings1.CountIso)
                     {
                         index = mailContentPars.FindIndex(MatchCountIsoLine);
-                        mailContentPars[index].IsBold = MailCPSettings1.CountIso;
+                        if (index >= 0) mailContentPars[index].IsBold = MailCPSettings1.CountIso;
                     }
                     else
                     {
                         index = mailContentPars.FindIndex(MatchCountIsoLine);
-                        mailContentPars[index].IsBold = true;
+                        if (index >= 0) mailContentPars[index].IsBold = true;
                     }
                     //rightListBoxitem
                     if (MailCPSettings1.CountOther)
                     {
                         index = mailContentPars.FindIndex(MatchCountOtherLine);
-                        mailContentPars[index].IsBold = MailCPSettings1.CountOther;
+                        if (index >= 0) mailContentPars[index].IsBold = MailCPSettings1.CountOther;
                     }
                     else
                     {
                         index = mailContentPars.FindIndex(MatchCountOtherLine);
-                        mailContentPars[index].IsBold = false;
+                        if (index >= 0) mailContentPars[index].IsBold = false;
                     }
 
                     if (MailCPSettings1.CountSkjulproc)
                     {
                         index = mailContentPars.FindIndex(MatchCountSkjulprocLine);
-                        mailContentPars[index].IsBold = MailCPSettings1.CountSkjulproc;
+                        if (index >= 0) mailContentPars[index].IsBold = MailCPSettings1.CountSkjulproc;
                     }
                     else
                     {
                         index = mailContentPars.FindIndex(MatchCountSkjulprocLine);
-                        mailContentPars[index].IsBold = false;
+                        if (index >= 0) mailContentPars[index].IsBold = false;
                     }
 
                     if (MailCPSettings1.CountVipProc)
                     {
                         index = mailContentPars.FindIndex(MatchCountVipProcLine);
-                        mailContentPars[index].IsBold = MailCPSettings1.CountVipProc;
+                        if (index >= 0) mailContentPars[index].IsBold = MailCPSettings1.CountVipProc;
                     }
                     else
                     {
                         index = mailContentPars.FindIndex(MatchCountVipProcLine);
-                        mailContentPars[index].IsBold = false;
+                        if (index >= 0) mailContentPars[index].IsBold = false;
                     }
 
                     mailContentPars.Add(new MailContentPars("Forfaldsdatoen angiver den dato, hvor kontoen bliver deaktiveret automatisk."));
@@ -1336,9 +1331,9 @@ namespace ADAccountTracker
                 {
                     if (lvMailContent.SelectedIndices.Count > 0)
                     {
-                        // Delete does not skip the padding rows, so the top or bottom blank row
-                        // can be removed if it is the selected row.
-                        lvMailContent.Items.RemoveAt(lvMailContent.SelectedIndices[0]);
+                        // The blank rows at either end stay: the save loop skips them.
+                        if (SelectedLine() != null)
+                            lvMailContent.Items.RemoveAt(lvMailContent.SelectedIndices[0]);
                     }
                     else
                     {
@@ -1660,6 +1655,11 @@ namespace ADAccountTracker
                         case 4:
                             // The preview file name is built from the language box text, for
                             // example "DA" gives "en_da_bellaria.html".
+                            if (cmbLanguages.SelectedItem == null)
+                            {
+                                MessageBox.Show("Missing selection!", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                break;
+                            }
                             string nm = "en_" + tbDefLanguage.Text.ToLower() + "_bellaria.html";
                             MailContentMgmt aa = new MailContentMgmt();
                             aa.Load(ADAction, cmbLanguages.SelectedIndex);

@@ -294,7 +294,9 @@ namespace ADAccountTracker
                 return false;
             }
 
-            if (dtpScheduleTime.Value < dtpStartTime.Value && dtpScheduleTime.Value > dtpEndTime.Value)
+            // A window that ends before it starts runs over midnight: a time is outside it only
+            // when it is both before the start and after the end.
+            if (dtpStartTime.Value < dtpEndTime.Value ? dtpScheduleTime.Value < dtpStartTime.Value || dtpScheduleTime.Value > dtpEndTime.Value : dtpScheduleTime.Value < dtpStartTime.Value && dtpScheduleTime.Value > dtpEndTime.Value)
             {
                 tiMsg.Text = "Please enter the schedule time in between start and end time.";
                 tiMsg.Visible = true;
@@ -446,9 +448,7 @@ namespace ADAccountTracker
             }
 
             int iTmpSchedule = (int)AdSchedule.ScheduleDay;
-            // Saturday is taken off only when the remainder would not be exactly the Monday value.
-            // When it would be, the remainder keeps Saturday's value for the steps below.
-            if (iTmpSchedule >= (int)eWeek.Saturday && iTmpSchedule - (int)eWeek.Saturday != (int)eWeek.Monday)
+            if (iTmpSchedule >= (int)eWeek.Saturday)
             {
                 CheckBox9.Checked = true;
                 // CheckBox6 is cleared whenever a single day is restored, so "every day" and
@@ -457,9 +457,7 @@ namespace ADAccountTracker
                 iTmpSchedule -= (int)eWeek.Saturday;
             }
 
-            // This test uses the original ScheduleDay, not the remainder. Sunday is therefore
-            // judged against the full sum even after Saturday has been subtracted.
-            if ((int)AdSchedule.ScheduleDay >= (int)eWeek.Sunday)
+            if (iTmpSchedule >= (int)eWeek.Sunday)
             {
                 CheckBox8.Checked = true;
                 iTmpSchedule -= (int)eWeek.Sunday;

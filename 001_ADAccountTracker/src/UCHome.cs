@@ -122,7 +122,7 @@ namespace ADAccountTracker
                 Computer.DataManipulator.Sort(PointSortOrder.Descending, "Computer");
                 User.DataManipulator.Sort(PointSortOrder.Descending, "User");
             }
-            catch (Exception ex) { var x = ex.Message; }
+            catch (Exception ex) { lblInfo.Text = ex.Message; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -156,7 +156,7 @@ namespace ADAccountTracker
                     LoadChart(data);
                 }));
             }
-            catch (Exception ex) { string x = ex.Message; }            
+            catch (Exception ex) { SetProgress(ex.Message); }            
         }
 
         #region Events

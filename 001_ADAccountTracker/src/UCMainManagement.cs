@@ -654,6 +654,10 @@ namespace ADAccountTracker
 
         public void ReportDoubleClick(ObjectType _selectobj, AvailableFilters _selectfeature)
         {
+            // A report still running keeps the grid until it ends.
+            if (bgwReports.IsBusy)
+                return;
+
             // Delete old table records
             dgvReport.Refresh();
 
@@ -685,7 +689,6 @@ namespace ADAccountTracker
             progressForm.FormClosed += progressForm_FormClosed;
             progressForm.Show(this);
 
-            // RunWorkerAsync throws if the worker is still busy with an earlier report.
             bgwReports.RunWorkerAsync(pararms);
         }
 

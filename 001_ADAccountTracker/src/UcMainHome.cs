@@ -147,16 +147,16 @@ namespace ADAccountTracker
 		private void lblHeaderConfig_Paint(object sender, PaintEventArgs e)
 		{
 			Label label1 = (Label)sender;
-			// y equals Height, so the line runs along the bottom edge of the label as a header
-			// rule starting 2 px in.
-			e.Graphics.DrawLine(new System.Drawing.Pen(System.Drawing.Brushes.CornflowerBlue), 2, label1.Height, label1.Width, label1.Height);
+			// y is the last row of pixels, so the line runs along the bottom edge of the label as a
+			// header rule starting 2 px in.
+			e.Graphics.DrawLine(new System.Drawing.Pen(System.Drawing.Brushes.CornflowerBlue), 2, label1.Height - 1, label1.Width, label1.Height - 1);
 		}
 
 		private void pnlStatistics_Paint(object sender, PaintEventArgs e)
 		{
 			Panel mainpanel = (Panel)sender;
 			// Same bottom-edge rule as the header labels, drawn under the statistics panel.
-			e.Graphics.DrawLine(new System.Drawing.Pen(System.Drawing.Brushes.CornflowerBlue), 2, mainpanel.Height, mainpanel.Width, mainpanel.Height);
+			e.Graphics.DrawLine(new System.Drawing.Pen(System.Drawing.Brushes.CornflowerBlue), 2, mainpanel.Height - 1, mainpanel.Width, mainpanel.Height - 1);
 		}
 
 		#region Configurations
@@ -213,13 +213,14 @@ namespace ADAccountTracker
 
 			// this.Parent must be a Panel or the cast throws. The count is read once because
 			// RemoveAt(0) shrinks the collection. With 3 children, three removals at index 0 empty
-			// it, and this control goes with them.
+			// it, and this control goes with them. Each removed screen is disposed.
 			var ctrls = ((Panel)this.Parent).Controls;
 			if (ctrls.Count >= 1)
 			{
 				int count = ctrls.Count;
 				for (int startControl = 0; startControl < count; startControl++)
-					ctrls.RemoveAt(0);
+					using (ctrls[0])
+						ctrls.RemoveAt(0);
 			}
 
 			control.Dock = DockStyle.Fill;
@@ -230,7 +231,7 @@ namespace ADAccountTracker
 		private void lblHeaderReports_Paint(object sender, PaintEventArgs e)
 		{
 			Label label1 = (Label)sender;
-			e.Graphics.DrawLine(new System.Drawing.Pen(System.Drawing.Brushes.CornflowerBlue), 2, label1.Height, label1.Width, label1.Height);
+			e.Graphics.DrawLine(new System.Drawing.Pen(System.Drawing.Brushes.CornflowerBlue), 2, label1.Height - 1, label1.Width, label1.Height - 1);
 		}
 
 		#region Reporting
@@ -286,14 +287,15 @@ namespace ADAccountTracker
 				if (((ToolStripItem)j).GetType() == typeof(ToolStripButton) && ((ToolStripItem)j) != ((ToolStripItem)e.ClickedItem))
 					((ToolStripButton)j).Enabled = true;
 
-			// Same clearing as in bnConfigs_ItemClicked. This control removes itself, so nothing
-			// after the Add should rely on this.Parent.
+			// Same clearing as in bnConfigs_ItemClicked. This control removes and disposes itself,
+			// so nothing after the Add should rely on this.Parent.
 			var ctrls = ((Panel)this.Parent).Controls;
 			if (ctrls.Count >= 1)
 			{
 				int count = ctrls.Count;
 				for (int startControl = 0; startControl < count; startControl++)
-					ctrls.RemoveAt(0);
+					using (ctrls[0])
+						ctrls.RemoveAt(0);
 			}
 
 			ctrls.Add(control);
