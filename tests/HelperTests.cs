@@ -41,6 +41,7 @@ namespace Tests
         {
             Assert.Equal(new[] { "Alice Sample", "Frank Sample" }, ADUtil.GetGroupMembers(AllStaff, false, ObjectType.User).Select(Cn).OrderBy(n => n));
             Assert.Equal(new[] { "Alice Sample", "Frank Sample", "Ivan Sample", "Judy Sample" }, ADUtil.GetGroupMembers(AllStaff, true, ObjectType.User).Select(Cn).OrderBy(n => n));
+            Assert.Empty(ADUtil.GetGroupMembers("CN=No Such Group,OU=Groups," + Sample.Base, true, ObjectType.User));
         }
 
         [Theory]
@@ -114,7 +115,7 @@ namespace Tests
         {
             try
             {
-                string result = ADObjectCreationUtil.CreateObject(new Dictionary<string, object> { { "CN", "Carl Contact" }, { "mail", "carl@example.test" } }, ObjectType.Contact, Staff, null, AttributeUpdationMode.BroadcastWithFailure, Scope);
+                string result = ADObjectCreationUtil.CreateObject(new Dictionary<string, object> { { "CN", "Carl Contact" }, { "UserAccountName", "carl" }, { "mail", "carl@example.test" } }, ObjectType.Contact, Staff, null, AttributeUpdationMode.BroadcastWithFailure, Scope);
 
                 Assert.Equal("Contact Successfully Created" + Environment.NewLine + "Successfully Updated Attributes Without Any Error!", result);
                 Assert.Equal(new[] { "carl@example.test" }, Read("CN=Carl Contact," + Staff, "mail"));
@@ -169,14 +170,21 @@ namespace Tests
         }
 
         [Fact]
-        public void A_failed_update_set_at_once_removes_the_object()
+        public void A_failed_update_set_at_once_writes_nothing_and_keeps_the_object()
         {
             Sample.LdapTool("ldapadd", string.Empty, "dn: CN=Throwaway," + Staff + "\nobjectClass: contact\n");
+            try
+            {
+                string result = ADObjectCreationUtil.UpdateObject("CN=Throwaway," + Staff, new Dictionary<string, object> { { "description", "Kept?" }, { "noSuchAttribute", "x" } }, AttributeUpdationMode.SetAttributeOnceFailIfExists, null);
 
-            string result = ADObjectCreationUtil.UpdateObject("CN=Throwaway," + Staff, new Dictionary<string, object> { { "noSuchAttribute", "x" } }, AttributeUpdationMode.SetAttributeOnceFailIfExists, null);
-
-            Assert.StartsWith("If Error Comes Due To Already Existing Object Then Ignore This Error.", result);
-            Assert.Equal(0, Sample.Count("(cn=Throwaway)"));
+                Assert.StartsWith("If Error Comes Due To Already Existing Object Then Ignore This Error.", result);
+                Assert.Equal(1, Sample.Count("(cn=Throwaway)"));
+                Assert.Empty(Read("CN=Throwaway," + Staff, "description"));
+            }
+            finally
+            {
+                Sample.LdapTool("ldapdelete", "\"CN=Throwaway," + Staff + "\"");
+            }
         }
 
         [Fact]
@@ -191,6 +199,24 @@ namespace Tests
             Assert.Equal(new[] { SalesTeam }, PasswordPolicyUtil.GetAppliedPolicies(StrictPolicy));
             Assert.Equal("Stricter rules for the sales team", PasswordPolicyUtil.GetResolvedPolicy(StrictPolicy));
             Assert.Equal(120, PasswordPolicyUtil.GetPasswordPolicyInfoFromDN(StrictPolicy).LockoutDuration);
+        }
+
+        [Fact]
+        public void A_policy_is_found_by_a_DN_with_parentheses()
+        {
+            const string Contractors = "CN=Temp (Contractors),CN=Password Settings Container,CN=System," + Sample.Base;
+            Sample.LdapTool("ldapadd", string.Empty, "dn: " + Contractors + "\nobjectClass: msDS-PasswordSettings\nmsDS-PasswordSettingsPrecedence: 20\n" +
+                "msDS-MaximumPasswordAge: -25920000000000\nmsDS-MinimumPasswordAge: -864000000000\nmsDS-MinimumPasswordLength: 8\nmsDS-PasswordHistoryLength: 5\n" +
+                "msDS-PasswordComplexityEnabled: TRUE\nmsDS-PasswordReversibleEncryptionEnabled: FALSE\nmsDS-LockoutObservationWindow: -18000000000\n" +
+                "msDS-LockoutDuration: -18000000000\nmsDS-LockoutThreshold: 0\n");
+            try
+            {
+                Assert.Equal("Temp (Contractors)", PasswordPolicyUtil.GetPasswordPolicyInfoFromDN(Contractors).PolicyName);
+            }
+            finally
+            {
+                Sample.LdapTool("ldapdelete", "\"" + Contractors + "\"");
+            }
         }
 
         [Fact]
@@ -254,6 +280,7 @@ namespace Tests
             var users = blocks[0].Values;
             Assert.Equal(Sample.Count("(objectCategory=user)"), users["All"]);
             Assert.Equal(new[] { 1, 3, 1, 1 }, new[] { users["Locked Out"], users["Inactive Users"], users["Expiring"], users["Expired"] });
+            Assert.Equal(Sample.Count("(&(objectCategory=user)(!(userAccountControl:1.2.840.113556.1.4.803:=2)))") - users["Inactive Users"], users["Active Users"]);
             Assert.Equal(Sample.Count("(objectCategory=computer)"), blocks[1].Values["All"]);
             Assert.Equal(3, blocks[1].Values["Inactive Computers"]);
             Assert.True(File.Exists(Path.Combine(CommonVariables.DataFolder, "DashBoard.xml")));
@@ -266,6 +293,24 @@ namespace Tests
 
             Assert.Equal(expected, ExpireReportTriggerUtil.GetNextRun(new ADATSchedule { StartDate = start, RunTime = new[] { 9, 15 } }));
             Assert.Equal(expected, ExpireCleanUpTriggerUtil.GetNextRun(new ScheduleCleanUpInfo { StartDate = start, RunTime = new[] { 9, 15 } }));
+        }
+
+        [Fact]
+        public void A_wake_up_that_ends_a_capped_wait_only_waits_again()
+        {
+            double cap = TimeSpan.FromDays(14).TotalMilliseconds;
+            var report = new ADATSchedule { TargetScope = "", StartDate = DateTime.Today.AddDays(40), Info = { new ADATScheduleInfo() } };
+            var cleanUp = new ScheduleCleanUpInfo { TargetDomain = "", StartDate = DateTime.Today.AddDays(40) };
+            foreach (var trigger in new[] { Tuple.Create(typeof(ExpireReportTriggerUtil), "TimerElapsedEventHandler", (object)report), Tuple.Create(typeof(ExpireCleanUpTriggerUtil), "TriggerStart", (object)cleanUp) })
+            {
+                using (var timer = new GeneralLib.SchedulerUtil.ASNTimer(cap) { Tag = trigger.Item3 })
+                {
+                    trigger.Item1.GetMethod(trigger.Item2, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { timer, null });
+
+                    Assert.True(timer.Enabled);
+                    Assert.Equal(cap, timer.Interval);
+                }
+            }
         }
 
         [Fact]

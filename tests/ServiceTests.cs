@@ -33,7 +33,8 @@ namespace Tests
         {
             string message;
             Assert.True(ExpireAlertTriggerUtil.SaveSchedule(new AccPwdAlertInfo { TargetDomain = "" }, out message), "alert");
-            Assert.True(ExpireReportTriggerUtil.SaveSchedule(new ADATSchedule { TargetScope = "", StartDate = DateTime.Today.AddDays(1), Info = { new ADATScheduleInfo() } }, out message), "report " + message);
+            // The report's first run is beyond the longest wait a timer takes.
+            Assert.True(ExpireReportTriggerUtil.SaveSchedule(new ADATSchedule { TargetScope = "", StartDate = DateTime.Today.AddDays(40), Info = { new ADATScheduleInfo() } }, out message), "report " + message);
             Assert.True(ExpireCleanUpTriggerUtil.SaveSchedule(new ScheduleCleanUpInfo { TargetDomain = "", StartDate = DateTime.Today.AddDays(1) }, out message), "cleanup");
             var files = new[] { ServiceHelpUtil.GetScheduleAlertFolder(""), ServiceHelpUtil.GetScheduleReportFolder(""), ServiceHelpUtil.GetScheduleCleanUpFolder("") }.Select(f => Directory.GetFiles(f).Single()).ToArray();
             var saved = files.Select(File.GetLastWriteTimeUtc).ToArray();

@@ -74,6 +74,7 @@ namespace Helper
 				// MoveTo relocates the object under the destination container and keeps its
 				// relative name.
 				objDirEntry.MoveTo(destDirEntry);
+				p_sResult = true;
 				message = Strings.G2u4s10p6303s(navajindmvvvllnncddiebbb.DesktopControls.T.r155s10p18s());
 			}
 			catch (Exception ex)
@@ -451,7 +452,7 @@ namespace Helper
 					content = ResolveMacro(content, entryResult);
 					// The mail client's status text becomes the message directly and is rewritten
 					// only when it equals the success value.
-					MailClient.SendMail(CurrentSettings.MailServerSettings.LoginMailId, emailId, subject, content, false, out message);
+					result = MailClient.SendMail(CurrentSettings.MailServerSettings.LoginMailId, emailId, subject, content, false, out message);
 					if (string.Equals(Strings.G2u4s10p7738s(navajindmvvvllnncddiebbb.DesktopControls.T.r155s10p18s()), message))
 						message = string.Format(Strings.G2u4s10p7756s(navajindmvvvllnncddiebbb.DesktopControls.T.r155s10p18s()), emailId);
 				}
@@ -693,9 +694,10 @@ namespace Helper
 				// throws.
 				using (var objEntry = scopeMgmt == null ? new DirectoryEntry(string.Format(Strings.G2u4s10p9902s(navajindmvvvllnncddiebbb.DesktopControls.T.r155s10p18s()), objDn)) : new DirectoryEntry(string.Format(Strings.G2u4s10p9870s(navajindmvvvllnncddiebbb.DesktopControls.T.r155s10p18s()), scopeMgmt.ConnectedDC, objDn), scopeMgmt.Username, scopeMgmt.Password))
 				{
-					bool deleteEntry = false;
-					// When deleteParent is false, an object with any children is refused. Children
-					// are counted by enumerating them, which queries the server.
+					// With deleteParent the object goes with its children. Without it, an object
+					// with any children is refused. Children are counted by enumerating them, which
+					// queries the server.
+					bool deleteEntry = deleteParent;
 					if (!deleteParent)
 					{
 						var count = 0;

@@ -117,10 +117,10 @@ namespace Helper
                             rdnAttr = string.IsNullOrEmpty(rdnAttr) ? objData["CN"].ToString() : rdnAttr;
                             DirectoryEntry newObj = rootEntry.Children.Add(string.Format("CN={0}", rdnAttr), objType.ToString());
                             newObj.CommitChanges();
-                            // The CN named the contact and cannot be written as an attribute.
-                            // This changes the caller's dictionary, so the key is gone once the
-                            // method returns.
-                            objData.Remove("CN");
+                            // The CN named the contact, and a contact has no account name: neither
+                            // can be written as an attribute. This changes the caller's dictionary,
+                            // so the keys are gone once the method returns.
+                            foreach (string usedKey in new[] { "CN", "UserAccountName" }) objData.Remove(usedKey);
 
                             retVal = string.Format("{0} Successfully Created", objType);
                             retVal += Environment.NewLine + UpdateObject(newObj, objData, updateMode, scopeMgmt);
@@ -196,10 +196,10 @@ namespace Helper
                 retVal += exc.Message;
                 if (updateMode == AttributeUpdationMode.SetAttributeOnceFailIfExists)
                 {
-                    // In SetAttributeOnceFailIfExists mode a failed final commit deletes the whole
-                    // object and everything under it. The message is then replaced, so
+                    // In SetAttributeOnceFailIfExists mode a failed final commit writes nothing,
+                    // and the changes are discarded. The message is then replaced, so
                     // per-attribute errors gathered above are not returned.
-                    objEntry.DeleteTree();
+                    objEntry.RefreshCache();
                     retVal = string.Format(@"If Error Comes Due To Already Existing Object Then Ignore This Error. {0}Note - {1}", Environment.NewLine, exc.Message);
                 }
             }

@@ -324,7 +324,8 @@ namespace Helper
 
             progress(string.Format(CultureInfo.InvariantCulture, StringTable.Get(4006), dr[StringTable.Get(4036)].ToString()));
 
-            foreach (string dcName in dcNames)
+            // A controller that did not answer has no column, and is left out.
+            foreach (string dcName in dcNames.Where(dt_final.Columns.Contains))
             {
               DateTime llDate;
               // Values that cannot be parsed as dates are left out, so the latest date is taken
@@ -347,7 +348,7 @@ namespace Helper
             {
               dr[StringTable.Get(4092)] = dates.Count > 0 ? dates.Max().ToString() : StringTable.Get(4114);
               // dates.Max() throws when no controller had a parseable date and the stored value is
-              // not the fixed text. The outer catch then ends all remaining output.
+              // not the fixed text. The error then ends the report.
               dr[StringTable.Get(4128)] = dr[StringTable.Get(4156)].ToString().Equals(StringTable.Get(4178)) ? StringTable.Get(4192) : ((DateTime.Now.Date - dates.Max().Date).TotalDays.ToString());
               addRow = true;
             }
@@ -369,6 +370,8 @@ namespace Helper
       }
       catch (Exception)
       {
+        // The caller reports the error rather than a report cut short.
+        throw;
       }
     }
 
@@ -659,10 +662,10 @@ namespace Helper
                     if (!string.Equals(StringTable.Get(8506), strWhenDeleted) && !string.IsNullOrEmpty(strWhenDeleted))
                     {
                       DateTime converted = DateTime.Parse(strWhenDeleted, CultureInfo.InvariantCulture);
-                      // The date shown is whenDeleted minus the lifetime, and it is then compared
-                      // with now. For example, with a deletion on the 50th day and a lifetime of
-                      // 42, the result is day 8.
-                      DateTime convertedF = converted.AddDays(-tomStone);
+                      // The date shown is whenDeleted plus the lifetime, the day the object is
+                      // purged, and it is then compared with now. For example, with a deletion on
+                      // the 50th day and a lifetime of 42, the result is day 92.
+                      DateTime convertedF = converted.AddDays(tomStone);
                       progress(string.Format(CultureInfo.InvariantCulture, StringTable.Get(8520), obj.Path));
                       // && binds tighter than ||. The first filter takes past dates, and the
                       // second takes future dates before ConvertedDate2.
@@ -686,9 +689,7 @@ namespace Helper
                           }
                           else if (col == StringTable.Get(8642))
                           {
-                            // This column adds cn and then an empty val as well, so the row gets
-                            // one more cell than there are columns.
-                            row.Add(cn);
+                            val = cn;
                           }
                           else
                           {
@@ -856,8 +857,8 @@ namespace Helper
       {
         using (DirectorySearcher dsSearch = new DirectorySearcher(dirEntry, filter, columnsFinal.ToArray<string>()))
         {
-          // Deleted objects are included only for these three report types.
-          dsSearch.Tombstone = filterType == AvailableFilters.Users_Without_ExpiryDate || filterType == AvailableFilters.Users_With_Protected_SIDs || filterType == AvailableFilters.Users_With_Protected_SIDs_History;
+          // Deleted objects are included only for these report types.
+          dsSearch.Tombstone = filterType == AvailableFilters.Deleted_Accounts || filterType == AvailableFilters.Users_Without_ExpiryDate || filterType == AvailableFilters.Users_With_Protected_SIDs || filterType == AvailableFilters.Users_With_Protected_SIDs_History;
           dsSearch.PageSize = 10000;
           SearchResultCollection results1 = null;
           // OneLevel limits results to the direct children of scope.
@@ -895,11 +896,14 @@ namespace Helper
               if (col == StringTable.Get(10586))
               {
                 string expires = GetPropertyValue(result, StringTable.Get(10762)).ToString();
-                // Parsing follows the current culture, while GetPropertyValue formats dates with
-                // the invariant culture. Any failure leaves this part of the report to throw to
-                // the caller.
-                TimeSpan t = DateTime.Parse(expires) - DateTime.Now;
-                val = t.TotalDays.ToString();
+                // GetPropertyValue formats dates with the invariant culture. An account that never
+                // expires has no date, and its cell stays empty.
+                DateTime expiresOn;
+                if (DateTime.TryParse(expires, CultureInfo.InvariantCulture, DateTimeStyles.None, out expiresOn))
+                {
+                  TimeSpan t = expiresOn - DateTime.Now;
+                  val = t.TotalDays.ToString();
+                }
               }
               else if (col == StringTable.Get(10626))
               {
@@ -921,14 +925,13 @@ namespace Helper
                 if (!string.Equals(StringTable.Get(10896), zlog) && !string.IsNullOrEmpty(zlog))
                 {
                   DateTime converted = DateTime.Parse(zlog, CultureInfo.InvariantCulture);
-                  DateTime convertedF = converted.AddDays(-tombstoneLifetimeDays);
+                  DateTime convertedF = converted.AddDays(tombstoneLifetimeDays);
                   val = col == StringTable.Get(10910) ? (convertedF - DateTime.Now).TotalDays.ToString() : convertedF.ToString();
                 }
               }
               else if (col == StringTable.Get(10740))
               {
-                // This column adds the fixed text and then an empty val, so it produces two cells.
-                row.Add(StringTable.Get(10942));
+                val = StringTable.Get(10942);
               }
               else
               {

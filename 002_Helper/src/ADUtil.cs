@@ -22,9 +22,11 @@ namespace Helper
             List<string> lstMembers = new List<string>();
 
             // Binds to the current machine's domain, whatever domain the group DN names. If no
-            // group matches, gp is null and the loop throws.
-            PrincipalContext pc = new PrincipalContext(ContextType.Domain);
+            // group matches, there are no members.
+            using PrincipalContext pc = new PrincipalContext(ContextType.Domain);
             GroupPrincipal gp = GroupPrincipal.FindByIdentity(pc, IdentityType.DistinguishedName, groupDn);
+            if (gp == null)
+                return lstMembers;
 
             foreach (var user in gp.GetMembers(loadNested))
             {
@@ -67,7 +69,7 @@ namespace Helper
                 var scope = loadNested ? SearchScope.Subtree : SearchScope.OneLevel;
                 searcher.SearchScope = scope;
 
-                SearchResultCollection resultCol = searcher.FindAll();
+                using SearchResultCollection resultCol = searcher.FindAll();
                 int resultCount = resultCol.Count;
 
                 foreach (SearchResult result in resultCol)
@@ -151,7 +153,7 @@ namespace Helper
                         using (DirectorySearcher searcher = new DirectorySearcher(de, strFilter, new[] { "cn" }))
                         {
                             searcher.PageSize = 10000;
-                            SearchResultCollection resultCol = searcher.FindAll();
+                            using SearchResultCollection resultCol = searcher.FindAll();
 
                             foreach (SearchResult result in resultCol)
                             {

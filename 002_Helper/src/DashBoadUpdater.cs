@@ -30,7 +30,8 @@ namespace Helper
 				dashDataUser.Values["Inactive Users"] = GetInactiveUserCount(ObjectType.User, entry);
 
 				progress("Updating: Active Users");
-				dashDataUser.Values["Active Users"] = GetPasswordExpireUserCount(false);
+				// As on the home screen: the users that are neither disabled nor inactive.
+				dashDataUser.Values["Active Users"] = dashDataUser.Values["All"] - GetObjectsCount(entry, "(&(objectCategory=User)(userAccountControl:1.2.840.113556.1.4.803:=2))", false) - dashDataUser.Values["Inactive Users"];
 
 				progress("Updating: Password Expired Users");
 				dashDataUser.Values["Password Expired Users"] = GetPasswordExpireUserCount(true);
@@ -260,9 +261,9 @@ namespace Helper
                                             using (DirectorySearcher dsPso = new DirectorySearcher(x, string.Format("(distinguishedName={0})", psoDN)))
                                             {
                                                 var psoEntry = dsPso.FindOne();
-                                                if (rMaxPwdAge != null)
+                                                if (psoEntry != null)
                                                 {
-                                                    tmpMaxPwdAge = TimeSpan.FromTicks((long)psoEntry.Properties["maxPwdAge"][0]).TotalDays;
+                                                    tmpMaxPwdAge = TimeSpan.FromTicks((long)psoEntry.Properties["msDS-MaximumPasswordAge"][0]).TotalDays;
                                                 }
                                             }
 										}
@@ -332,7 +333,9 @@ namespace Helper
 								// Keying on distinguishedName makes Merge fold the tables into one
 								// row per object, with one lastLogon column per controller.
 								dcData.PrimaryKey = new DataColumn[] { dcData.Columns["distinguishedName"] };
-								using (DirectorySearcher searcher = new DirectorySearcher(entry, query, new string[] { "lastLogon", "distinguishedName" }))
+								// lastLogon is kept by each controller, so each one is asked on its own.
+								using (DirectoryEntry dcEntry = new DirectoryEntry(string.Format("LDAP://{0}/{1}", ip.Key, entry.Properties["distinguishedName"][0]), entry.Username, entry.Password))
+								using (DirectorySearcher searcher = new DirectorySearcher(dcEntry, query, new string[] { "lastLogon", "distinguishedName" }))
 								{
 									searcher.PageSize = 1000;
 									foreach (SearchResult result in searcher.FindAll())

@@ -81,9 +81,9 @@ namespace Helper
                         heading = "<b>PASSWORD EXPIRATION</b>";
                     }
 
-                    // The same table is reused for each alert type; only its columns are cleared
-                    // here, and Add throws on a duplicate column name, so this relies on any
-                    // earlier columns being gone first.
+                    // The same table is reused for each alert type and each run: its rows and
+                    // columns are cleared here, since Add throws on a duplicate column name.
+                    dt.Rows.Clear();
                     dt.Columns.Clear();
                     dt.Columns.Add("SlNo", typeof(Int32));
                     dt.Columns.Add("OBJECTNAME", typeof(String));
@@ -216,10 +216,8 @@ namespace Helper
                 // Whole days are truncated toward zero, so 1.9 days remaining becomes 1.
                 TimeSpan sug = sub2 - DateTime.Now;
                 Int32 subday = (int)sug.TotalDays;
-                // These two macro keys hold each other's values: the date is put under the days
-                // key and the day count under the date key.
-                macro.Add("[DaysUntilPasswordExpiration]", sub2.ToString());
-                macro.Add("[PasswordExpirationDate]", subday.ToString());
+                macro.Add("[DaysUntilPasswordExpiration]", subday.ToString());
+                macro.Add("[PasswordExpirationDate]", sub2.ToString());
             }
             else
             {
@@ -316,20 +314,20 @@ namespace Helper
                     }
                     mailSent = resultMsg == "Mail sent successfully." ? "<b><font color=green>Yes</font></b>" : "<b><font color=red>No</font></b>";
 
-                    dt.Rows.Add(new object[] { cnt, targetMailAddress, target, filter == AvailableFilters.AccountExpiration ? accpwdinfo.AccAlertInfo.Type : accpwdinfo.PassAlertInfo.Type, resultMsg, mailSent });
+                    dt.Rows.Add(new object[] { cnt, targetMailAddress, target, filter == AvailableFilters.AccountExpiration ? accpwdinfo.AccAlertInfo.Type : accpwdinfo.PassAlertInfo.Type, mailSent, resultMsg });
                     return;
                 }
                 else
                 {
                     mailSent = "<b><font color=darkblue>Not Notified</font></b>";
                     resultMsg = "Skipped from alert";
-                    dt.Rows.Add(new object[] { cnt, targetMailAddress, target, filter == AvailableFilters.AccountExpiration ? accpwdinfo.AccAlertInfo.Type : accpwdinfo.PassAlertInfo.Type, resultMsg, mailSent });
+                    dt.Rows.Add(new object[] { cnt, targetMailAddress, target, filter == AvailableFilters.AccountExpiration ? accpwdinfo.AccAlertInfo.Type : accpwdinfo.PassAlertInfo.Type, mailSent, resultMsg });
                     return;
                 }
             }
             mailSent = "<b><font color=red>Not Notified</font></b>";
             resultMsg = "Mail id is blank";
-            dt.Rows.Add(new object[] { cnt, targetMailAddress, target, filter == AvailableFilters.AccountExpiration ? accpwdinfo.AccAlertInfo.Type : accpwdinfo.PassAlertInfo.Type, resultMsg, mailSent });
+            dt.Rows.Add(new object[] { cnt, targetMailAddress, target, filter == AvailableFilters.AccountExpiration ? accpwdinfo.AccAlertInfo.Type : accpwdinfo.PassAlertInfo.Type, mailSent, resultMsg });
         }
 
         static ScopeManagement GetScope(AccPwdAlertInfo o, out string connectedDc)

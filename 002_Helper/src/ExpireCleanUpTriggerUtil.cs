@@ -136,6 +136,8 @@ namespace Helper
             
             //Disable the timer temporally while the next interval is calculated
             timer.Enabled = false;
+            // A wait of the 14-day cap below ends before the clean-up is due: it only re-arms.
+            bool due = timer.Interval != new TimeSpan(14, 0, 0, 0).TotalMilliseconds;
             double dblTimerInterval = 0; 
             
             DateTime dtStartDate = info.StartDate;
@@ -162,8 +164,6 @@ namespace Helper
                 if (dblTimerInterval >= int.MaxValue)
                 {
                     // A 14-day cap means a far-off run can reach this handler without being due.
-                    // The clean-up still executes here whenever the recomputed interval is
-                    // positive.
                     dblTimerInterval = new TimeSpan(14, 0, 0, 0).TotalMilliseconds;
                 }
 
@@ -174,7 +174,8 @@ namespace Helper
                 //Execute the clean up logic as desginated
                 #region Execute the clean up logic as desginated
                 ExpireCleanUpUtil util = new ExpireCleanUpUtil();
-                util.ExecuteScheduleCleanUp(info);
+                if (due)
+                    util.ExecuteScheduleCleanUp(info);
 
                 #endregion
             }

@@ -64,6 +64,12 @@ namespace Helper
                     // the method reports true.
                     if (interval > 0)
                     {
+                        // A timer waits at most Int32.MaxValue milliseconds (about 24.8 days); a
+                        // longer wait is capped at 14 days, as in the handler.
+                        if (interval >= Int32.MaxValue)
+                        {
+                            interval = (new TimeSpan(14, 0, 0, 0)).TotalMilliseconds;
+                        }
                         var timer = new GeneralLib.SchedulerUtil.ASNTimer(interval);
                         timer.Elapsed += new ElapsedEventHandler(TimerElapsedEventHandler);
                         timer.Enabled = true;
@@ -92,6 +98,8 @@ namespace Helper
             ADATSchedule o = t.Tag as ADATSchedule;
             // Disabled while the next delay is computed, so the timer cannot fire again mid-run.
             t.Enabled = false;
+            // A wait of the 14-day cap below ends before the reports are due: it only re-arms.
+            bool due = t.Interval != (new TimeSpan(14, 0, 0, 0)).TotalMilliseconds;
             double m_interval = 0;
             DateTime init = o.StartDate;
 
@@ -111,7 +119,7 @@ namespace Helper
             {
                 // Delays of Int32.MaxValue milliseconds (about 24.8 days) or more are capped at 14
                 // days; the handler then recomputes from the schedule, so long gaps are covered in
-                // steps.
+                // steps, and the reports run only once they are due.
                 if (m_interval >= Int32.MaxValue)
                 {
                     m_interval = (new TimeSpan(14, 0, 0, 0)).TotalMilliseconds;
@@ -121,7 +129,8 @@ namespace Helper
                 t.Interval = m_interval;
                 t.Enabled = true;
                 ExpireReportUtil expire = new ExpireReportUtil();
-                expire.ExecuteScheduleReports(o);
+                if (due)
+                    expire.ExecuteScheduleReports(o);
             }
             else
             {

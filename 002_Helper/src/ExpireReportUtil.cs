@@ -44,8 +44,9 @@ namespace Helper
 
             if (!Directory.Exists(targetFolder)) { Directory.CreateDirectory(targetFolder); }
 
-            string emailHearderFormat = "<Font Face='Calibri' size='3'>{0}</Font>";
-            string emailcontainingformat = "<table style='font-family:Calibri; font-size:Small;padding:5px;text-align:center;' cellpadding='5' >{0}</table>";
+            // The banner, the table and the footer; the table holds the header, the body and the mail status.
+            string emailHearderFormat = "<Font Face='Calibri' size='3'>{0}{1}{2}</Font>";
+            string emailcontainingformat = "<table style='font-family:Calibri; font-size:Small;padding:5px;text-align:center;' cellpadding='5' >{0}{1}{2}</table>";
 
             string headerFormat = string.Format("\n\n{0}<br/>{1} User Account Expiration Report<br/>performed by {2} at {3}<p/>", "Schedule Report", scduleInfo.Scope, adatSchedule.UserName, DateTime.Now);
 
@@ -104,6 +105,7 @@ namespace Helper
                 GeneralLib.ProgressDelegate ProgressUpdate = ShowProgress;
 
                 string isCSVImport = "Successful";
+                bool listed = false;
                 try
                 {
                     if (isvalidLic)
@@ -131,9 +133,10 @@ namespace Helper
                         if (File.Exists(targetexportFile)) { exportReportFiles.Add(targetexportFile); }
                         else { targetexportFile = string.Empty; }
 
-                        // Placeholders {0}-{6} follow the argument order: tab name, object type,
+                        // Placeholders {0}-{7} follow the argument order: tab name, object type,
                         // scope, inputs, status, row count, and then format plus file name.
-                        ADAuditReportDetails += string.Format("{0}<br/>{1}<br/>{2}<br/>Total number of users: {3}<br/><b>Expiration Report File attached to this email in {4} format: {5} </b><br/>{6}<br/><br/>", CurrentSettings.AvailableTabPages[scheduleInfo.FilterType], CurrentSettings.GetObjectTypesWithDisplayNames[dbOperation], scheduleInfo.Scope, scheduleInfo.InputsDisplayStr, isCSVImport, exportedRecords.Rows.Count, scheduleInfo.FileFormat, string.IsNullOrEmpty(targetexportFile) ? string.Empty : Path.GetFileName(targetexportFile));
+                        ADAuditReportDetails += string.Format("{0}<br/>{1}<br/>{2}<br/>{3}<br/>Total number of users: {5}<br/><b>Expiration Report File attached to this email in {6} format: {7} </b><br/>{4}<br/><br/>", CurrentSettings.AvailableTabPages[scheduleInfo.FilterType], CurrentSettings.GetObjectTypesWithDisplayNames[dbOperation], scheduleInfo.Scope, scheduleInfo.InputsDisplayStr, isCSVImport, exportedRecords.Rows.Count, scheduleInfo.FileFormat, string.IsNullOrEmpty(targetexportFile) ? string.Empty : Path.GetFileName(targetexportFile));
+                        listed = true;
                     }
                     else { isCSVImport = result; }
                 }
@@ -141,6 +144,9 @@ namespace Helper
                 {
                     isCSVImport = string.Format("Schedule failed. Because {0}.", e.Message);
                 }
+                // An entry that was not exported is listed with the reason.
+                if (!listed)
+                    ADAuditReportDetails += string.Format("{0}<br/>{1}<br/>{2}<br/>{3}<br/><b>{4}</b><br/><br/>", CurrentSettings.AvailableTabPages[scheduleInfo.FilterType], CurrentSettings.GetObjectTypesWithDisplayNames[dbOperation], scheduleInfo.Scope, scheduleInfo.InputsDisplayStr, isCSVImport);
 
                 // exportedRecords is one table shared by every entry and is also the export's
                 // tableDataSource. Rows and columns are cleared so the next entry starts with only

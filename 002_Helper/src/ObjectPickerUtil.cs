@@ -30,7 +30,7 @@ namespace Helper
             try
             {
 
-                DirectoryEntry theDeleteOU = 
+                using DirectoryEntry theDeleteOU = 
                     scopeMgmt == null? 
                     new DirectoryEntry(
                         string.Format("LDAP://{0}", distinguishedName)):
@@ -38,13 +38,13 @@ namespace Helper
                     string.Format("LDAP://{0}/{1}", scopeMgmt.ConnectedDC, distinguishedName), 
                     scopeMgmt.Username, scopeMgmt.Password);
 
-                DirectorySearcher theDeleteOUsearcher = new DirectorySearcher(theDeleteOU);
+                using DirectorySearcher theDeleteOUsearcher = new DirectorySearcher(theDeleteOU);
                 // The name=* filter matches any child that has a name, and OneLevel keeps the
                 // search to immediate children.
                 theDeleteOUsearcher.Filter = "(name=*)";
                 theDeleteOUsearcher.SearchScope = SearchScope.OneLevel;
             
-                SearchResultCollection theOffspringResults = theDeleteOUsearcher.FindAll();
+                using SearchResultCollection theOffspringResults = theDeleteOUsearcher.FindAll();
 
                 foreach (SearchResult s in theOffspringResults)
                 {

@@ -112,8 +112,8 @@ namespace Helper
                                     }
                                     else
                                     {
-                                        // The same minutes-part truncation applies as for the
-                                        // lockout duration.
+                                        // The whole interval in minutes, as for the lockout
+                                        // duration.
                                         if (tmpTS.TotalMinutes < 0)
                                             info.LockoutObservation = -(int)tmpTS.TotalMinutes;
                                         else
@@ -182,10 +182,10 @@ namespace Helper
         public static List<string> GetAppliedPolicies(string objDn)
         {
             List<string> appliedPoliciesList = new List<string>();
-            // Binds with the caller's own credentials and server discovery, without the scope
-            // settings used elsewhere.
-            DirectoryEntry d = new DirectoryEntry(
-                              string.Format("LDAP://{0}", objDn));
+            // Binds through the scope's controller and credentials when a scope is set.
+            DirectoryEntry d = CommonLibrary.CurrentSettings.currentScopeMgmt == null ? new DirectoryEntry(
+                              string.Format("LDAP://{0}", objDn)) :
+                new DirectoryEntry(string.Format("LDAP://{0}/{1}", CommonLibrary.CurrentSettings.currentScopeMgmt.ConnectedDC, objDn), CommonLibrary.CurrentSettings.currentScopeMgmt.Username, CommonLibrary.CurrentSettings.currentScopeMgmt.Password);
 
             if (d.Properties.Contains("msDS-PSOAppliesTo"))
             {
@@ -280,9 +280,9 @@ namespace Helper
             CommonLibrary.PasswordPolicyInfo ret = new CommonLibrary.PasswordPolicyInfo();
             TimeSpan tmpTS = new TimeSpan();
 
-            // The DN goes into the filter unescaped, so callers must pass a value that is already
-            // filter-safe.
-            string strFilter = string.Format("(distinguishedName={0})", policyDn);
+            // The DN is escaped for the filter: a backslash, an asterisk or a parenthesis in it
+            // stands for itself.
+            string strFilter = string.Format("(distinguishedName={0})", policyDn.Replace("\\", "\\5c").Replace("*", "\\2a").Replace("(", "\\28").Replace(")", "\\29"));
             DirectoryEntry rootEntry =
                 CommonLibrary.CurrentSettings.currentScopeMgmt == null ?
                 System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().GetDirectoryEntry() :

@@ -1,6 +1,6 @@
 namespace GeneralLib
 {
-    /// <summary>How an update writes its attributes: each one as it is set (keeping what succeeded), or all at once, removing the object when that fails.</summary>
+    /// <summary>How an update writes its attributes: each one as it is set (keeping what succeeded), or all at once, discarding them all when that fails.</summary>
     public enum AttributeUpdationMode
     {
         BroadcastWithFailure,
