@@ -144,7 +144,7 @@ namespace ADAccountTracker
 
             lbProperties.Items.Clear();
 
-            var conf = new ADPropertiesConfiguration(objType == ObjectType.User);
+            using var conf = new ADPropertiesConfiguration(objType == ObjectType.User);
             // Tabs are looked up by name in a freshly loaded configuration, so this reflects the
             // stored layout rather than edits made in the grid during this session.
             var match = conf.GetTabs().Where(x => x.Name == dgvAttrs.Rows[e.RowIndex].Cells[0].Value.ToString()).ToList();

@@ -24,11 +24,12 @@ namespace Helper
             // Binds to the current machine's domain, whatever domain the group DN names. If no
             // group matches, there are no members.
             using PrincipalContext pc = new PrincipalContext(ContextType.Domain);
-            GroupPrincipal gp = GroupPrincipal.FindByIdentity(pc, IdentityType.DistinguishedName, groupDn);
+            using GroupPrincipal gp = GroupPrincipal.FindByIdentity(pc, IdentityType.DistinguishedName, groupDn);
             if (gp == null)
                 return lstMembers;
 
-            foreach (var user in gp.GetMembers(loadNested))
+            using PrincipalSearchResult<Principal> members = gp.GetMembers(loadNested);
+            foreach (var user in members)
             {
                 // Filters by structural object class compared with the enum name,
                 // case-insensitively. The enum names must match LDAP class names such as user or

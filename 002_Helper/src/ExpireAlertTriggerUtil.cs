@@ -160,12 +160,16 @@ namespace Helper
             {
                 string file1 = Path.Combine(ServiceHelpUtil.GetScheduleAlertFolder(mgmt.Scope), string.Format("{0}.xml", ServiceHelpUtil.AlertScheduleName));
 
-                if (File.Exists(file1))
+                try
                 {
-                    var xml = XElement.Load(file1);
-                    AccPwdAlertInfo o = AccPwdAlertInfo.ConvertStringToInstance(xml.ToString());
-                    SetTrigger(o);
+                    if (File.Exists(file1))
+                    {
+                        var xml = XElement.Load(file1);
+                        AccPwdAlertInfo o = AccPwdAlertInfo.ConvertStringToInstance(xml.ToString());
+                        SetTrigger(o);
+                    }
                 }
+                catch { }
             }
         }
 

@@ -263,13 +263,19 @@ namespace Helper
             {
                 //Get current install domain directory
                 string strScheduleCleanUpFile = Path.Combine(ServiceHelpUtil.GetScheduleCleanUpFolder(scopeMgmt.Scope), String.Format("{0}_info.xml", ServiceHelpUtil.CleanUpScheduleName));
-                // Unlike the first block, this loop has no try/catch. A bad file or a failure in
-                // the settings load propagates to the caller and stops the remaining scopes.
-                if (File.Exists(strScheduleCleanUpFile))
+                // As in the first block, a bad file is passed over and the remaining scopes are still started.
+                try
                 {
-                    XElement xeConfigurationFile = XElement.Load(strScheduleCleanUpFile);
-                    ScheduleCleanUpInfo oScheduleInfo = ScheduleCleanUpInfo.ConvertXmlStringToInstance(xeConfigurationFile.ToString());
-                    StartTimerHelper(oScheduleInfo);
+                    if (File.Exists(strScheduleCleanUpFile))
+                    {
+                        XElement xeConfigurationFile = XElement.Load(strScheduleCleanUpFile);
+                        ScheduleCleanUpInfo oScheduleInfo = ScheduleCleanUpInfo.ConvertXmlStringToInstance(xeConfigurationFile.ToString());
+                        StartTimerHelper(oScheduleInfo);
+                    }
+                }
+                catch
+                {
+                    //NO-OP
                 }
             }
         }

@@ -177,8 +177,8 @@ namespace Helper
         }
 
         /// <summary>
-        /// Loads the schedule for the current scope first, then one per configured scope; only the
-        /// first part is guarded, so a bad file in the scope loop throws out of this method.
+        /// Loads the schedule for the current scope first, then one per configured scope; a bad file
+        /// is passed over, so the other scopes are still armed.
         /// </summary>
         public static void StartScheduleReport()
         {
@@ -198,12 +198,16 @@ namespace Helper
             foreach (ScopeManagement scope in domainSettings.Scopes)
             {
                 String reportScheduleFile = Path.Combine(ServiceHelpUtil.GetScheduleReportFolder(scope.Scope), String.Format("{0}.xml", ServiceHelpUtil.ReportScheduleName));
-                if (File.Exists(reportScheduleFile))
+                try
                 {
-                    XElement root = XElement.Load(reportScheduleFile);
-                    ADATSchedule o = ADATSchedule.GetInstanceFromXmlStr(root.ToString());
-                    ExecuteReportTrigger(o);
+                    if (File.Exists(reportScheduleFile))
+                    {
+                        XElement root = XElement.Load(reportScheduleFile);
+                        ADATSchedule o = ADATSchedule.GetInstanceFromXmlStr(root.ToString());
+                        ExecuteReportTrigger(o);
+                    }
                 }
+                catch { }
             }
         }
 

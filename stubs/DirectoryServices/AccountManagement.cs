@@ -35,7 +35,7 @@ namespace System.DirectoryServices.AccountManagement
         public void Dispose() { }
     }
 
-    public class Principal
+    public class Principal : IDisposable
     {
         internal Principal(PrincipalContext context, DirectoryEntry entry)
         {
@@ -50,6 +50,8 @@ namespace System.DirectoryServices.AccountManagement
 
         public string DistinguishedName { get; private set; }
         public string StructuralObjectClass { get; private set; }
+
+        public void Dispose() { }
     }
 
     public class GroupPrincipal : Principal
