@@ -6,7 +6,7 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 # The mail content editor looks for the out-of-office notifier's files under the local application data folder.
 export LOCALAPPDATA="${LOCALAPPDATA:-$HOME/.local/share}"
-dotnet build 001_ADAccountTracker/ADAccountTracker.csproj -nologo -v q
+dotnet build ADAccountTracker/ADAccountTracker.csproj -nologo -v q
 ldapsearch -x -H ldap://localhost -b '' -s base dn > /dev/null 2>&1 || bash stubs/dc.sh start
 x=(); [ -n "${DISPLAY:-}" ] || x=(xvfb-run -a -s "-screen 0 1280x800x24")
-exec "${x[@]}" mono 001_ADAccountTracker/bin/Debug/net48/ADAccountTracker.exe
+exec "${x[@]}" mono ADAccountTracker/bin/Debug/net48/ADAccountTracker.exe
