@@ -1,12 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using System.Runtime.CompilerServices;
-using System.DirectoryServices;
-using System.Data.SqlClient;
-using System.Security.Principal;
-using System.Security.Cryptography;
-
-using Microsoft.Win32;
 
 using BELLARIADesktopControlsLib;
 
@@ -28,7 +21,6 @@ namespace ADAccountTracker
 
         public abstract bool NeedUpdate();
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
         }
@@ -37,7 +29,6 @@ namespace ADAccountTracker
         /// Protected so only derived editors are created; a parameterless constructor lets the
         /// Windows Forms designer build subclasses.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected AttributeBase()
         {
         }

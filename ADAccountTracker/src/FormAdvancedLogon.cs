@@ -82,45 +82,35 @@ namespace ADAccountTracker
             base.SuspendLayout();
             this.panelTop.Controls.Add(this.lblTitle);
             this.panelTop.Dock = DockStyle.Top;
-            Point location = new Point(0, 0);
-            this.panelTop.Location = location;
+            this.panelTop.Location = new Point(0, 0);
             this.panelTop.Name = "panelTop";
-            Size size = new Size(528, 58);
-            this.panelTop.Size = size;
+            this.panelTop.Size = new Size(528, 58);
             this.panelTop.TabIndex = 1;
             this.lblTitle.Dock = DockStyle.Fill;
-            location = new Point(0, 0);
-            this.lblTitle.Location = location;
+            this.lblTitle.Location = new Point(0, 0);
             this.lblTitle.Name = "lblTitle";
-            size = new Size(528, 58);
-            this.lblTitle.Size = size;
+            this.lblTitle.Size = new Size(528, 58);
             this.lblTitle.TabIndex = 0;
             this.lblTitle.TextAlign = ContentAlignment.MiddleCenter;
             this.lblTitle.Paint += this.lblTitle_Paint;
             this.panelBottom.Controls.Add(this.btnCancel);
             this.panelBottom.Controls.Add(this.btnOK);
             this.panelBottom.Dock = DockStyle.Bottom;
-            location = new Point(0, 284);
-            this.panelBottom.Location = location;
+            this.panelBottom.Location = new Point(0, 284);
             this.panelBottom.Name = "panelBottom";
-            size = new Size(528, 60);
-            this.panelBottom.Size = size;
+            this.panelBottom.Size = new Size(528, 60);
             this.panelBottom.TabIndex = 2;
-            location = new Point(132, 8);
-            this.btnOK.Location = location;
+            this.btnOK.Location = new Point(132, 8);
             this.btnOK.Name = "btnOK";
-            size = new Size(104, 40);
-            this.btnOK.Size = size;
+            this.btnOK.Size = new Size(104, 40);
             this.btnOK.TabIndex = 4;
             this.btnOK.Text = "&OK";
             this.btnOK.UseVisualStyleBackColor = true;
             this.btnOK.Click += this.btnOK_Click;
             this.panel1.Dock = DockStyle.Fill;
-            location = new Point(0, 0);
-            this.panel1.Location = location;
+            this.panel1.Location = new Point(0, 0);
             this.panel1.Name = "panel1";
-            size = new Size(512, 85);
-            this.panel1.Size = size;
+            this.panel1.Size = new Size(512, 85);
             this.panel1.TabIndex = 3;
             this.tableLayoutPanel1.ColumnCount = 1;
             this.tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
@@ -130,16 +120,14 @@ namespace ADAccountTracker
             this.tableLayoutPanel1.Controls.Add(this.tableLayoutPanel3, 0, 1);
             this.tableLayoutPanel1.Controls.Add(this.panel3, 0, 2);
             this.tableLayoutPanel1.Dock = DockStyle.Fill;
-            location = new Point(0, 58);
-            this.tableLayoutPanel1.Location = location;
+            this.tableLayoutPanel1.Location = new Point(0, 58);
             this.tableLayoutPanel1.Name = "tableLayoutPanel1";
             this.tableLayoutPanel1.Padding = new Padding(8);
             this.tableLayoutPanel1.RowCount = 3;
             this.tableLayoutPanel1.RowStyles.Add(new RowStyle());
             this.tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Percent, 100f));
             this.tableLayoutPanel1.RowStyles.Add(new RowStyle());
-            size = new Size(528, 226);
-            this.tableLayoutPanel1.Size = size;
+            this.tableLayoutPanel1.Size = new Size(528, 226);
             this.tableLayoutPanel1.TabIndex = 4;
             this.tableLayoutPanel2.AutoSize = true;
             this.tableLayoutPanel2.ColumnCount = 3;
@@ -158,8 +146,7 @@ namespace ADAccountTracker
             this.tableLayoutPanel2.Controls.Add(this.cb_DebugMode, 0, 5);
             this.tableLayoutPanel2.Controls.Add(this.radioButton1, 0, 3);
             this.tableLayoutPanel2.Dock = DockStyle.Fill;
-            location = new Point(11, 11);
-            this.tableLayoutPanel2.Location = location;
+            this.tableLayoutPanel2.Location = new Point(11, 11);
             this.tableLayoutPanel2.Name = "tableLayoutPanel2";
             this.tableLayoutPanel2.Padding = new Padding(3);
             this.tableLayoutPanel2.RowCount = 8;
@@ -171,45 +158,36 @@ namespace ADAccountTracker
             this.tableLayoutPanel2.RowStyles.Add(new RowStyle());
             this.tableLayoutPanel2.RowStyles.Add(new RowStyle());
             this.tableLayoutPanel2.RowStyles.Add(new RowStyle());
-            size = new Size(506, 135);
-            this.tableLayoutPanel2.Size = size;
+            this.tableLayoutPanel2.Size = new Size(506, 135);
             this.tableLayoutPanel2.TabIndex = 2;
             this.lblServer.Dock = DockStyle.Right;
-            location = new Point(6, 27);
-            this.lblServer.Location = location;
+            this.lblServer.Location = new Point(6, 27);
             this.lblServer.Name = "lblServer";
-            size = new Size(72, 21);
-            this.lblServer.Size = size;
+            this.lblServer.Size = new Size(72, 21);
             this.lblServer.TabIndex = 3;
             this.lblServer.Text = "Server(s) :";
             this.lblServer.TextAlign = ContentAlignment.MiddleLeft;
             this.lblLogon.AutoSize = true;
             this.lblLogon.Dock = DockStyle.Right;
-            location = new Point(33, 3);
-            this.lblLogon.Location = location;
+            this.lblLogon.Location = new Point(33, 3);
             this.lblLogon.Name = "lblLogon";
-            size = new Size(45, 21);
-            this.lblLogon.Size = size;
+            this.lblLogon.Size = new Size(45, 21);
             this.lblLogon.TabIndex = 0;
             this.lblLogon.Text = "Logon :";
             this.lblLogon.TextAlign = ContentAlignment.MiddleRight;
             this.lblDebugModeOption.AutoSize = true;
             this.lblDebugModeOption.Dock = DockStyle.Right;
-            location = new Point(10, 54);
-            this.lblDebugModeOption.Location = location;
+            this.lblDebugModeOption.Location = new Point(10, 54);
             this.lblDebugModeOption.Name = "lblDebugModeOption";
-            size = new Size(68, 19);
-            this.lblDebugModeOption.Size = size;
+            this.lblDebugModeOption.Size = new Size(68, 19);
             this.lblDebugModeOption.TabIndex = 6;
             this.lblDebugModeOption.Text = "Threshold : ";
             this.lblDebugModeOption.TextAlign = ContentAlignment.MiddleLeft;
             this.lnkRefresh.AutoSize = true;
             this.lnkRefresh.Dock = DockStyle.Right;
-            location = new Point(463, 3);
-            this.lnkRefresh.Location = location;
+            this.lnkRefresh.Location = new Point(463, 3);
             this.lnkRefresh.Name = "lnkRefresh";
-            size = new Size(40, 21);
-            this.lnkRefresh.Size = size;
+            this.lnkRefresh.Size = new Size(40, 21);
             this.lnkRefresh.TabIndex = 5;
             this.lnkRefresh.Tag = "";
             this.lnkRefresh.TabStop = true;
@@ -219,41 +197,33 @@ namespace ADAccountTracker
             this.tableLayoutPanel2.SetColumnSpan(this.panel2, 2);
             this.panel2.Controls.Add(this.lstServers);
             this.panel2.Dock = DockStyle.Fill;
-            location = new Point(84, 30);
-            this.panel2.Location = location;
+            this.panel2.Location = new Point(84, 30);
             this.panel2.Name = "panel2";
             // One row: the threshold below it has the next row to itself.
             this.tableLayoutPanel2.SetRowSpan(this.panel2, 1);
-            size = new Size(413, 74);
-            this.panel2.Size = size;
+            this.panel2.Size = new Size(413, 74);
             this.panel2.TabIndex = 10;
             this.lstServers.BorderStyle = BorderStyle.Fixed3D;
             this.lstServers.Dock = DockStyle.Fill;
-            location = new Point(0, 0);
-            this.lstServers.Location = location;
+            this.lstServers.Location = new Point(0, 0);
             this.lstServers.Name = "lstServers";
-            size = new Size(405, 66);
-            this.lstServers.Size = size;
+            this.lstServers.Size = new Size(405, 66);
             this.lstServers.TabIndex = 2;
             this.tableLayoutPanel2.SetColumnSpan(this.cmbServer, 2);
             this.cmbServer.Dock = DockStyle.Fill;
-            location = new Point(84, 3);
-            this.cmbServer.Location = location;
+            this.cmbServer.Location = new Point(84, 3);
             this.cmbServer.Name = "cmbServer";
-            size = new Size(419, 21);
-            this.cmbServer.Size = size;
+            this.cmbServer.Size = new Size(419, 21);
             this.cmbServer.TabIndex = 8;
             this.cmbServer.SelectedIndexChanged += this.cmbServer_SelectedIndexChanged;
             this.num_THRESHOLD.Dock = DockStyle.Left;
-            location = new Point(84, 57);
-            this.num_THRESHOLD.Location = location;
+            this.num_THRESHOLD.Location = new Point(84, 57);
             NumericUpDown numericUpDown = this.num_THRESHOLD;
             int[] bits = new int[4];
             bits[0] = 999999;
             numericUpDown.Maximum = new decimal(bits);
             this.num_THRESHOLD.Name = "num_THRESHOLD";
-            size = new Size(60, 20);
-            this.num_THRESHOLD.Size = size;
+            this.num_THRESHOLD.Size = new Size(60, 20);
             this.num_THRESHOLD.TabIndex = 15;
             NumericUpDown numericUpDown2 = this.num_THRESHOLD;
             bits = new int[4];
@@ -262,33 +232,27 @@ namespace ADAccountTracker
             this.cb_ShowAuth.AutoSize = true;
             this.tableLayoutPanel2.SetColumnSpan(this.cb_ShowAuth, 2);
             this.cb_ShowAuth.Dock = DockStyle.Fill;
-            location = new Point(84, 134);
-            this.cb_ShowAuth.Location = location;
+            this.cb_ShowAuth.Location = new Point(84, 134);
             this.cb_ShowAuth.Name = "cb_ShowAuth";
-            size = new Size(419, 17);
-            this.cb_ShowAuth.Size = size;
+            this.cb_ShowAuth.Size = new Size(419, 17);
             this.cb_ShowAuth.TabIndex = 16;
             this.cb_ShowAuth.Text = "Show only AUTHORIZED User Accounts";
             this.cb_ShowAuth.UseVisualStyleBackColor = true;
             this.radioButton2.AutoSize = true;
             this.tableLayoutPanel2.SetColumnSpan(this.radioButton2, 2);
             this.radioButton2.Dock = DockStyle.Fill;
-            location = new Point(84, 157);
-            this.radioButton2.Location = location;
+            this.radioButton2.Location = new Point(84, 157);
             this.radioButton2.Name = "radioButton2";
-            size = new Size(419, 17);
-            this.radioButton2.Size = size;
+            this.radioButton2.Size = new Size(419, 17);
             this.radioButton2.TabIndex = 19;
             this.radioButton2.Text = "Show only HIGH PRIVELEGED User Accounts";
             this.radioButton2.UseVisualStyleBackColor = true;
             this.cb_DebugMode.AutoSize = true;
             this.tableLayoutPanel2.SetColumnSpan(this.cb_DebugMode, 3);
             this.cb_DebugMode.Dock = DockStyle.Fill;
-            location = new Point(6, 180);
-            this.cb_DebugMode.Location = location;
+            this.cb_DebugMode.Location = new Point(6, 180);
             this.cb_DebugMode.Name = "cb_DebugMode";
-            size = new Size(497, 17);
-            this.cb_DebugMode.Size = size;
+            this.cb_DebugMode.Size = new Size(497, 17);
             this.cb_DebugMode.TabIndex = 17;
             this.cb_DebugMode.Text = "DEBUG : Use Predefined Server";
             this.cb_DebugMode.UseVisualStyleBackColor = true;
@@ -296,29 +260,23 @@ namespace ADAccountTracker
             this.tableLayoutPanel2.SetColumnSpan(this.radioButton1, 2);
             this.radioButton1.Dock = DockStyle.Fill;
             radioButton1.Checked = true;
-            location = new Point(84, 134);
-            this.radioButton1.Location = location;
+            this.radioButton1.Location = new Point(84, 134);
             this.radioButton1.Name = "radioButton1";
-            size = new Size(419, 17);
-            this.radioButton1.Size = size;
+            this.radioButton1.Size = new Size(419, 17);
             this.radioButton1.TabIndex = 20;
             this.radioButton1.TabStop = true;
             this.radioButton1.Text = "Show all User Accounts";
             this.radioButton1.UseVisualStyleBackColor = true;
             this.panel3.BackColor = Color.FromArgb(238, 238, 238);
             this.panel3.Dock = DockStyle.Fill;
-            location = new Point(11, 152);
-            this.panel3.Location = location;
+            this.panel3.Location = new Point(11, 152);
             this.panel3.Name = "panel3";
-            size = new Size(506, 1);
-            this.panel3.Size = size;
+            this.panel3.Size = new Size(506, 1);
             this.panel3.TabIndex = 3;
             this.btnCancel.DialogResult = DialogResult.Cancel;
-            location = new Point(244, 8);
-            this.btnCancel.Location = location;
+            this.btnCancel.Location = new Point(244, 8);
             this.btnCancel.Name = "btnCancel";
-            size = new Size(104, 40);
-            this.btnCancel.Size = size;
+            this.btnCancel.Size = new Size(104, 40);
             this.btnCancel.TabIndex = 3;
             this.btnCancel.Text = "&Cancel";
             this.btnCancel.UseVisualStyleBackColor = true;
@@ -326,8 +284,7 @@ namespace ADAccountTracker
             this.errProvider.ContainerControl = this;
             this.AutoScaleDimensions = new SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
-            size = new Size(528, 344);
-            this.ClientSize = size;
+            this.ClientSize = new Size(528, 344);
             this.ControlBox = false;
             this.Controls.Add(this.tableLayoutPanel1);
             this.Controls.Add(this.panelBottom);
@@ -393,7 +350,7 @@ namespace ADAccountTracker
                 // This chooses the title. If the label text matches the form text, the label text
                 // is drawn. If showAuthUsers is set, the form text is drawn. Otherwise a smaller
                 // two-line title with the idle threshold is drawn.
-                if (this.lblTitle.Text.ToString() == base.Text)
+                if (this.lblTitle.Text == base.Text)
                 {
                     // Width minus Size.Width is always 0, so the text starts at the left edge and
                     // is centred only vertically.
@@ -510,7 +467,7 @@ namespace ADAccountTracker
             }
         }
 
-        private void cmbServer_SelectedIndexChanged(object e, EventArgs i)
+        private void cmbServer_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Clear first so that changing the domain replaces the server nodes instead of adding
             // to the old ones.
@@ -518,16 +475,16 @@ namespace ADAccountTracker
             // Combo item i reads userGroups.Servers[i - 1] and GetDomainPath(i - 1), so the first
             // combo entry has no server list of its own and lists none. For example, picking item
             // 2 shows the servers at index 1.
-            int num = this.cmbServer.SelectedIndex - 1;
-            if (num < 0)
+            int domainIndex = this.cmbServer.SelectedIndex - 1;
+            if (domainIndex < 0)
                 return;
-            IEnumerator enumerator = this.userGroups.Servers[num].ToArray().GetEnumerator();
+            IEnumerator enumerator = this.userGroups.Servers[domainIndex].ToArray().GetEnumerator();
             while (enumerator.MoveNext())
             {
                 NodeTextBox nodeTextBox;
                 UnclearedServerPath unclearedServerPath;
                 this.InitializeNode(nodeTextBox = new NodeTextBox(), unclearedServerPath = new UnclearedServerPath());
-                nodeTextBox.flags.RootPath.DistinguishedName = this.userGroups.GetDomainPath(num);
+                nodeTextBox.flags.RootPath.DistinguishedName = this.userGroups.GetDomainPath(domainIndex);
                 // The relative name is built as "CN=" plus the server name, inside the domain path
                 // set just above.
                 nodeTextBox.flags.RootPath.RelativeName = "CN=" + Convert.ToString(GetServerName(enumerator.Current));

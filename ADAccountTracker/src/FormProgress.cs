@@ -7,7 +7,7 @@ using BELLARIADesktopControlsLib;
 namespace ADAccountTracker
 {
     /// <summary>
-    /// Progress form using ASNDesktopControlsLib.
+    /// Progress form using BELLARIADesktopControlsLib.
     /// </summary>
     public class FormProgress : FormBase
     {

@@ -431,7 +431,7 @@ namespace ADAccountTracker
             nudRepeatEvery.Value = AdSchedule.RepeatAfterMinutes;
 
             // Schdule Days of Week
-            if ((int)AdSchedule.ScheduleDay >= (int)eWeek.EveryDay)
+            if (AdSchedule.ScheduleDay >= (int)eWeek.EveryDay)
             {
                 // The handler is called directly with null event args. It must therefore not read
                 // e.
@@ -441,58 +441,58 @@ namespace ADAccountTracker
 
             // This is reached only when the sum is below EveryDay, so EveryDay has already been
             // ruled out.
-            if ((int)AdSchedule.ScheduleDay >= (int)eWeek.EveryDayExcludeWeekEnd)
+            if (AdSchedule.ScheduleDay >= (int)eWeek.EveryDayExcludeWeekEnd)
             {
                 WeekDaysCheckBoxCheckedChanged(CheckBox7, null);
                 return;
             }
 
-            int iTmpSchedule = (int)AdSchedule.ScheduleDay;
-            if (iTmpSchedule >= (int)eWeek.Saturday)
+            int remainingDays = AdSchedule.ScheduleDay;
+            if (remainingDays >= (int)eWeek.Saturday)
             {
                 CheckBox9.Checked = true;
                 // CheckBox6 is cleared whenever a single day is restored, so "every day" and
                 // individual days are not shown together.
                 CheckBox6.Checked = false;
-                iTmpSchedule -= (int)eWeek.Saturday;
+                remainingDays -= (int)eWeek.Saturday;
             }
 
-            if (iTmpSchedule >= (int)eWeek.Sunday)
+            if (remainingDays >= (int)eWeek.Sunday)
             {
                 CheckBox8.Checked = true;
-                iTmpSchedule -= (int)eWeek.Sunday;
+                remainingDays -= (int)eWeek.Sunday;
             }
             // Each remaining day is tested against the remainder from largest to smallest. A wrong
             // order would let a larger day's value tick a smaller day's box.
-            if (iTmpSchedule >= (int)eWeek.Friday)
+            if (remainingDays >= (int)eWeek.Friday)
             {
                 CheckBox5.Checked = true;
                 CheckBox6.Checked = false;
-                iTmpSchedule -= (int)eWeek.Friday;
+                remainingDays -= (int)eWeek.Friday;
             }
-            if (iTmpSchedule >= (int)eWeek.Thursday)
+            if (remainingDays >= (int)eWeek.Thursday)
             {
                 CheckBox4.Checked = true;
                 CheckBox6.Checked = false;
-                iTmpSchedule -= (int)eWeek.Thursday;
+                remainingDays -= (int)eWeek.Thursday;
             }
-            if (iTmpSchedule >= (int)eWeek.Wednesday)
+            if (remainingDays >= (int)eWeek.Wednesday)
             {
                 CheckBox3.Checked = true;
                 CheckBox6.Checked = false;
-                iTmpSchedule -= (int)eWeek.Wednesday;
+                remainingDays -= (int)eWeek.Wednesday;
             }
-            if (iTmpSchedule >= (int)eWeek.Tuesday)
+            if (remainingDays >= (int)eWeek.Tuesday)
             {
                 CheckBox2.Checked = true;
                 CheckBox6.Checked = false;
-                iTmpSchedule -= (int)eWeek.Tuesday;
+                remainingDays -= (int)eWeek.Tuesday;
             }
-            if (iTmpSchedule >= (int)eWeek.Monday)
+            if (remainingDays >= (int)eWeek.Monday)
             {
                 CheckBox1.Checked = true;
                 CheckBox6.Checked = false;
-                iTmpSchedule -= (int)eWeek.Monday;
+                remainingDays -= (int)eWeek.Monday;
             }
         }
 

@@ -7,8 +7,6 @@ using BELLARIADesktopControlsLib;
 using GeneralLib;
 using GeneralLib.Install;
 
-using String=System.String;
-using Timer=System.Threading.Timer;
 
 namespace ADAccountTracker
 {

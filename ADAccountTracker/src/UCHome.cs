@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Runtime.CompilerServices;
 
 using Helper;
 using CL = CommonLibrary;
@@ -44,7 +43,6 @@ namespace ADAccountTracker
             InitializeComponent();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadChart(CL.DashBoardData data)
         {
             try
@@ -125,7 +123,6 @@ namespace ADAccountTracker
             catch (Exception ex) { lblInfo.Text = ex.Message; }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetProgress(string progressText)
         {
             try
@@ -140,10 +137,9 @@ namespace ADAccountTracker
                         lblInfo.Text = "Ready!";
                 }));
             }
-            catch (Exception ex) { string x = ex.Message; }
+            catch { }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void bgwUpdate_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             try
@@ -160,7 +156,6 @@ namespace ADAccountTracker
         }
 
         #region Events
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void UCHome_Load(object sender, EventArgs e)
         {
             GF.NeedRefresh = false;
@@ -190,20 +185,17 @@ namespace ADAccountTracker
             bgwUpdate.RunWorkerAsync();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lblHeaderReports_Paint(object sender, PaintEventArgs e)
         {
             // Draws a light grey underline two pixels above the bottom edge of the Reports header.
             e.Graphics.DrawLine(new Pen(Brushes.LightGray), 0, lblHeaderReports.Height - 2, lblHeaderReports.Width, lblHeaderReports.Height - 2);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void User_Paint(object sender, PaintEventArgs e)
         {
 
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lnkRefreshChat_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // RunWorkerAsync throws if the worker is already running, so a click during a load is
@@ -216,7 +208,6 @@ namespace ADAccountTracker
             bgwUpdate.RunWorkerAsync();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadQuickLinks()
         {
             // One quick link for each screen of the main window but this one, six to a row below
@@ -227,7 +218,6 @@ namespace ADAccountTracker
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private Button GetQuickLinkButton(int index, string imageName, string text)
         {
             PictureBox pb = new PictureBox();
@@ -254,13 +244,11 @@ namespace ADAccountTracker
             return btn;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnNav_Click(object sender, EventArgs e)
         {
             Program.defaultForm.ShowScreen((int)((Button)sender).Tag);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnNav_MouseLeave(object sender, EventArgs e)
         {
             ((Button)sender).FlatStyle = FlatStyle.Popup;
@@ -271,7 +259,6 @@ namespace ADAccountTracker
         /// Hover switches to a flat style with a warm tint; MouseLeave restores the Popup style and
         /// white background.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnNav_MouseHover(object sender, EventArgs e)
         {
             ((Button)sender).FlatStyle = FlatStyle.Flat;
@@ -282,7 +269,6 @@ namespace ADAccountTracker
 
         #region Dispose
         /// <summary>Clean up any resources being used.        ///</summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
@@ -293,7 +279,6 @@ namespace ADAccountTracker
 
         #region Component Designer generated code
         /// <summary>Required method for Designer support - do not modify contents with the code editor.        ///</summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             ChartArea chartArea1 = new System.Windows.Forms.DataVisualization.Charting.ChartArea();

@@ -5,7 +5,6 @@ using System.DirectoryServices;
 
 using BELLARIADesktopControlsLib;
 using GeneralLib;
-using System.Runtime.CompilerServices;
 
 namespace ADAccountTracker
 {
@@ -40,7 +39,6 @@ namespace ADAccountTracker
         /// </summary>
         public OKClicked ChangesOccured;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)
@@ -48,7 +46,6 @@ namespace ADAccountTracker
             base.Dispose(disposing);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             groupBox1 = new GroupBox { Text = "Conditions", Dock = DockStyle.Top, Height = 210 };
@@ -92,7 +89,6 @@ namespace ADAccountTracker
             Size = new System.Drawing.Size(530, 420);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public UCSearchSettings()
         {
             InitializeComponent();
@@ -105,7 +101,6 @@ namespace ADAccountTracker
         /// </summary>
         public ObjTypeSearchSetting GetObjTypeSearchSetting
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 var setting = new ObjTypeSearchSetting { objType = objType, isNeedAnd = cbSatisfyConditions.Checked };
@@ -129,7 +124,6 @@ namespace ADAccountTracker
         /// <summary>
         /// Replaces the panel's contents with the given setting.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void LoadSettings(ObjTypeSearchSetting settings)
         {
             objType = settings.objType;
@@ -159,7 +153,6 @@ namespace ADAccountTracker
             dgvQueryData.Rows[e.RowIndex].ErrorText = e.Cancel ? "Use " + string.Join(", ", Enum.GetNames(typeof(SearchMode))) : "";
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnAddQueryAttr_Click(object sender, EventArgs e)
         {
             int row = dgvQueryData.Rows.Add("", SearchMode.Include.ToString());
@@ -168,14 +161,12 @@ namespace ADAccountTracker
             Changed();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnEditQuery_Click(object sender, EventArgs e)
         {
             if (dgvQueryData.CurrentCell != null)
                 dgvQueryData.BeginEdit(true);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnRemoveQuery_Click(object sender, EventArgs e)
         {
             if (dgvQueryData.CurrentRow == null)
@@ -184,7 +175,6 @@ namespace ADAccountTracker
             Changed();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnAddDisAttr_Click(object sender, EventArgs e)
         {
             if (txtDisplayAttr.Text.Trim() == "")
@@ -193,7 +183,6 @@ namespace ADAccountTracker
             Changed();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnEditAttr_Click(object sender, EventArgs e)
         {
             if (lbDisplayAttrs.SelectedIndex < 0 || txtDisplayAttr.Text.Trim() == "")
@@ -202,7 +191,6 @@ namespace ADAccountTracker
             Changed();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnRemoveAttr_Click(object sender, EventArgs e)
         {
             if (lbDisplayAttrs.SelectedIndex < 0)
@@ -211,13 +199,11 @@ namespace ADAccountTracker
             Changed();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnMoveUp_Click(object sender, EventArgs e)
         {
             MoveUp();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnMoveDown_Click(object sender, EventArgs e)
         {
             MoveDown();
@@ -227,13 +213,11 @@ namespace ADAccountTracker
         /// Moves the selected display attribute one place earlier; display order follows the list
         /// order.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void MoveUp()
         {
             Move(-1);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void MoveDown()
         {
             Move(1);
@@ -254,14 +238,12 @@ namespace ADAccountTracker
         /// <summary>
         /// Decides whether every condition must match or any one is enough.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void cbSatisfyConditions_CheckedChanged(object sender, EventArgs e)
         {
             Changed();
         }
 
         /// <summary>Enables the buttons that have something to act on.</summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void RefreshAll()
         {
             btnEditQuery.Enabled = btnRemoveQuery.Enabled = dgvQueryData.CurrentRow != null;

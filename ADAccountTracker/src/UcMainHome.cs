@@ -16,7 +16,7 @@ using ADAccountTracker.Properties;
 namespace ADAccountTracker
 {
 	/// <summary>
-	/// Home screen hosted inside a Panel of an ApplicationWin form. Its navigator buttons replace
+	/// Home screen hosted inside a Panel of the FormStartup main window. Its navigator buttons replace
 	/// the whole content of that panel with the chosen screen, including this control itself.
 	/// </summary>
 	public class UcMainHome : UserControl
@@ -187,8 +187,8 @@ namespace ADAccountTracker
 
 			else if (clickedControl.Text.Equals("Home"))
 			{
-				// The new home copies scope and domain state from the host form, which must be an
-				// ApplicationWin. These fields are assigned before the control is added to the
+				// The new home copies scope and domain state from the host form, which must be a
+				// FormStartup. These fields are assigned before the control is added to the
 				// panel, so they are already in place when it loads.
 				control = new ADAccountTracker.UcMainHome();
 				((UcMainHome)control)._currentScope = ((FormStartup)this.ParentForm)._currentDomainName;
@@ -207,9 +207,9 @@ namespace ADAccountTracker
 			// Only items whose exact type is ToolStripButton are re-enabled. Separators, labels
 			// and subclasses are left as they are, so the clicked button stays the only disabled
 			// one.
-			foreach (var j in ((BindingNavigator)clickedControl.Owner).Items)
-				if (((ToolStripItem)j).GetType() == typeof(ToolStripButton) && ((ToolStripItem)j) != ((ToolStripItem)e.ClickedItem))
-					((ToolStripButton)j).Enabled = true;
+			foreach (ToolStripItem j in clickedControl.Owner.Items)
+				if (j.GetType() == typeof(ToolStripButton) && j != e.ClickedItem)
+					j.Enabled = true;
 
 			// this.Parent must be a Panel or the cast throws. The count is read once because
 			// RemoveAt(0) shrinks the collection. With 3 children, three removals at index 0 empty
@@ -243,7 +243,7 @@ namespace ADAccountTracker
 			// Dispatch is keyed on the exact ToolTipText set in InitializeComponent, compared
 			// case-sensitively. Editing a tooltip string without editing the matching branch
 			// leaves the click with no screen to show. "Never Logged on Computers" is the key that
-			// opens UcMainDisabledComputers.
+			// opens the "Disabled Computers" report.
 			if (clickedControl.ToolTipText.Equals("Inactive Users"))
 				control = new ADAccountTracker.UCMainManagement("Inactive Users");
 
@@ -283,9 +283,9 @@ namespace ADAccountTracker
 				control = new ADAccountTracker.UcMainHome();
 
 			clickedControl.Enabled = false;
-			foreach (var j in ((BindingNavigator)clickedControl.Owner).Items)
-				if (((ToolStripItem)j).GetType() == typeof(ToolStripButton) && ((ToolStripItem)j) != ((ToolStripItem)e.ClickedItem))
-					((ToolStripButton)j).Enabled = true;
+			foreach (ToolStripItem j in clickedControl.Owner.Items)
+				if (j.GetType() == typeof(ToolStripButton) && j != e.ClickedItem)
+					j.Enabled = true;
 
 			// Same clearing as in bnConfigs_ItemClicked. This control removes and disposes itself,
 			// so nothing after the Add should rely on this.Parent.
