@@ -4,7 +4,6 @@ namespace Helper
     using System.Collections.Generic;
     using System.DirectoryServices;
     using System.IO;
-    using System.Runtime.CompilerServices;
     using GeneralLib;
     using GeneralLib.ADUtil;
     using GeneralLib.DesktopControls;
@@ -26,7 +25,6 @@ namespace Helper
         /// <param name="updateMode">Change Broadcast Or Set Once Discarding Changes</param>
         /// <param name="scopeMgmt">Scope Management Class</param>
         /// <returns>Success or Failure with Reason</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string CreateObject(Dictionary<string, object> objData, ObjectType objType, string targetDn, object basicOptions, AttributeUpdationMode updateMode, ScopeManagement scopeMgmt)
         {
             string retVal = string.Empty;
@@ -155,7 +153,6 @@ namespace Helper
         /// <param name="updateMode">Change Broadcast Or Set Once Discarding Changes</param>
         /// <param name="scopeMgmt">Scope Management Class</param>
         /// <returns>Success or Failure with Reason</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string UpdateObject(string objectDn, Dictionary<string, object> objData, AttributeUpdationMode updateMode, ScopeManagement scopeMgmt)
         {
             DirectoryEntry objEntry = scopeMgmt == null ? new DirectoryEntry(string.Format("LDAP://{0}", objectDn)) : new DirectoryEntry(string.Format("LDAP://{0}/{1}", scopeMgmt.ConnectedDC, objectDn), scopeMgmt.Username, scopeMgmt.Password);
@@ -170,7 +167,6 @@ namespace Helper
         /// <param name="updateMode">Change Broadcast Or Set Once Discarding Changes</param>
         /// <param name="scopeMgmt">Scope Management Class</param>
         /// <returns>Success or Failure with Reason</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string UpdateObject(DirectoryEntry objEntry, Dictionary<string, object> objData, AttributeUpdationMode updateMode, ScopeManagement scopeMgmt)
         {
             string retVal = string.Empty;
@@ -227,7 +223,6 @@ namespace Helper
         /// <param name="scopeMgmt">Management Class For Custom Path</param>
         /// <param name="internalError">To Get Update Attribute Update Error</param>
         /// <returns>Always False</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool UpdateAttribute(DirectoryEntry directoryEntry, string attrKey, object attrValue, AttributeUpdationMode updateMode, ScopeManagement scopeMgmt, out string internalError)
         {
             internalError = string.Empty;

@@ -14,7 +14,6 @@ using GeneralLib.DesktopControls;
 using CommonLibrary;
 using System.Runtime.InteropServices;
 using System.Security.AccessControl;
-using System.Runtime.CompilerServices;
 using System.Globalization;
 
 namespace Helper
@@ -32,7 +31,6 @@ namespace Helper
     /// static.
     /// </summary>
     private static double tombstoneLifetimeDays = 42;
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static SearchResult GetSearchResultFromDn(string objDn)
     {
       SearchResult result = null;
@@ -51,7 +49,6 @@ namespace Helper
       return result;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static SearchResult GetSearchResultFromDn(string objDn, ScopeManagement scope)
     {
       SearchResult result = null;
@@ -88,7 +85,6 @@ namespace Helper
       return Array.IndexOf(candidates, value) >= 0;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static string GetPropertyValue(string objDn, string attribute)
     {
       // The lookup goes through the current scope settings. A search that fails or finds nothing
@@ -104,7 +100,6 @@ namespace Helper
     /// intervals become days or minutes, file times become dates, and multi-valued attributes are
     /// joined with ", ". A missing attribute gives an empty string.
     /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static object GetPropertyValue(SearchResult searchResult, string attribute)
     {
       object result = string.Empty;
@@ -193,7 +188,6 @@ namespace Helper
     /// reported. args must hold a from-date, a to-date and a list of DC names. Setting state to
     /// true stops the reading early.
     /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static void ExecuteAccurateLogonReport(ObjectType objType, AvailableFilters filterType, string scope, object args, ScopeManagement scopeMgmt, GeneralLib.ProgressDelegate progress, AddRecordDelegate update, ref bool state)
     {
       string filter = string.Empty;
@@ -380,7 +374,6 @@ namespace Helper
     /// reports have their own search paths and return early. When the filter stays empty, no search
     /// is run.
     /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static void ExecuteReport(ObjectType objType, AvailableFilters filterType, string scope, ScopeManagement scopeMgmt, object args, GeneralLib.ProgressDelegate progress, AddRecordDelegate update, ref bool state, bool doNotIncludechlidcont)
     {
       string filter = string.Empty;
@@ -724,7 +717,6 @@ namespace Helper
     /// <param name="objType">Object type</param>
     /// <param name="filter">Filter type</param>
     /// <returns>Overriden columns</returns>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static Dictionary<string, string> GetColumnLoadedDataTableForFilter(ObjectType objType, AvailableFilters filter)
     {
       ReportColumnSettings rc = ReportColumnSettings.LoadFilterColumns(objType, false, CurrentSettings._currentScope);
@@ -847,7 +839,6 @@ namespace Helper
       return dictCol; // usercolumns
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     static private void SearchAndDisplayRootDse(string scope, string filter, ScopeManagement scopeMgmt, ObjectType objType, AvailableFilters filterType, GeneralLib.ProgressDelegate progress, AddRecordDelegate update, ref bool state, bool doNotIncludechlidcont)
     {
       var columnsFinal = GetColumnLoadedDataTableForFilter(objType, filterType).Keys.ToList();
@@ -954,7 +945,6 @@ namespace Helper
     /// Builds a generalized-time style string of year, then month, day and hour padded to two
     /// digits, then a fixed suffix. Minutes and seconds are not included.
     /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private static string GetDateTimeString(DateTime input)
     {
       string strOut = input.Year.ToString();
@@ -986,7 +976,6 @@ namespace Helper
     /// <summary>
     /// Names the timestamp attribute for the inactivity filters. Other filters get an empty string.
     /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private static string GetFileTimeSearchString(AvailableFilters input)
     {
       string result = string.Empty;
@@ -1006,7 +995,6 @@ namespace Helper
     /// Returns true when any explicit rule for Everyone denies exactly Delete and DeleteTree rights,
     /// which is the rule pair used for accidental-deletion protection. Inherited rules are ignored.
     /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static bool IsaccidentalDeletionEnabled(DirectoryEntry ouEntry)
     {
       SecurityIdentifier secureFilter = new SecurityIdentifier(WellKnownSidType.WorldSid, null);

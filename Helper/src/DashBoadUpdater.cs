@@ -173,12 +173,12 @@ namespace Helper
 					// probe run, and any hit sends the count down the per-user path below.
 					int domainFunctionality = int.Parse(rootds.Properties["domainFunctionality"][0].ToString());
 					bool isDomainFunctionalityNativeMode = true;
-					using (DirectoryEntry x = CurrentSettings.currentScopeMgmt == null ? System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().GetDirectoryEntry() : new DirectoryEntry(string.Format("LDAP://{0}/{1}", CurrentSettings.currentScopeMgmt.ConnectedDC, CurrentSettings.currentScopeMgmt.Scope), CurrentSettings.currentScopeMgmt.Username, CurrentSettings.currentScopeMgmt.Password))
+					using (DirectoryEntry scopeEntry = CurrentSettings.currentScopeMgmt == null ? System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().GetDirectoryEntry() : new DirectoryEntry(string.Format("LDAP://{0}/{1}", CurrentSettings.currentScopeMgmt.ConnectedDC, CurrentSettings.currentScopeMgmt.Scope), CurrentSettings.currentScopeMgmt.Username, CurrentSettings.currentScopeMgmt.Password))
 					using (DirectoryEntry oDE = CurrentSettings.currentScopeMgmt == null ? new DirectoryEntry(string.Format("LDAP://{0}", domainName)) : new DirectoryEntry(string.Format("LDAP://{0}/{1}", CurrentSettings.currentScopeMgmt.ConnectedDC, domainName), CurrentSettings.currentScopeMgmt.Username, CurrentSettings.currentScopeMgmt.Password))
 					{
 						if (domainFunctionality > 2)
 						{
-							using (DirectorySearcher sUser = new DirectorySearcher(x, "(&(isdeleted=TRUE))"))
+							using (DirectorySearcher sUser = new DirectorySearcher(scopeEntry, "(&(isdeleted=TRUE))"))
 							{
 								using (SearchResultCollection rsUser = sUser.FindAll())
 								{
@@ -192,7 +192,7 @@ namespace Helper
 						}
 						// 42 days is used when the domain object has no maxPwdAge.
 						double maxPwdAge = 42;
-                        using (DirectorySearcher dsMaxPwdAge = new DirectorySearcher(x, "(objectClass=domain)", null, SearchScope.Base))
+                        using (DirectorySearcher dsMaxPwdAge = new DirectorySearcher(scopeEntry, "(objectClass=domain)", null, SearchScope.Base))
 						{
 							SearchResult rMaxPwdAge = dsMaxPwdAge.FindOne();
 							if (rMaxPwdAge.Properties.Contains("maxPwdAge"))
@@ -240,13 +240,13 @@ namespace Helper
                                 // Password-never-expires accounts are left out. msDS-PSOApplied is
                                 // requested so that a per-user policy can replace the domain
                                 // maximum age.
-                                using (DirectorySearcher sCalp = new DirectorySearcher(oDE, string.Format("(&(objectClass=user)(objectCategory=person)(!userAccountControl:1.2.840.113556.1.4.803:={0})(memberof=*)(|(pwdLastSet=0)(pwdLastSet>=1)))", 65536), new string[] { "msDS-PSOApplied", "pwdLastSet" }))
+                                using (DirectorySearcher userSearcher = new DirectorySearcher(oDE, string.Format("(&(objectClass=user)(objectCategory=person)(!userAccountControl:1.2.840.113556.1.4.803:={0})(memberof=*)(|(pwdLastSet=0)(pwdLastSet>=1)))", 65536), new string[] { "msDS-PSOApplied", "pwdLastSet" }))
 								{
-									sCalp.PageSize = 1000;
+									userSearcher.PageSize = 1000;
                                     // Fixed once so that every user is judged against the same
                                     // 30-day limit.
                                     DateTime dNow30 = DateTime.Now.AddDays(30);
-									foreach (SearchResult u in sCalp.FindAll())
+									foreach (SearchResult u in userSearcher.FindAll())
 									{
 										DirectoryEntry eu = u.GetDirectoryEntry();
 										// The computed attribute is not returned by a normal
@@ -258,7 +258,7 @@ namespace Helper
 										try
 										{
 											var psoDN = eu.Properties["msDS-PSOApplied"][0].ToString();
-                                            using (DirectorySearcher dsPso = new DirectorySearcher(x, string.Format("(distinguishedName={0})", psoDN)))
+                                            using (DirectorySearcher dsPso = new DirectorySearcher(scopeEntry, string.Format("(distinguishedName={0})", psoDN)))
                                             {
                                                 var psoEntry = dsPso.FindOne();
                                                 if (psoEntry != null)

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
 using System.DirectoryServices;
-using Helper;
 using CommonLibrary;
 using GeneralLib;
 using GeneralLib.SchedulerUtil;
 using GeneralLib.Install;
-using System.Runtime.CompilerServices;
 using System.DirectoryServices.ActiveDirectory;
 
 namespace Helper
@@ -20,7 +18,6 @@ namespace Helper
         private static string appInstalledDomain = string.Empty;
         public static Dictionary<string, ASNTimer> triggers = new Dictionary<string, ASNTimer>();
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool SetTrigger(AccPwdAlertInfo o)
         {
             bool retVal = false;
@@ -62,7 +59,7 @@ namespace Helper
                         timer.Tag = o;
                         triggers.Add(o.TargetDomain, timer);
                     }
-                    var status1 = SaveSchedule(o, out appInstalledDomain);
+                    SaveSchedule(o, out appInstalledDomain);
                     retVal = true;
                 }
                 else
@@ -74,7 +71,6 @@ namespace Helper
             return retVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnAlertTimerElapsed(object o, System.Timers.ElapsedEventArgs x)
         {
             ASNTimer timer = o as ASNTimer;
@@ -98,7 +94,7 @@ namespace Helper
             {
                 if (ms >= int.MaxValue)
                 {
-                    ms = TimeSpan.FromDays(14).TotalMilliseconds; ;
+                    ms = TimeSpan.FromDays(14).TotalMilliseconds;
                 }
 
                 timer.Interval = ms;
@@ -111,14 +107,13 @@ namespace Helper
             {
                 timer.Enabled = false;
             }
-            var status1 = SaveSchedule(accPwdInfo, out appInstalledDomain);
+            SaveSchedule(accPwdInfo, out appInstalledDomain);
         }
 
         /// <summary>
         /// Gets the Timer next Start time
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static DateTime GetNextRun(AccPwdAlertInfo accPwdInfo)
         {
             var timetostart = DateTime.Today.AddHours(accPwdInfo.SendTime[0]).AddMinutes(accPwdInfo.SendTime[1]);
@@ -138,7 +133,6 @@ namespace Helper
         /// <summary>
         /// Loads the Accout Password schedualed alert Info
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void StartScheduleAlert()
         {
             try
@@ -173,7 +167,6 @@ namespace Helper
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool SaveAndStartAlertSchedule(AccPwdAlertInfo accPwdInfo, out string message)
         {
             bool status = SaveSchedule(accPwdInfo, out message);
@@ -186,7 +179,6 @@ namespace Helper
         /// </summary>
         /// <param name="message"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool SaveSchedule(AccPwdAlertInfo accPWdInfo, out string message)
         {
             bool status = false;
@@ -203,7 +195,6 @@ namespace Helper
             return status;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string LoadConfiguredAlertSchedule(string scope)
         {
             string retStr = string.Empty;

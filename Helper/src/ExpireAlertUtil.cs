@@ -38,8 +38,7 @@ namespace Helper
             String connectedDc = string.Empty;
             // The connected DC string is filled only for a configured scope whose status check
             // fails; it is shown in the summary.
-            ScopeManagement io = GetScope(accPwdAlert, out connectedDc);
-            scope = io;
+            scope = GetScope(accPwdAlert, out connectedDc);
 
             // Nothing is written, mailed or saved unless at least one expiration alert is enabled.
             if (accPwdAlert.IsNeedAccExpAlert || accPwdAlert.IsNeedPassExpAlert)
@@ -105,7 +104,7 @@ namespace Helper
                     ADReportUtilNew.ExecuteReport(GeneralLib.DesktopControls.ObjectType.User,
                         filter,
                         accPwdAlert.ManagedScope,
-                        io,
+                        scope,
                         preMacro,
                         pro,
                         record,
@@ -251,9 +250,7 @@ namespace Helper
             {
             }
 
-            SearchResult result1 = ADReportUtilNew.GetSearchResultFromDn(objectDn);
-
-            triggerMacroSet(filter, objectName, result1, attributes, objectDn, macro);
+            triggerMacroSet(filter, objectName, ADReportUtilNew.GetSearchResultFromDn(objectDn), attributes, objectDn, macro);
         }
 
         void TriggerSet(string r)

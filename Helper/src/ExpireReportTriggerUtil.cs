@@ -31,7 +31,7 @@ namespace Helper
         /// </summary>
         static bool ExecuteReportTrigger(ADATSchedule o)
         {
-            bool x = false;
+            bool retVal = false;
             try
             {
                 ServiceState s = ServiceHelpUtil.GetServiceState();
@@ -52,8 +52,7 @@ namespace Helper
                     if (DateTime.Today >= o.StartDate.Date)
                     {
                         DateTime finalrun = GetNextRun(o);
-                        var sub = (finalrun - DateTime.Now);
-                        interval = sub.TotalMilliseconds;
+                        interval = (finalrun - DateTime.Now).TotalMilliseconds;
                     }
                     else
                     {
@@ -78,7 +77,7 @@ namespace Helper
                         triggers.Add(o.TargetScope, timer);
                     }
                     SaveSchedule(o, out errorMessage);
-                    x = true;
+                    retVal = true;
                 }
                 else
                 {
@@ -86,7 +85,7 @@ namespace Helper
                 }
             }
             catch { }
-            return x;
+            return retVal;
         }
 
         static void TimerElapsedEventHandler(object s, ElapsedEventArgs x)

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.DirectoryServices;
-using System.Runtime.CompilerServices;
 using GeneralLib;
 using GeneralLib.DesktopControls;
 using CommonLibrary;
@@ -22,7 +21,6 @@ namespace Helper
         /// Returns the DNs of the direct children of an object. On any failure the error is written
         /// to the console and the list gathered so far is returned.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<string> GetOUAndContainerObjPropertiesFromDN(string distinguishedName, ScopeManagement scopeMgmt)
         {
         
@@ -30,7 +28,7 @@ namespace Helper
             try
             {
 
-                using DirectoryEntry theDeleteOU = 
+                using DirectoryEntry parentEntry = 
                     scopeMgmt == null? 
                     new DirectoryEntry(
                         string.Format("LDAP://{0}", distinguishedName)):
@@ -38,15 +36,15 @@ namespace Helper
                     string.Format("LDAP://{0}/{1}", scopeMgmt.ConnectedDC, distinguishedName), 
                     scopeMgmt.Username, scopeMgmt.Password);
 
-                using DirectorySearcher theDeleteOUsearcher = new DirectorySearcher(theDeleteOU);
+                using DirectorySearcher childSearcher = new DirectorySearcher(parentEntry);
                 // The name=* filter matches any child that has a name, and OneLevel keeps the
                 // search to immediate children.
-                theDeleteOUsearcher.Filter = "(name=*)";
-                theDeleteOUsearcher.SearchScope = SearchScope.OneLevel;
+                childSearcher.Filter = "(name=*)";
+                childSearcher.SearchScope = SearchScope.OneLevel;
             
-                using SearchResultCollection theOffspringResults = theDeleteOUsearcher.FindAll();
+                using SearchResultCollection children = childSearcher.FindAll();
 
-                foreach (SearchResult s in theOffspringResults)
+                foreach (SearchResult s in children)
                 {
                             retList.Add(s.Properties["DistinguishedName"][0].ToString());
                 }
@@ -62,7 +60,6 @@ namespace Helper
         /// Searches the subtree for objects of the given type whose name contains the keyword. Each
         /// row holds the configured columns in propColList key order, and each is passed to update.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void GetADobjProperties(
             string scopeDN, 
             ObjectType objectType, 
@@ -149,7 +146,6 @@ namespace Helper
         /// Builds (&amp;(objectClass=type)(objectCategory=type)(property conditions)(name=*keyword*)). The keyword is
         /// escaped first, so parentheses or backslashes in it cannot change the filter.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetFilterQueryString(ObjTypeSearchSetting objsearchSetting, string keyword)
         {
             string sitem = string.Empty;
@@ -181,7 +177,6 @@ namespace Helper
         /// Like GetFilterQueryString, but for a single attribute and mode code, and the keyword is
         /// inserted as given, without escaping.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetQueryStrForAttribute(string attr, int code, string keyWord,ObjectType objType)
         {
             string sitem = string.Empty;
@@ -200,41 +195,39 @@ namespace Helper
         /// placeholder. Several modes are simply concatenated, so a surrounding &amp; or | is up to
         /// the caller.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private static string GetFilterQueryProps(string o, int x)
+        private static string GetFilterQueryProps(string attr, int code)
         {
             string strRet = string.Empty;
 
-            List<string> list = GetSearchModeOptListFromEnum(x);
+            List<string> list = GetSearchModeOptListFromEnum(code);
 
             foreach (string tmpSrchMode in list)
             {
                 if (tmpSrchMode.Equals(SearchMode.Equal.ToString()))
                 {
-                    strRet += "(" + o + "={0}" + ")";
+                    strRet += "(" + attr + "={0}" + ")";
                 }
                 else if (tmpSrchMode.Equals(SearchMode.StartWith.ToString()))
                 {
-                    strRet += "(" + o + "={0}*" + ")";
+                    strRet += "(" + attr + "={0}*" + ")";
                 }
                 else if (tmpSrchMode.Equals(SearchMode.EndWith.ToString()))
                 {
-                    strRet += "(" + o + "=*{0}" + ")";
+                    strRet += "(" + attr + "=*{0}" + ")";
                 }
                 else if (tmpSrchMode.Equals(SearchMode.Include.ToString()))
                 {
-                    strRet += "(" + o + "=*{0}*" + ")";
+                    strRet += "(" + attr + "=*{0}*" + ")";
                 }
                 else if (tmpSrchMode.Equals(SearchMode.Exclude.ToString()))
                 {
-                    strRet += "(!(" + o + "=*{0}*))";
+                    strRet += "(!(" + attr + "=*{0}*))";
                 }
             }
 
             return strRet;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string GetDisplayContent(ObjTypeSearchSetting o)
         {
             string strRet = string.Empty;
@@ -257,7 +250,6 @@ namespace Helper
         /// Lists the names of every SearchMode member whose bits are all set in the code. A member
         /// with value 0 always matches.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<string> GetSearchModeOptListFromEnum(int code)
         {
             List<string> retList = new List<string>();
@@ -281,7 +273,6 @@ namespace Helper
         /// <summary>
         /// Counts person user objects in the scope or the current domain. Any failure returns 0.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetADUsersCount(ScopeManagement scopeMgmt)
         {
             int groupCount = 0;

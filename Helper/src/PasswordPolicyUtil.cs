@@ -5,7 +5,6 @@ using System.Linq;
 using System.DirectoryServices;
 using System.DirectoryServices.ActiveDirectory;
 
-using System.Runtime.CompilerServices;
 using GeneralLib;
 using CommonLibrary;
 namespace Helper
@@ -16,11 +15,10 @@ namespace Helper
     /// </summary>
     public class PasswordPolicyUtil
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<CommonLibrary.PasswordPolicyInfo> GetPolicies(ScopeManagement scopeMgmt)
         {
             List<CommonLibrary.PasswordPolicyInfo> ret = new List<PasswordPolicyInfo>();
-            TimeSpan tmpTS = new TimeSpan();
+            TimeSpan interval = new TimeSpan();
             // With no scope the search runs against the current domain under the caller's own
             // credentials; otherwise it binds to the given domain controller and scope with the
             // stored username and password.
@@ -67,13 +65,13 @@ namespace Helper
                                 case "msds-maximumpasswordage":
                                     // Interval attributes are stored as negative 100-nanosecond
                                     // ticks. For example, -36288000000000 ticks is -42 days.
-                                    tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                    interval = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
                                     // -2^63 is exactly representable as a double. The long Ticks
                                     // value is widened to double for the comparison, so it matches
                                     // Int64.MinValue exactly.
-                                    double tmpDouble = Math.Pow(-2, 63);
+                                    double neverExpiresTicks = Math.Pow(-2, 63);
 
-                                    if (tmpTS.Ticks == tmpDouble)//maxpwdage value of "0x8000000000000000" equivalent to 0 - this means never expires.
+                                    if (interval.Ticks == neverExpiresTicks)//maxpwdage value of "0x8000000000000000" equivalent to 0 - this means never expires.
                                     {
                                         info.MaxPasswordAge = 0;
                                     }
@@ -81,32 +79,32 @@ namespace Helper
                                     {
                                         // Negating the day count gives a positive number. For
                                         // example, -42 days becomes 42.
-                                        if (tmpTS.Days < 0) //If maxPwdAge less than zero, convert first
-                                            info.MaxPasswordAge = -tmpTS.Days;
+                                        if (interval.Days < 0) //If maxPwdAge less than zero, convert first
+                                            info.MaxPasswordAge = -interval.Days;
                                         else
-                                            info.MaxPasswordAge = tmpTS.Days;
+                                            info.MaxPasswordAge = interval.Days;
                                     }
                                     break;
                                 case "msds-lockoutduration":
-                                    tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                    interval = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
 
-                                    if (tmpTS.Ticks == 0)//lockoutDuration value of 0 -indicate will have to reset the lockout manually before the builtin account is unlocked
+                                    if (interval.Ticks == 0)//lockoutDuration value of 0 -indicate will have to reset the lockout manually before the builtin account is unlocked
                                     {
                                         info.LockoutDuration = 0;
                                     }
                                     else
                                     {
                                         // The whole interval in minutes: a 2-hour duration gives 120.
-                                        if (tmpTS.TotalMinutes < 0)
-                                            info.LockoutDuration = -(int)tmpTS.TotalMinutes;
+                                        if (interval.TotalMinutes < 0)
+                                            info.LockoutDuration = -(int)interval.TotalMinutes;
                                         else
-                                            info.LockoutDuration = (int)tmpTS.TotalMinutes;
+                                            info.LockoutDuration = (int)interval.TotalMinutes;
                                     }
                                     break;
                                 case "msds-lockoutobservationwindow":
-                                    tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                    interval = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
 
-                                    if (tmpTS.Ticks == 0)
+                                    if (interval.Ticks == 0)
                                     {
                                         info.LockoutObservation = 0;
                                     }
@@ -114,16 +112,16 @@ namespace Helper
                                     {
                                         // The whole interval in minutes, as for the lockout
                                         // duration.
-                                        if (tmpTS.TotalMinutes < 0)
-                                            info.LockoutObservation = -(int)tmpTS.TotalMinutes;
+                                        if (interval.TotalMinutes < 0)
+                                            info.LockoutObservation = -(int)interval.TotalMinutes;
                                         else
-                                            info.LockoutObservation = (int)tmpTS.TotalMinutes;
+                                            info.LockoutObservation = (int)interval.TotalMinutes;
                                     }
                                     break;
                                 case "msds-minimumpasswordage":
-                                    tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                    interval = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
 
-                                    if (tmpTS.Ticks == 0)//MinPwdAge value of 0 -the same as no limit
+                                    if (interval.Ticks == 0)//MinPwdAge value of 0 -the same as no limit
                                     {
                                         info.MinPasswordAge = 0;
                                     }
@@ -131,10 +129,10 @@ namespace Helper
                                     {
                                         // Days is the whole-day part, so any interval under one
                                         // day reads as 0.
-                                        if (tmpTS.Days < 0) //If minPwdAge less than zero, convert first
-                                            info.MinPasswordAge = -tmpTS.Days;
+                                        if (interval.Days < 0) //If minPwdAge less than zero, convert first
+                                            info.MinPasswordAge = -interval.Days;
                                         else
-                                            info.MinPasswordAge = tmpTS.Days;
+                                            info.MinPasswordAge = interval.Days;
                                     }
                                     break;
                                 case "cn":
@@ -178,7 +176,6 @@ namespace Helper
         /// Reads msDS-PSOAppliesTo from the given object and returns each value as a string. An
         /// object without that attribute gives an empty list.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<string> GetAppliedPolicies(string objDn)
         {
             List<string> appliedPoliciesList = new List<string>();
@@ -203,7 +200,6 @@ namespace Helper
         /// Returns the Description of the object named by the DN, or an empty string when it has
         /// none.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetResolvedPolicy(string objDn)
         {
             string retStr = string.Empty;
@@ -229,7 +225,6 @@ namespace Helper
         /// The policy that applies to the user: its resultant fine-grained policy (msDS-ResultantPSO)
         /// when it has one, else the domain's own policy, read from the domain object.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static CommonLibrary.PasswordPolicyInfo GetPasswordPolicyForUser(string objDn)
         {
             CommonLibrary.PasswordPolicyInfo retInfo = null;
@@ -273,12 +268,11 @@ namespace Helper
         /// Finds one policy by its DN and fills PasswordPolicyInfo with the same attribute
         /// mapping as GetPolicies.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static CommonLibrary.PasswordPolicyInfo GetPasswordPolicyInfoFromDN(
             string policyDn)
         {
             CommonLibrary.PasswordPolicyInfo ret = new CommonLibrary.PasswordPolicyInfo();
-            TimeSpan tmpTS = new TimeSpan();
+            TimeSpan interval = new TimeSpan();
 
             // The DN is escaped for the filter: a backslash, an asterisk or a parenthesis in it
             // stands for itself.
@@ -313,65 +307,65 @@ namespace Helper
                         {
 
                             case "msds-maximumpasswordage":
-                                tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
-                                double tmpDouble = Math.Pow(-2, 63);
+                                interval = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                double neverExpiresTicks = Math.Pow(-2, 63);
 
-                                if (tmpTS.Ticks == tmpDouble)//maxpwdage value of "0x8000000000000000" equivalent to 0 - this means never expires.
+                                if (interval.Ticks == neverExpiresTicks)//maxpwdage value of "0x8000000000000000" equivalent to 0 - this means never expires.
                                 {
                                     ret.MaxPasswordAge = 0;
                                 }
                                 else
                                 {
-                                    if (tmpTS.Days < 0) //If maxPwdAge less than zero, convert first
-                                        ret.MaxPasswordAge = -tmpTS.Days;
+                                    if (interval.Days < 0) //If maxPwdAge less than zero, convert first
+                                        ret.MaxPasswordAge = -interval.Days;
                                     else
-                                        ret.MaxPasswordAge = tmpTS.Days;
+                                        ret.MaxPasswordAge = interval.Days;
                                 }
                                 break;
                             case "msds-lockoutduration":
-                                tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                interval = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
 
-                                if (tmpTS.Ticks == 0)//lockoutDuration value of 0 -indicate will have to reset the lockout manually before the builtin account is unlocked
+                                if (interval.Ticks == 0)//lockoutDuration value of 0 -indicate will have to reset the lockout manually before the builtin account is unlocked
                                 {
                                     ret.LockoutDuration = 0;
                                 }
                                 else
                                 {
                                     // The whole interval in minutes, as in GetPolicies.
-                                    if (tmpTS.TotalMinutes < 0)
-                                        ret.LockoutDuration = -(int)tmpTS.TotalMinutes;
+                                    if (interval.TotalMinutes < 0)
+                                        ret.LockoutDuration = -(int)interval.TotalMinutes;
                                     else
-                                        ret.LockoutDuration = (int)tmpTS.TotalMinutes;
+                                        ret.LockoutDuration = (int)interval.TotalMinutes;
                                 }
                                 break;
                             case "msds-lockoutobservationwindow":
-                                tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                interval = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
 
-                                if (tmpTS.Ticks == 0)
+                                if (interval.Ticks == 0)
                                 {
                                     ret.LockoutObservation = 0;
                                 }
                                 else
                                 {
-                                    if (tmpTS.TotalMinutes < 0)
-                                        ret.LockoutObservation = -(int)tmpTS.TotalMinutes;
+                                    if (interval.TotalMinutes < 0)
+                                        ret.LockoutObservation = -(int)interval.TotalMinutes;
                                     else
-                                        ret.LockoutObservation = (int)tmpTS.TotalMinutes;
+                                        ret.LockoutObservation = (int)interval.TotalMinutes;
                                 }
                                 break;
                             case "msds-minimumpasswordage":
-                                tmpTS = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
+                                interval = TimeSpan.FromTicks((long)((ResultPropertyValueCollection)enumerator.Value)[0]);
 
-                                if (tmpTS.Ticks == 0)//MinPwdAge value of 0 -the same as no limit
+                                if (interval.Ticks == 0)//MinPwdAge value of 0 -the same as no limit
                                 {
                                     ret.MinPasswordAge = 0;
                                 }
                                 else
                                 {
-                                    if (tmpTS.Days < 0) //If minPwdAge less than zero, convert first
-                                        ret.MinPasswordAge = -tmpTS.Days;
+                                    if (interval.Days < 0) //If minPwdAge less than zero, convert first
+                                        ret.MinPasswordAge = -interval.Days;
                                     else
-                                        ret.MinPasswordAge = tmpTS.Days;
+                                        ret.MinPasswordAge = interval.Days;
                                 }
                                 break;
                             case "cn":
