@@ -213,13 +213,11 @@ namespace ADAccountTracker
                 // The edited values are copied and SendNow is forced on before the schedule file
                 // is written and the audit entry is built. Both therefore reflect the edited
                 // schedule.
-                string oldName = (string)_lBusiness.Item(index).Name;
+                string oldName = _lBusiness.Item(index).Name;
                 _lBusiness.Item(index).Copy(f._bBusiness);
                 _lBusiness.Item(index).SendNow = true;
 
-                // l refers to the same list as _lBusiness at this point. The lookup below uses the
-                // name before the edit, which the stored element still has.
-                var l = _lBusiness;
+                // The lookup below uses the name before the edit, which the stored element still has.
 
                 schedule_logic.create_schedule_file(_lBusiness);
                 _dataAccess.ArchiveAudit(new Audit()
