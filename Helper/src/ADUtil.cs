@@ -67,11 +67,9 @@ namespace Helper
 
                 // Subtree includes all nested containers. OneLevel returns only direct children
                 // and not the container itself.
-                var scope = loadNested ? SearchScope.Subtree : SearchScope.OneLevel;
-                searcher.SearchScope = scope;
+                searcher.SearchScope = loadNested ? SearchScope.Subtree : SearchScope.OneLevel;
 
                 using SearchResultCollection resultCol = searcher.FindAll();
-                int resultCount = resultCol.Count;
 
                 foreach (SearchResult result in resultCol)
                 {
